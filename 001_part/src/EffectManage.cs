@@ -112,6 +112,10 @@ public class EffectManage : MonoBehaviour
 	/// Reused by every cloud arrival and cleared each time.
 	/// </summary>
 	private List<GameObject> VBwithGasList = new List<GameObject>();
+	/// <summary>
+	/// Imported as EFFECT_TYPE by the skill scripts, which name none of its members.
+	/// </summary>
+	public enum EffectType { }
 	//---------control
 	public enum PoolType {
 		FlyToTarget, //分数转技能的道具飞到目标格子

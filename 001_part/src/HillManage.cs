@@ -243,7 +243,7 @@ public class HillManage : MonoBehaviour
 							if (sprite.transform.position.x > 0) {
 
                                 // 如果其小方块是活着的
-                                 if (sprite.GetComponent<VTSprite>().CurrentState == VTSprite.STATE.ALIVE)
+                                 if (sprite.GetComponent<VTSprite>().CurrentState == VTSprite.VTState.Normal)
                                 {
                                     // 先添加到下蛋数据
                                     VBList.Add(sprite);

@@ -361,7 +361,7 @@ public class LajiaoSkill : VSkillBase {
 		{
 			// A Normal sprite moves to the disappear buffer before the wait. Death by fire plays
 			// after the wait in any state.
-			if (obj.GetComponent<VTSprite>().CurrentState == VTSprite.States.Normal)
+			if (obj.GetComponent<VTSprite>().CurrentState == VTSprite.VTState.Normal)
 			{
 				SpriteManage.Instance.disappearBuffer.Put(obj);
 				

@@ -39,7 +39,14 @@ public class PropBaseDataClass
         power_2 = 1002,
         power_3 = 1003,
         powerLimit = 1100,
-        NULL = 1101
+        NULL = 1101,
+        // Other names of the same ids: none is the gem total (BagControls), the gold keys are the
+        // power prizes of the nine-box game (num × 3, 5, 10 power) and moreKey its power-limit prize.
+        none = gemStone,
+        goldKey_1 = power_1,
+        goldKey_2 = power_2,
+        goldKey_3 = power_3,
+        moreKey = powerLimit
     }
     /// <summary>
     /// A type's value is the lowest PropID of its group, so battleProp 400 sits just below radar
@@ -52,7 +59,10 @@ public class PropBaseDataClass
         battleProp = 400,     //道具类
         SP = 500,   //特殊道具类
         power = 1000,
-        NULL = 1001
+        NULL = 1001,
+        none = gemstone,    // BagControls: the gem group
+        gem = gemstone,
+        gold = 2    //金币类: no prop of the table is of it
     }
 
 

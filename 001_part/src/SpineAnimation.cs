@@ -41,7 +41,7 @@ public class SpineAnimation : MonoBehaviour
         Play(anim, _animation.loop, isReset);
     }
 
-    public void PlayCallBack(string anim, string callBackAnim, bool callBackAnimLoop, bool isReset, bool CallBackisReset)
+    public void PlayCallBack(string anim, string callBackAnim, bool callBackAnimLoop = false, bool isReset = true, bool CallBackisReset = false)
     {
         if (_animation == null)
         {
@@ -64,7 +64,7 @@ public class SpineAnimation : MonoBehaviour
         _animation.state.SetAnimation(0, anim, false);
     }
 
-    public void PlayCallBackAction(string anim, System.Action callbackAction, bool callBackAnimLoop, bool isReset, bool CallBackisReset)
+    public void PlayCallBackAction(string anim, System.Action callbackAction, bool callBackAnimLoop = false, bool isReset = true, bool CallBackisReset = false)
     {
         if (_animation == null)
         {

@@ -262,7 +262,7 @@ public class SpriteManage : gribMap
         LevelDropData.StartNewLevel(levelIndex);
 
         //设置展示出来的蔬菜类型
-        if (LevelMapData.Instance.StateType == LevelStateType.Teach)
+        if (LevelMapData.Instance.StateType == StageType.Teach)
         {
             SetVegetableDisplayForTeach();
         }

@@ -392,7 +392,7 @@ public class TudouSkill : VSkillBase {
                 // A sprite in NoAction that CanRemove rejects is still eliminated, but with both
                 // special flags off. A sprite in any other state is eliminated with both flags on
                 // and skips the buffers.
-                if (obj.GetComponent<VTSprite> ().CurrentState == VTSprite.SpriteState.NoAction) {
+                if (obj.GetComponent<VTSprite> ().CurrentState == VTSprite.VTState.Normal) {
                     if (CanRemove(new Vector2(row, col))) {
                         SpriteManage.Instance.disappearBuffer.Put(obj);
                         if (!isDown) {

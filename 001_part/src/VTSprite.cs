@@ -22,7 +22,11 @@ public class VTSprite : MonoBehaviour
 		ByLinkSkill,
 		ByTool,
         ByFullBomb,
-		NULL
+		NULL,
+		// Sweeps of a moving skill effect (MovingKilling): with a link skill (ACTIVE) or the hero's
+		// own (PASSIVE). Both are skill kills and are eliminated as BySkill.
+		ACTIVE_SKILL = BySkill,
+		PASSIVE_SKILL = BySkill
 	}
 
 	public enum VTState
@@ -35,6 +39,7 @@ public class VTSprite : MonoBehaviour
 		ToolBomb,
 		FullBomb,
 		SkillBomb,
+		None,
 	}
 	private VTState currentState = VTState.Normal;
 	public VTState CurrentState 

@@ -15,7 +15,8 @@ public class gameReadyScene : MonoBehaviour
 	public enum GameReadyShowState
 	{
 		Normal,
-		ShowPcChooseMenu
+		ShowPcChooseMenu,
+		NoShow = Normal	// no child menu over the ready menu: mainMenu's back key closes it from here
 	}
 	
 	public GameObject readyMenuObj;

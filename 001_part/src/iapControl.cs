@@ -72,6 +72,9 @@ public class iapControl : MonoBehaviour
         ,GemBag5//2类藏宝图
         ,GemBag6
 
+        ,ForeverPower//永久体力
+
+        ,None = -1//没有
     }
 
 

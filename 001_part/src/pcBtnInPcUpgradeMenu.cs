@@ -141,7 +141,7 @@ public class pcBtnInPcUpgradeMenu : MonoBehaviour {
 	void ChoosePcBtnPress(){
 		
 		// Taps are also ignored while any tutorial is showing.
-		if(!pcUpgradeMenu.isAllowTapBtnInPcUpgradeMenu || tutorialPfb.isShowingTutorial){               //防止游戏教学的过程中,pc choose menu的其他pcBtn被触点击
+		if(!pcUpgradeMenu_new.isAllowTapBtnInPcUpgradeMenu || tutorialPfb.isShowingTutorial){               //防止游戏教学的过程中,pc choose menu的其他pcBtn被触点击
 			return;
 		}
 		
@@ -163,7 +163,7 @@ public class pcBtnInPcUpgradeMenu : MonoBehaviour {
 		
 		
 		// Also blocked while the lock tip menu or the less-money or buy-success menu is showing.
-		if(!pcUpgradeMenu.isAllowTapBtnInPcUpgradeMenu || tutorialPfb.isShowingTutorial || pcUpgradeMenu.isShowingPcLockTipMenu ||pcUpgradeMenu.isShowingLessMoneyMenuOrBuyPcSuccessMenu){               //防止游戏教学的过程中,pc choose menu的其他pcBtn被触点击
+		if(!pcUpgradeMenu_new.isAllowTapBtnInPcUpgradeMenu || tutorialPfb.isShowingTutorial || pcUpgradeMenu_new.Instance.isShowingPcLockTipMenu ||pcUpgradeMenu_new.Instance.isShowingLessMoneyMenuOrBuyPcSuccessMenu){               //防止游戏教学的过程中,pc choose menu的其他pcBtn被触点击
 			return;
 		}
 		

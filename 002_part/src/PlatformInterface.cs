@@ -52,7 +52,7 @@ public class PlatformInterface
         data["className"]="PaymentListener";
         data["methodName"]="payNotify";
         data["b"]="true";
-        data["order"]="orderID";
+        data["PayId"]=id;
         string json=data.ToJson();
         PlatformMessageHandle.getInstance().handle(json);
      

@@ -1,0 +1,7 @@
+/// <summary>
+/// State of the map drag.
+/// </summary>
+public enum DragStateType
+{
+	WaitToStartDrag,
+}

@@ -1,0 +1,91 @@
+// The scene table: for each scene of the game, the root objects the code finds by name or tag or
+// relies on as singletons, with their components. Everything else a scene held is a placeholder
+// (see stubs/UnityEngine), and no scene layout is re-created.
+using System;
+using UnityEngine;
+
+public static class SceneTable
+{
+	public static void Register()
+	{
+		EngineHost.Scenes["mainMenu"] = MainMenu;
+		EngineHost.Scenes["loading"] = Loading;
+		EngineHost.Scenes["main"] = Main;
+		EngineHost.Scenes["platformTest"] = PlatformTest;
+		// prefabs whose script the code relies on without asking for it
+		EngineHost.PrefabComponents["TActivityManagerPfb"] = new Type[] { typeof(TActivityManager) };
+	}
+
+	static GameObject Root(string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	// objects that live across scenes: made by the first scene that needs them
+	static void Shared()
+	{
+		if (GameObject.Find("cross-sceneBGM") == null)
+			Root("cross-sceneBGM", typeof(AudioSource), typeof(CrossSceneBGM));
+		if (GameObject.Find("ActivityPointControl") == null)
+			UnityEngine.Object.DontDestroyOnLoad(Root("ActivityPointControl", typeof(ActivityPointControl)));
+		Root("PlatformMessage", typeof(PlatformMessage));
+		Root("iapControl", typeof(iapControl)).tag = "iApControl";
+	}
+
+	static GameObject Camera2d()
+	{
+		GameObject cam = Root("tk2dCamera", typeof(Camera), typeof(tk2dCamera));
+		cam.tag = "MainCamera";
+		return cam;
+	}
+
+	static void MainMenu()
+	{
+		Camera2d();
+		Shared();
+		Root("SoundManage", typeof(AudioSource), typeof(SoundManage));
+		Root("Gesture", typeof(IT_Gesture));
+		GameObject menu = Root("mainMenu", typeof(mainMenu), typeof(redPointSignControl));
+		mainMenu m = menu.GetComponent<mainMenu>();
+		// J3: the ready menu is found by name (IapBag) and its script is asked for by mainMenu
+		m.gameReadySceneObj = new GameObject("gameReadyScene");
+		m.gameReadySceneObj.transform.parent = menu.transform;
+		m.gameReadySceneObj.AddComponent<gameReadyScene>();
+	}
+
+	static void Loading()
+	{
+		Camera2d();
+		Root("loading", typeof(loading));
+	}
+
+	static void Main()
+	{
+		Camera2d();
+		Shared();
+		Root("Gesture", typeof(IT_Gesture));
+		Root("SoundManage", typeof(AudioSource), typeof(SoundManage));
+		foreach (string pool in new[] { "Effects", "LinePool", "TouchPanPool", "BoxItem", "DspNum" })
+			Root(pool, typeof(PathologicalGames.SpawnPool)).GetComponent<PathologicalGames.SpawnPool>().poolName = pool;
+		Root("GameManage", typeof(GameManage));
+		Root("AchievementManage", typeof(AchievementManage));
+		Root("GridsManage", typeof(GridsManage));
+		Root("EffectManage", typeof(EffectManage));
+		Root("FailureManage", typeof(FailureManage));
+		Root("TargetManage", typeof(TargetManage)).tag = "TargetsBoard";
+		Root("HeroManage", typeof(HeroManage)).tag = "HeroDock";
+		Root("ToolsManage", typeof(ToolsManage));
+		Root("ScoreManage", typeof(ScoreManage));
+		Root("SpriteManage", typeof(SpriteManage));
+	}
+
+	// J28: the screen PlatformInterfaceTest is made for, alone in a scene of its own
+	static void PlatformTest()
+	{
+		Camera2d();
+		Root("PlatformMessage", typeof(PlatformMessage));
+		Root("PlatformInterfaceTest", typeof(PlatformInterfaceTest));
+	}
+}
