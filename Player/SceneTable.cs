@@ -10,10 +10,11 @@ public static class SceneTable
 	{
 		EngineHost.Scenes["mainMenu"] = MainMenu;
 		EngineHost.Scenes["loading"] = Loading;
-		EngineHost.Scenes["main"] = Main;
+		EngineHost.Scenes["main"] = Game;
 		EngineHost.Scenes["platformTest"] = PlatformTest;
 		// prefabs whose script the code relies on without asking for it
 		EngineHost.PrefabComponents["TActivityManagerPfb"] = new Type[] { typeof(TActivityManager) };
+		EngineHost.PrefabComponents["Control1stMainMenu"] = new Type[] { typeof(TLoacleFileMananger) };
 	}
 
 	static GameObject Root(string name, params Type[] components)
@@ -61,7 +62,7 @@ public static class SceneTable
 		Root("loading", typeof(loading));
 	}
 
-	static void Main()
+	static void Game()
 	{
 		Camera2d();
 		Shared();

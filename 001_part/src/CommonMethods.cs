@@ -8,9 +8,10 @@ public static class CommonMethods
 	/// <summary>
 	/// Writes num into a row of digit sprites. The digit sprites are named by one prefix and the
 	/// digit, and the prefix is read from the first sprite's current sprite (its name without the
-	/// trailing digits), so the row keeps its own font. With highToLow, sprite 0 holds the highest
-	/// digit; otherwise sprite 0 holds the lowest. Sprites past the number's digits are hidden, or,
-	/// with fillZero, show leading zeros. A negative num changes nothing.
+	/// digit at its end, as BtnPfb reads its level digits), so the row keeps its own font. With
+	/// highToLow, sprite 0 holds the highest digit; otherwise sprite 0 holds the lowest. Sprites
+	/// past the number's digits are hidden, or, with fillZero, show leading zeros. A negative num
+	/// changes nothing.
 	/// </summary>
 	public static void DspNumTk2d(int num, tk2dSprite[] numArr, bool highToLow = true, bool fillZero = false)
 	{
@@ -19,8 +20,11 @@ public static class CommonMethods
 			return;
 		}
 
-		string prefix = numArr[0].CurrentSprite.name;
-		prefix = prefix == null ? string.Empty : prefix.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9');
+		string prefix = numArr[0].CurrentSprite.name ?? string.Empty;
+		if (prefix.Length > 0 && char.IsDigit(prefix[prefix.Length - 1]))
+		{
+			prefix = prefix.Substring(0, prefix.Length - 1);	// 去掉数字后缀
+		}
 
 		string numStr = num.ToString();
 		if (fillZero && numStr.Length < numArr.Length)

@@ -173,7 +173,7 @@ public static class OreDate
     }
 
     //---------------------------------------------//
-    public static string GetOreOrTIcoName(int oreProductId, bool isGetTreasureKindIcoName)
+    public static string GetOreOrTIcoName(int oreProductId, bool isGetTreasureKindIcoName = false)
     {
         // Passing false returns the chest icon whatever the id.
         if (isGetTreasureKindIcoName == false)

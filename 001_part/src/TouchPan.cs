@@ -59,7 +59,7 @@ public class TouchPan : MonoBehaviour {
     /// <summary>
     /// Adding never hides the marker, even when the count stays at zero or below.
     /// </summary>
-    public void AddTouchPanCount(int num)
+    public void AddTouchPanCount(int num = 1)
     {
         count += num;
         SetNumVisible();
@@ -73,7 +73,7 @@ public class TouchPan : MonoBehaviour {
     /// Asking to remove more than the count leaves the count unchanged, so it cannot go negative
     /// here. The marker is still hidden whenever the count is zero or less.
     /// </summary>
-    public void ReduceTouchPanCount(int num)
+    public void ReduceTouchPanCount(int num = 1)
     {
         if(count >= num)
         {

@@ -632,7 +632,7 @@ public class VTSprite : MonoBehaviour
         return isRemove;
     }
 
-	public void ChangeType(LevelMapType type, bool isNew)
+	public void ChangeType(LevelMapType type, bool isNew = false)
 	{
 		this.type = type;
 		this.isNew = isNew;

@@ -178,7 +178,7 @@ public class showVideoAdPageMenu : MonoBehaviour {
 			
 		} else if (theTapBtnShowVideoAdType == VideoAdBtnShowConditionEnumType.InShop_ios_getYf) {
 			
-					BagControls.updateBagData((int)PropBaseDataClass.PropID.allYf,30);
+					BagControls.updateBagData(PropBaseDataClass.PropID.allYf,30);
 
 
 			//update

@@ -515,7 +515,7 @@ namespace UnityEngine
 		public static int seed { set { s_rng = new System.Random(value); } }
 		public static float value { get { return (float)s_rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)s_rng.NextDouble() * (max - min); }
-		public static int Range(int min, int max) { return max <= min ? min : s_rng.Next(min, max); }
+		public static int Range(int min, int max) { return max == min ? min : max < min ? s_rng.Next(max + 1, min + 1) : s_rng.Next(min, max); }
 		public static Vector2 insideUnitCircle
 		{
 			get { double a = s_rng.NextDouble() * Math.PI * 2, r = Math.Sqrt(s_rng.NextDouble()); return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r)); }
