@@ -3,9 +3,10 @@ using LitJson;
 using SdkStub;
 
 /// <summary>
-/// The script of the Control1stMainMenu prefab, the service object that lives for the whole run.
-/// It checks this build's version with the server once: NetSuccess is set when the server has
-/// answered, VersionSuccess when it still serves this version.
+/// A script of the Control1stMainMenu prefab, the service object that lives for the whole run
+/// (TLoacleFileMananger keeps it). It checks this build's version with the server once:
+/// NetSuccess is set when the server has answered, VersionSuccess when it still serves this
+/// version.
 /// </summary>
 public class TVersion : MonoBehaviour
 {
@@ -13,12 +14,6 @@ public class TVersion : MonoBehaviour
 	public static bool VersionSuccess;
 
 	private const string clientVersion = "1.0.0";
-
-	void Awake()
-	{
-		// mainMenu tells a first entry in the run from a later one by this object's presence.
-		DontDestroyOnLoad(gameObject);
-	}
 
 	void Start()
 	{

@@ -128,7 +128,7 @@ public class TeachBoardSmall : MonoBehaviour {
 			transform.SetLocalPositionZ(WinBoard.Instance.transform.position.z - 50);
 		}
 		//英雄技能提示， gameobject放在hero current进稳定位置
-		else if(info.keyword.Contains("heroPowerFull") || info.keyword.Contains("heorSkillGuide"))
+		else if(info.keyword.Contains("heroPowerFull") || info.keyword.Contains("heroSkillGuide"))
 		{
 			HeroManage.Instance.gameObject.transform.SetLocalPositionZ(BlackBG.transform.GetPositionZ() - 10);
 		}

@@ -161,7 +161,7 @@ public class tutorialPfb : MonoBehaviour
                 roleWordObj.SetActive(true);
             }
         }
-        else if (tipSptObjForImg != null && tipSptObjForImg.GetComponent<TextMesh>() != null)
+        else if (tipSptObjForText != null && tipSptObjForText.GetComponent<TextMesh>() != null)
         {
             tipMenuObjForImg.SetActive(false);
             tipMenuObjForText.SetActive(true);

@@ -11,7 +11,7 @@ namespace UnityEngine
 		/// <summary>Children made for a null array field of a placeholder component.</summary>
 		public const int PlaceholderArrayLength = 10;
 		/// <summary>Placeholder fields are filled this many levels deep (a field's child's component fills its own fields, ...).</summary>
-		public const int PlaceholderDepthLimit = 4;
+		public const int PlaceholderDepthLimit = 8;
 		public const float FrameTime = 1f / 30f;
 
 		static string s_dataFolder;
