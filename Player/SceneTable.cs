@@ -14,7 +14,8 @@ public static class SceneTable
 		EngineHost.Scenes["platformTest"] = PlatformTest;
 		// prefabs whose script the code relies on without asking for it
 		EngineHost.PrefabComponents["TActivityManagerPfb"] = new Type[] { typeof(TActivityManager) };
-		EngineHost.PrefabComponents["Control1stMainMenu"] = new Type[] { typeof(TLoacleFileMananger) };
+		EngineHost.PrefabComponents["Control1stMainMenu"] = new Type[] { typeof(TLoacleFileMananger), typeof(TVersion) };
+		EngineHost.PrefabComponents["Turntable"] = new Type[] { typeof(AudioSource), typeof(Turntable) }; // J15: the wheel popup's script
 	}
 
 	static GameObject Root(string name, params Type[] components)
@@ -35,6 +36,15 @@ public static class SceneTable
 		Root("iapControl", typeof(iapControl)).tag = "iApControl";
 	}
 
+	// a pop-up the scene holds closed (set inactive) under the root object
+	static GameObject Closed(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.SetActive(false);
+		return go;
+	}
+
 	static GameObject Camera2d()
 	{
 		GameObject cam = Root("tk2dCamera", typeof(Camera), typeof(tk2dCamera));
@@ -50,10 +60,31 @@ public static class SceneTable
 		Root("Gesture", typeof(IT_Gesture));
 		GameObject menu = Root("mainMenu", typeof(mainMenu), typeof(redPointSignControl));
 		mainMenu m = menu.GetComponent<mainMenu>();
-		// J3: the ready menu is found by name (IapBag) and its script is asked for by mainMenu
+		// J3: the ready menu is found by name (IapBag) and its script is asked for by mainMenu; closed until a level is opened
 		m.gameReadySceneObj = new GameObject("gameReadyScene");
 		m.gameReadySceneObj.transform.parent = menu.transform;
 		m.gameReadySceneObj.AddComponent<gameReadyScene>();
+		m.gameReadySceneObj.SetActive(false);
+		// J1, J26: the start screen's pop-ups are closed in the scene (StartBtnPress and the back key wait while one is open)
+		m.QuitApp = Closed(menu, "QuitApp");
+		m.NetError = Closed(menu, "NetError");
+		m.NetWithNoResponseError = Closed(menu, "NetWithNoResponseError");
+		// J20: the customer-service menus are closed; the settings menu is not in the scene (made from settingPfb_byj when the field is empty)
+		m.lianXiKeFuMenuObjInMainMenu = Closed(menu, "lianXiKeFuMenuObjInMainMenu");
+		m.lianXiKeFuMenuObj = Closed(menu, "lianXiKeFuMenuObj");
+		EngineHost.Post(() => UnityEngine.Object.DestroyImmediate(m.settingMenuObj));
+		// J21: the VIP button carries the reward-key script its press (VipBtnPressInMainMenu) goes to
+		m.vipBtnObjInMainMenuScene = new GameObject("vipBtnObjInMainMenuScene");
+		m.vipBtnObjInMainMenuScene.transform.parent = menu.transform;
+		m.vipBtnObjInMainMenuScene.AddComponent<vipInputRewardControl>();
+		// J10: the shop holds one price label / reward digit set for each entry of iapControl's tables
+		m.shopSceneObj_android = new GameObject("shopSceneObj_android");
+		m.shopSceneObj_android.transform.parent = menu.transform;
+		shopMenu shop = m.shopSceneObj_android.AddComponent<shopMenu>();
+		shop.gemPriceObj_iapGemArr = new GameObject[iapControl.iapGemPriceSptNameArr.Length];
+		shop.specialBagsPriceLabelArr = new GameObject[iapControl.iapSpBagPriceSptNameArr.Length];
+		shop.rewardsNumArr_specialBag1 = new GameObject[iapControl.iapSpBag1RewardsNumsArr.Length];
+		shop.rewardsNumArr_specialBag2 = new GameObject[iapControl.iapSpBag2RewardsNumsArr.Length];
 	}
 
 	static void Loading()
@@ -66,6 +97,8 @@ public static class SceneTable
 	{
 		Camera2d();
 		Shared();
+		// J4: the tables are loaded by the run's service object, made by mainMenu unless the run starts here
+		if (GameObject.Find("Control1stMainMenu") == null) Root("Control1stMainMenu", typeof(TLoacleFileMananger));
 		Root("Gesture", typeof(IT_Gesture));
 		Root("SoundManage", typeof(AudioSource), typeof(SoundManage));
 		foreach (string pool in new[] { "Effects", "LinePool", "TouchPanPool", "BoxItem", "DspNum" })

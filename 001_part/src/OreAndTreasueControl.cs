@@ -184,6 +184,22 @@ public class OreAndTreasueControl : MonoBehaviour {
 	}
 
 	void ShowCurrHourOres(int nowHour, bool isNeedCheckAllOreTakenState){
+		// A refresh draws a new set (index -1 asks for one); the same hour rebuilds the stored set
+		// without the ores already taken.
+		if (!isNeedCheckAllOreTakenState) {
+			OreDate.ResetFourHasTakenUpdateOreSign();
+		}
+		int oreUpdateArrIndex = OreDate.GetLastStoreOreUpdateArrIndex();
+		if (oreUpdateArrIndex < 0) {
+			oreUpdateArrIndex = GetOreUpdateArrNo() - 1;
+			OreDate.SetLastStoreOreUpdateArrIndex(oreUpdateArrIndex);
+		}
+		bool[] hasTakenSigns = { OreDate.GetHasTakenUpdateOre1Sign(), OreDate.GetHasTakenUpdateOre2Sign(), OreDate.GetHasTakenUpdateOre3Sign(), OreDate.GetHasTakenUpdateOre4Sign() };
+		for (int i = 0; i < fourOreObjArr.Length; i++) {
+			if (!hasTakenSigns[i]) {
+				CreateOneOreOrTreasure(i, OreDate.oreUpdateArrPosArr[oreUpdateArrIndex, i], OreDate.oreUpdateArrProductIdArr[oreUpdateArrIndex, i]);
+			}
+		}
 	}
 
 	/// <summary>

@@ -57,7 +57,7 @@ namespace SdkStub
 				Load(Path.Combine(AppContext.BaseDirectory, "server.json"));
 			}
 
-			string reply = Serve(api, jsonBody); Console.Error.WriteLine("SRVTRACE " + api + " " + jsonBody + " -> " + (reply.Length > 120 ? reply.Substring(0, 120) : reply));
+			string reply = Serve(api, jsonBody);
 			if (onReply != null)
 			{
 				UnityEngine.EngineHost.Post(() => onReply(reply));
