@@ -16,6 +16,31 @@ public static class SceneTable
 		EngineHost.PrefabComponents["TActivityManagerPfb"] = new Type[] { typeof(TActivityManager) };
 		EngineHost.PrefabComponents["Control1stMainMenu"] = new Type[] { typeof(TLoacleFileMananger), typeof(TVersion) };
 		EngineHost.PrefabComponents["Turntable"] = new Type[] { typeof(AudioSource), typeof(Turntable) }; // J15: the wheel popup's script
+		EngineHost.EmptyFields.Add("mainMenu.tActivityManagerObj"); // J14: unset in the scene; CreateTActivityManagerAndAskList sets it, the button checks wait for that
+		EngineHost.EmptyFields.Add("mainMenu.btnsArr"); // J11: hidden and unset in the scene (InitSelf builds it); the lock tip's hidden fields are set
+		EngineHost.PrefabComponents["StarGemBag"] = new Type[] { typeof(StarGemBagMenu) }; // J24: the star gem bag popup's script
+		EngineHost.PrefabComponents["buyStarBagMenuPfb"] = new Type[] { typeof(StarItemBagMenu) }; // J24: the star item bag popup's script
+		EngineHost.PrefabComponents["DailyTreasureBox"] = new Type[] { typeof(AudioSource), typeof(DailyTreasureBox) }; // J18: the daily chests popup's script
+		EngineHost.PrefabComponents["9BoxScreen"] = new Type[] { typeof(AudioSource), typeof(NineBox) }; // J18: the nine-box screen's script
+		EngineHost.PrefabComponents["EffectManage"] = new Type[] { typeof(EffectManage) }; // J4: GridsManage makes it; its script is reached by Instance
+		// J6-J8: the end and pause boards' scripts (WinBoard is TargetManage.successPan, set in Game)
+		EngineHost.PrefabComponents["WinBoard"] = new Type[] { typeof(WinBoard) };
+		EngineHost.PrefabComponents["LoseBoard"] = new Type[] { typeof(LoseBoard) };
+		EngineHost.PrefabComponents["ActiveEnd"] = new Type[] { typeof(ActiveEnd) };
+		EngineHost.PrefabComponents["PopDlgForTime"] = new Type[] { typeof(PopDlgForTime) };
+		EngineHost.PrefabComponents["PauseBoard"] = new Type[] { typeof(tk2dCameraAnchor), typeof(PauseBoard) };
+		// J2: the level button prefab's digits: BtnPfb reads the digit font from the first one's sprite
+		((GameObject)Resources.Load("btnPfb")).GetComponent<btnPfb>().lvNosArr[0].GetComponent<tk2dSprite>().SetSprite("num0");
+		// J23: each OK button of the tutorial overlay sits in a holder of its own, which ShowOneTip shows or hides
+		tutorialPfb lesson = ((GameObject)Resources.Load("tutorialPfb")).GetComponent<tutorialPfb>();
+		lesson.okBtnObjForImg.transform.parent = new GameObject("okBtnHolderForImg").transform;
+		lesson.okBtnObjForImg.transform.parent.parent = lesson.transform;
+		lesson.okBtnObjForText.transform.parent = new GameObject("okBtnHolderForText").transform;
+		lesson.okBtnObjForText.transform.parent.parent = lesson.transform;
+		EngineHost.LayerNames[9] = "VB"; // J4: the vegetables' layer (TudouSkill puts a piece back on layer 9)
+		// J4: each plant's model prefab says which plant it animates
+		for (LevelMapType t = LevelMapType.Fanqie; t <= LevelMapType.Lajiao; t++)
+			((GameObject)Resources.Load("3D/Prefab/" + t.ToString().ToLower())).GetComponent<HeroAnimatorControl>()._type = t;
 	}
 
 	static GameObject Root(string name, params Type[] components)
@@ -45,6 +70,18 @@ public static class SceneTable
 		return go;
 	}
 
+	// the n elements of an array field whose length the code reads as a count
+	static GameObject[] Row(GameObject parent, string name, int n)
+	{
+		GameObject[] row = new GameObject[n];
+		for (int i = 0; i < n; i++)
+		{
+			row[i] = new GameObject(name);
+			row[i].transform.parent = parent.transform;
+		}
+		return row;
+	}
+
 	static GameObject Camera2d()
 	{
 		GameObject cam = Root("tk2dCamera", typeof(Camera), typeof(tk2dCamera));
@@ -65,6 +102,29 @@ public static class SceneTable
 		m.gameReadySceneObj.transform.parent = menu.transform;
 		m.gameReadySceneObj.AddComponent<gameReadyScene>();
 		m.gameReadySceneObj.SetActive(false);
+		// J3: the goal panel has one layout each for 1 to 4 goals, with that many icons and counts
+		gameReadyScene ready = m.gameReadySceneObj.GetComponent<gameReadyScene>();
+		ready.targetPartObj = new GameObject("targetPartObj");
+		ready.targetPartObj.transform.parent = m.gameReadySceneObj.transform;
+		targetPartInGameReady goals = ready.targetPartObj.AddComponent<targetPartInGameReady>();
+		goals.t1MenuObj = Closed(ready.targetPartObj, "t1MenuObj");
+		goals.t2MenuObj = Closed(ready.targetPartObj, "t2MenuObj");
+		goals.t3MenuObj = Closed(ready.targetPartObj, "t3MenuObj");
+		goals.t4MenuObj = Closed(ready.targetPartObj, "t4MenuObj");
+		goals.icoObjArr_t1Menu = Row(goals.t1MenuObj, "ico", 1); goals.numsObjArr_t1Menu = Row(goals.t1MenuObj, "nums", 1);
+		goals.icoObjArr_t2Menu = Row(goals.t2MenuObj, "ico", 2); goals.numsObjArr_t2Menu = Row(goals.t2MenuObj, "nums", 2);
+		goals.icoObjArr_t3Menu = Row(goals.t3MenuObj, "ico", 3); goals.numsObjArr_t3Menu = Row(goals.t3MenuObj, "nums", 3);
+		goals.icoObjArr_t4Menu = Row(goals.t4MenuObj, "ico", 4); goals.numsObjArr_t4Menu = Row(goals.t4MenuObj, "nums", 4);
+		// J1: the start screen's buttons and covers sit in mainMenuSceneObj, which HideMainMenuScene hides
+		m.mainMenuSceneObj = new GameObject("mainMenuSceneObj");
+		m.mainMenuSceneObj.transform.parent = menu.transform;
+		foreach (string part in new[] { "startBtnObjInMainMenuScene", "settingBtnObjInMainMenuScene", "moreBtnObjInMainMenuScene", "vipBtnObjInMainMenuScene",
+			"yiXinLabelObjInMainMenuScene", "mainMenuSpineAniObj", "lianXiKeFuBtnObjInMainMenuScene", "mainMenuCoverAndroid", "mainMenuCoverIos", "mainMenuCoverAndroid360" })
+		{
+			GameObject go = new GameObject(part);
+			go.transform.parent = m.mainMenuSceneObj.transform;
+			typeof(mainMenu).GetField(part).SetValue(m, go);
+		}
 		// J1, J26: the start screen's pop-ups are closed in the scene (StartBtnPress and the back key wait while one is open)
 		m.QuitApp = Closed(menu, "QuitApp");
 		m.NetError = Closed(menu, "NetError");
@@ -72,7 +132,7 @@ public static class SceneTable
 		// J20: the customer-service menus are closed; the settings menu is not in the scene (made from settingPfb_byj when the field is empty)
 		m.lianXiKeFuMenuObjInMainMenu = Closed(menu, "lianXiKeFuMenuObjInMainMenu");
 		m.lianXiKeFuMenuObj = Closed(menu, "lianXiKeFuMenuObj");
-		EngineHost.Post(() => UnityEngine.Object.DestroyImmediate(m.settingMenuObj));
+		EngineHost.EmptyFields.Add("mainMenu.settingMenuObj");
 		// J21: the VIP button carries the reward-key script its press (VipBtnPressInMainMenu) goes to
 		m.vipBtnObjInMainMenuScene = new GameObject("vipBtnObjInMainMenuScene");
 		m.vipBtnObjInMainMenuScene.transform.parent = menu.transform;
@@ -85,6 +145,51 @@ public static class SceneTable
 		shop.specialBagsPriceLabelArr = new GameObject[iapControl.iapSpBagPriceSptNameArr.Length];
 		shop.rewardsNumArr_specialBag1 = new GameObject[iapControl.iapSpBag1RewardsNumsArr.Length];
 		shop.rewardsNumArr_specialBag2 = new GameObject[iapControl.iapSpBag2RewardsNumsArr.Length];
+		// J10: the prop list's visible band, five rows of 125 from the first at y 60 (a press outside it is refused)
+		shop.topLimitPosObj_showRect = new GameObject("topLimitPosObj_showRect");
+		shop.topLimitPosObj_showRect.transform.parent = m.shopSceneObj_android.transform;
+		shop.topLimitPosObj_showRect.transform.localPosition = new Vector3(0f, 120f, 0f);
+		shop.downLimitPosObj_showRect = new GameObject("downLimitPosObj_showRect");
+		shop.downLimitPosObj_showRect.transform.parent = m.shopSceneObj_android.transform;
+		shop.downLimitPosObj_showRect.transform.localPosition = new Vector3(0f, -500f, 0f);
+		// J11: each plant's prefab knows its plant (its animator reads the plant's effects by it)
+		for (int t = 1; t <= GameDate.PcNums; t++)
+			((GameObject)GameDate.GetPcSpineFromLoadSpinePfb(t - 1)).GetComponent<HeroAnimatorControl>()._type = GameDate.GetOnePcEnumType(t);
+		// J11: the plant menu's buy-plant pop-up is closed in the scene (every press waits while it is open); three voices a plant
+		m.pcUpMenuObj = new GameObject("pcUpMenuObj");
+		m.pcUpMenuObj.transform.parent = menu.transform;
+		pcUpgradeMenu_new pcUp = m.pcUpMenuObj.AddComponent<pcUpgradeMenu_new>();
+		pcUp.lessMoneyMenuForBuyPcObj = Closed(m.pcUpMenuObj, "lessMoneyMenuForBuyPcObj");
+		pcUp.pcVoiceArr = new AudioClip[GameDate.PcNums * 3];
+		// J11: the lock tip's script is in the scene from the start (its Start closes its three tips before any is shown)
+		pcUp.pcLockTipMenuObj = new GameObject("pcLockTipMenuObj");
+		pcUp.pcLockTipMenuObj.transform.parent = m.pcUpMenuObj.transform;
+		pcUp.pcLockTipMenuObj.AddComponent<pcLockTipMenu>();
+		// J14: each activity page's visible band (a press on a row outside it is refused): four login rows
+		// of 114 and four packets of 140, five shop rows of 113, the first row at y 0
+		m.activitysMenuObj = Child(menu, "activitysMenuObj", typeof(activitysListMenuManager));
+		activitysListMenuManager acts = m.activitysMenuObj.GetComponent<activitysListMenuManager>();
+		acts.loginPageMenuObj = Child(m.activitysMenuObj, "loginPageMenuObj", typeof(loginActivityMenu));
+		loginActivityMenu login = acts.loginPageMenuObj.GetComponent<loginActivityMenu>();
+		login.topLimitPosObj_showRect = At(acts.loginPageMenuObj, "topLimitPosObj_showRect", 60f);
+		login.downLimitPosObj_showRect = At(acts.loginPageMenuObj, "downLimitPosObj_showRect", -400f);
+		acts.lmtPacketPageMenuObj = Child(m.activitysMenuObj, "lmtPacketPageMenuObj", typeof(limitPacketActivityMenu));
+		limitPacketActivityMenu packets = acts.lmtPacketPageMenuObj.GetComponent<limitPacketActivityMenu>();
+		packets.topLimitPosObj_showRect = At(acts.lmtPacketPageMenuObj, "topLimitPosObj_showRect", 60f);
+		packets.downLimitPosObj_showRect = At(acts.lmtPacketPageMenuObj, "downLimitPosObj_showRect", -480f);
+		acts.lmtShopPageMenuObj = Child(m.activitysMenuObj, "lmtShopPageMenuObj", typeof(limitShopActivityMenu));
+		limitShopActivityMenu lmtShop = acts.lmtShopPageMenuObj.GetComponent<limitShopActivityMenu>();
+		lmtShop.topLimitPosObj_showRect = At(acts.lmtShopPageMenuObj, "topLimitPosObj_showRect", 60f);
+		lmtShop.downLimitPosObj_showRect = At(acts.lmtShopPageMenuObj, "downLimitPosObj_showRect", -510f);
+	}
+
+	// J14: an empty marker at local height y under parent
+	static GameObject At(GameObject parent, string name, float y)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = new Vector3(0f, y, 0f);
+		return go;
 	}
 
 	static void Loading()
@@ -98,21 +203,73 @@ public static class SceneTable
 		Camera2d();
 		Shared();
 		// J4: the tables are loaded by the run's service object, made by mainMenu unless the run starts here
-		if (GameObject.Find("Control1stMainMenu") == null) Root("Control1stMainMenu", typeof(TLoacleFileMananger));
+		if (GameObject.Find("Control1stMainMenu") == null) UnityEngine.Object.Instantiate(Resources.Load("Control1stMainMenu")).name = "Control1stMainMenu";
 		Root("Gesture", typeof(IT_Gesture));
 		Root("SoundManage", typeof(AudioSource), typeof(SoundManage));
 		foreach (string pool in new[] { "Effects", "LinePool", "TouchPanPool", "BoxItem", "DspNum" })
 			Root(pool, typeof(PathologicalGames.SpawnPool)).GetComponent<PathologicalGames.SpawnPool>().poolName = pool;
+		// J4: the pools the scene filled: box items spawned by the name "yangfen", jumping numbers by the name of JumpNumManage.DspNum
+		GameObject dspNum = (GameObject)Resources.Load("DspNum");
+		PrefabPool("BoxItem", (GameObject)Resources.Load("yangfen"));
+		PrefabPool("DspNum", dspNum);
+		Root("JumpNumManage", typeof(JumpNumManage)).GetComponent<JumpNumManage>().DspNum = dspNum;
 		Root("GameManage", typeof(GameManage));
 		Root("AchievementManage", typeof(AchievementManage));
-		Root("GridsManage", typeof(GridsManage));
-		Root("EffectManage", typeof(EffectManage));
+		Root("TeachManage", typeof(TeachManage));
+		Root("LevelExcitation", typeof(LevelExcitation));
+		Root("LinkSkillFlagManage", typeof(LinkSkillFlagManage));
+		Root("HillManage", typeof(HillManage));
+		Root("CameraShake", typeof(CameraShake));
+		Root("PauseButton", typeof(PauseButton));
+		// J18: the bonus bag the opened boxes fly into, found by name and by Instance
+		Root("jinnang", typeof(tk2dCameraAnchor), typeof(jinnang), typeof(JInnangManage));
+		// J4: the plant's dock, found by tag and touched on its own layer to fire the skill
+		GameObject hero = Root("HeroManage", typeof(HeroManage));
+		GameObject dock = Child(hero, "HeroDock", typeof(BoxCollider));
+		dock.tag = "HeroDock";
+		dock.layer = Layer("HeroDock");
+		hero.GetComponent<HeroManage>().HeroDock = dock;
+		// J4: the board: GridsManage's layers, each a singleton the others reach by Instance or field
+		GameObject grids = Root("GridsManage", typeof(GridsManage));
+		foreach (Type t in new[] { typeof(SpriteManage), typeof(BackImageManage), typeof(GridsBGManage), typeof(BoundLightManage), typeof(MudManage),
+			typeof(BarrierManage), typeof(RopeManage), typeof(BoxManage), typeof(StoneManage), typeof(NightManage) })
+			Child(grids, t.Name, t);
+		// J4: a vegetable is touched on the layer VB
+		GameObject sprites = grids.transform.Find("SpriteManage").gameObject;
+		sprites.GetComponent<SpriteManage>().GridPb = Child(sprites, "GridPb");
+		sprites.GetComponent<SpriteManage>().GridPb.layer = Layer("VB");
 		Root("FailureManage", typeof(FailureManage));
-		Root("TargetManage", typeof(TargetManage)).tag = "TargetsBoard";
-		Root("HeroManage", typeof(HeroManage)).tag = "HeroDock";
-		Root("ToolsManage", typeof(ToolsManage));
+		GameObject targets = Root("TargetManage", typeof(TargetManage));
+		targets.tag = "TargetsBoard";
+		targets.GetComponent<TargetManage>().successPan = (GameObject)Resources.Load("WinBoard"); // J6: the win board prefab
 		Root("ScoreManage", typeof(ScoreManage));
-		Root("SpriteManage", typeof(SpriteManage));
+		// J5: the tool buttons with their tools, and the buy pop-up
+		GameObject tools = Root("ToolsManage", typeof(ToolsManage));
+		ToolsManage tm = tools.GetComponent<ToolsManage>();
+		tm.bombButton = Child(tools, "bombButton", typeof(tk2dButton), typeof(BombTool));
+		tm.radarButton = Child(tools, "radarButton", typeof(tk2dButton), typeof(RadarTool));
+		tm.exchangeButton = Child(tools, "exchangeButton", typeof(tk2dButton), typeof(ExchangeTool));
+		tm.addStepButton = Child(tools, "addStepButton", typeof(tk2dButton), typeof(AddStepTool));
+		tm.fireButton = Child(tools, "fireButton", typeof(tk2dButton), typeof(FireTool));
+		Root("BuyPopByTools", typeof(BuyPopByTools));
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Root(name, components);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	static int Layer(string name)
+	{
+		LayerMask.GetMask(name);
+		return LayerMask.NameToLayer(name);
+	}
+
+	static void PrefabPool(string pool, GameObject prefab)
+	{
+		GameObject.Find(pool).GetComponent<PathologicalGames.SpawnPool>()._perPrefabPoolOptions.Add(new PathologicalGames.PrefabPool(prefab.transform));
 	}
 
 	// J28: the screen PlatformInterfaceTest is made for, alone in a scene of its own

@@ -176,6 +176,7 @@ public class DailyTreasureBox : MonoBehaviour
 		}
 
 		InitTexts();
+		//IsTodayLoggedIn();
 		UpdateUI();
 	}
 

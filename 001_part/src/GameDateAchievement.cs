@@ -124,8 +124,8 @@ public partial class GameDate
 			return;
 		}
 		if ((achiName == AchievementIdName.CompleteLv20 || achiName == AchievementIdName.CompleteLv40 || achiName == AchievementIdName.CompleteLv60)
-			&& !IsMapLvNo(num)) {
-			return;												// activity, additive and try-play levels do not count
+			&& (!IsMapLvNo(num) || num <= GetOneAchiCurrNum(achiId))) {
+			return;												// activity, additive and try-play levels and replays of earlier levels do not count
 		}
 		SaveInt(key_achiCurrNum + achiId, num);
 	}

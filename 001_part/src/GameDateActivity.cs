@@ -62,14 +62,14 @@ public partial class GameDate
 		return "activityName_" + (int)activityType;
 	}
 
-	/// <summary>Reply states of a login award that was not given (1 means given).</summary>
+	/// <summary>Reply states of a login award that was not given (1 means given), as loginActivityRewardItemPfb reads them.</summary>
 	public static string GetErrorStringByErrorState(int errorState)
 	{
 		switch (errorState) {
-		case 2: return mulLanguageTextData.loginAwardGetError1;		// no such award
-		case 3: return mulLanguageTextData.loginAwardGetError2;		// condition not reached
-		case 4: return mulLanguageTextData.loginAwardGetError3;		// taken already
-		case 5: return mulLanguageTextData.loginAwardGetError4;		// outside the activity time
+		case -1: return mulLanguageTextData.loginAwardGetError1;		// no such award
+		case -2: return mulLanguageTextData.loginAwardGetError2;		// condition not reached
+		case -3: return mulLanguageTextData.loginAwardGetError3;		// taken already
+		case -4: return mulLanguageTextData.loginAwardGetError4;		// outside the activity time
 		}
 		return mulLanguageTextData.errorTip_netWithNoResponseErrorInMainMenu;
 	}

@@ -16,7 +16,6 @@ public partial class GameDate
 	const int bigLvNoToUnlockTutorialPc = 3;					// passed levels that open the tutorial plant
 	const int bigLvNoForPcShiWanTutorial = 3;
 	const int tryPlayLvNoBase = 10000;							// try-play level = 10000 + plant type
-	const int pcCleanScorePerLv = 10;
 	const int yfNumsForOneBagItem = 1;
 
 	/// <summary>Plants in type order: type t is entry t - 1.</summary>
@@ -384,9 +383,11 @@ public partial class GameDate
 		return string.Empty;
 	}
 
+	/// <summary>What one cleared piece of the plant's kind scores at that plant level (score table, as LevelMapData.CreateScoreByLine).</summary>
 	public static int GetPcCleanScoreNum(int pcType, int pcLv)
 	{
-		return pcLv * pcCleanScorePerLv;
+		HeroScore heroScore = LevelMapScore.Instance.getHeroScore(pcType);
+		return heroScore.scoreByLine[0] + heroScore.scoreByLineOffset * (pcLv - 1);
 	}
 
 	/// <summary>The plant's prefab, by 0-based index (type - 1), as HeroManage loads it.</summary>

@@ -11,13 +11,13 @@ public enum PcGetWayType
 }
 
 /// <summary>
-/// Why the unlock-success menu is shown: one plant, a one-key unlock of all, three plants at once,
-/// the plant trial bag or the new-player bag.
+/// Why the unlock-success menu is shown: one plant (the menu's one-step case, which its callers
+/// name OnePcUnlock), three plants at once, the plant trial bag or the new-player bag.
 /// </summary>
 public enum PcUnlockType
 {
 	oneKeySumUnlock = 0,
-	OnePcUnlock = 1,
+	OnePcUnlock = oneKeySumUnlock,
 	threePcsUnlock = 2,
 	pcTiYanLiBaoUnlock = 3,
 	newPlayerLiBaoUnlock = 4,

@@ -72,7 +72,6 @@ public class vipInputRewardControl : MonoBehaviour {
     private void VipBtnPressInMainMenu()
     {
 
-        Debug.Log("DBG vip " + GameDate.GetCurrentSceneIndex() + " quit=" + mainMenu.Instance.QuitApp.activeSelf + " set=" + (mainMenu.Instance.settingMenuObj != null && mainMenu.Instance.settingMenuObj.activeSelf) + " reg=" + (registDock.instance != null && registDock.instance.GetIsShowingRegistMachineForRegist()) + " act=" + gameObject.activeSelf);
         // Only acts on the main scene while no quit dialog, settings menu or regist machine is
         // showing.
         if (!(GameDate.GetCurrentSceneIndex() == GameDate.SceneName.Main

@@ -29,6 +29,8 @@ namespace UnityEngine
 
 		public static Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		public static Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
+		/// <summary>Fields ("Type.field") a scene leaves unassigned: the engine gives them null, so no placeholder fills them.</summary>
+		public static readonly HashSet<string> EmptyFields = new HashSet<string>();
 		public static Func<string, string, object[], object> JavaCall;
 		public static GameObject Pointer;
 		public static string GuiButtonToPress;
@@ -441,7 +443,8 @@ namespace UnityEngine
 				if (t.m_gameObject.FindExisting(c.GetType()) is Component up && up.GetType() == c.GetType()) return;
 			foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
 			{
-				if (f.IsDefined(typeof(HideInInspector), true)) continue;
+				// [HideInInspector] only hides a field in the editor: the engine still keeps what the scene set in it
+				if (EmptyFields.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
 				Type ft = f.FieldType;
 				if (ft.IsArray && ft.GetArrayRank() == 1 && IsFillable(ft.GetElementType()))
 				{

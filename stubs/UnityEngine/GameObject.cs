@@ -131,6 +131,8 @@ namespace UnityEngine
 				foreach (Component c in t.m_gameObject.m_components.ToArray())
 					if (!c.m_destroyed && type.IsInstanceOfType(c)) l.Add((T)(object)c);
 			}
+			// a placeholder holds what is asked of its content, as for GetComponentInChildren
+			if (l.Count == 0 && children && m_placeholder && CanCreate(type)) l.Add((T)(object)AddComponent(type));
 			return l;
 		}
 

@@ -1,0 +1,203 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The map's reward menus (issue 11, MENUS-B): the lucky wheel (J15), ores and chests on the map
+/// (J17), the daily chests and the nine-box key game (J18), the debug aids (J29).
+/// </summary>
+public class TreasureTests
+{
+	/// <summary>A saved game made the game's own way: tutorials done, then the given values.</summary>
+	static string Save(Action set)
+	{
+		EngineHost.Reset();
+		string dir = PlayerRun.NewDataFolder();
+		EngineHost.DataFolder = dir;
+		foreach (tutorialData.TutorialType t in Enum.GetValues(typeof(tutorialData.TutorialType)))
+			tutorialData.SetHasFinishOneTutorialSign(t);
+		set();
+		PlayerPrefs.Save();
+		EngineHost.Reset();
+		return dir;
+	}
+
+	static int Count(string text, string part)
+	{
+		return Regex.Matches(text, Regex.Escape(part)).Count;
+	}
+
+	// ---- J15: the lucky wheel ----
+
+	[Fact]
+	public void WheelSpinsTwiceOnFreeSpinsThenAsksForAnAdThatNeverComes()
+	{
+		string dir = Save(() => {
+			PlayerPrefs.SetInt("turntable_free_played", 2);
+			GameDate.SetCurrPower(2);		// at 4 or less the wheel lands on energy
+		});
+		var run = PlayerRun.Run(@"
+tap mainMenu ToNextBtnPress
+tap mainMenu TurnTableBtnPress
+tap turntable PlayBtnClcked
+wait 15
+show
+tap turntable WindowCloseBtnClicked
+wait 2
+tap turntable PlayBtnClcked
+wait 15
+tap turntable WindowCloseBtnClicked
+wait 2
+tap turntable PlayBtnClcked
+wait 1
+tap turntable CloseBtnClicked
+wait 1
+show", dir);
+		Assert.Contains("info [icon_tl01]", run.Output);
+		Assert.Equal(0, run.Int("turntable_free_played"));
+		Assert.Equal(2, run.Int("BuriedPoint_TurntableTimes"));
+		Assert.True(run.Int("currPower_dx") >= 7);
+		Assert.Contains("advertisement is faild", run.Errors);
+		Assert.InRange(run.Int("closeTurnTableFixedNum"), 1, 299);		// the cooldown runs on
+		Assert.Equal(1, Count(run.Output, "\nturntable\n"));			// closed at the end
+	}
+
+	// ---- J17: ores and chests ----
+
+	/// <summary>The last refresh in this hour showed ore set 3: gems 8 and 10, a chest of 1 lajiao and one of 2 mogu nutrient.</summary>
+	static string OreSave(int gems)
+	{
+		return Save(() => {
+			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
+			GameDate.SetLastUpdateKuangTime();
+			OreDate.SetLastStoreOreUpdateArrIndex(3);
+			GameDate.SetTotalGemNum(gems);
+		});
+	}
+
+	[Fact]
+	public void OneGemOreAndOneChestAreCollectedAndStayTakenThisHour()
+	{
+		string dir = OreSave(0);
+		var run = PlayerRun.Run(@"
+tap mainMenu ToNextBtnPress
+tap oreOrTreasurePfb(Clone)#3 OpenOreOrTBtnPress
+tap oreAndTreasureMenuObj SureToOpenTreasureBtnPress
+show
+tap oreAndTreasureMenuObj closeLessMenuBtnPress
+tap oreAndTreasureMenuObj CloseToOpenTreasureBtnPress
+tap oreOrTreasurePfb(Clone)#1 OpenOreOrTBtnPress
+show
+tap oreAndTreasureMenuObj CloseOneValueBtnPress
+# the first ore is gone: the chest is now the second
+tap oreOrTreasurePfb(Clone)#2 OpenOreOrTBtnPress
+tap oreAndTreasureMenuObj SureToOpenTreasureBtnPress
+tap oreAndTreasureMenuObj CloseOneValueBtnPress", dir);
+		string[] shows = run.Output.Split("> show");
+		Assert.Contains("lessMoneyForTMenuObj", shows[1]);					// 0 gems: the chest stays shut
+		Assert.Contains("numSptsArr [num8]", shows[2]);						// the gem ore gave 8
+		Assert.Equal(8 - OreDate.treasureOpenPrice, run.Int("totalGemNum_dx"));
+		Assert.Equal(1, run.Int("AllYF"));
+		Assert.Equal(1, run.Int("hasTakenUpdateOre1Sign_dx"));
+		Assert.Equal(1, run.Int("hasTakenUpdateOre3Sign_dx"));
+
+		var again = PlayerRun.Run("show", dir);
+		Assert.Equal(2, Count(again.Output, "oreOrTreasurePfb(Clone)"));
+	}
+
+	[Fact]
+	public void ANewSetOfOresGrowsWhenTheRefreshTimeHasPassed()
+	{
+		DateTime last = DateTime.Now.AddDays(-3);
+		string dir = Save(() => {
+			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
+			PlayerPrefs.SetInt("lastUpdateKuangYear_dx", last.Year);
+			PlayerPrefs.SetInt("lastUpdateKuangMonth_dx", last.Month);
+			PlayerPrefs.SetInt("lastUpdateKuangDay_dx", last.Day);
+			PlayerPrefs.SetInt("lastUpdateKuangHour_dx", last.Hour);
+			OreDate.SetLastStoreOreUpdateArrIndex(3);
+			OreDate.SetHasTakenUpdateOre1Sign(true);
+		});
+		var run = PlayerRun.Run("show", dir);
+		Assert.Equal(DateTime.Now.Day, run.Int("lastUpdateKuangDay_dx"));
+		if (last.Year != DateTime.Now.Year) return;		// the code never counts across a new year
+		Assert.Equal(4, Count(run.Output, "oreOrTreasurePfb(Clone)"));
+		Assert.Equal(0, run.Int("hasTakenUpdateOre1Sign_dx"));
+		Assert.Contains(run.Int("lastStoreOreUpdateArrIndex_dx"), new[] { 0, 2, 3 });		// the sets for 2 levels passed
+	}
+
+	// ---- J18: the daily chests ----
+
+	[Fact]
+	public void DailyChestOpensFreeTwiceThenForGemsThenAsksForTheShop()
+	{
+		string dir = Save(() => GameDate.SetTotalGemNum(5));
+		var run = PlayerRun.Run(@"
+tap mainMenu ToNextBtnPress
+tap mainMenu mjBoxBtnPress
+tap DailyTreasureBox(Clone) TreasureBoxClicked0
+show
+tap DailyTreasureBox(Clone) WindowCloseBtnClicked
+tap DailyTreasureBox(Clone) TreasureBoxClicked0
+tap DailyTreasureBox(Clone) WindowCloseBtnClicked
+tap DailyTreasureBox(Clone) TreasureBoxClicked0
+tap DailyTreasureBox(Clone) WindowCloseBtnClicked
+tap DailyTreasureBox(Clone) TreasureBoxClicked1
+tap DailyTreasureBox(Clone) WindowCloseBtnClicked
+tap DailyTreasureBox(Clone) TreasureBoxClicked0
+show", dir);
+		string[] shows = run.Output.Split("> show");
+		Assert.Contains("set_normal", shows[1]);						// the prize window
+		Assert.Contains("shopWindow", shows[2]);						// 0 gems for the 4th opening
+		Assert.Equal(3, run.Int("dailytreasure_open_time"));			// the locked next chest opened nothing
+		Assert.Equal(0, run.Int("totalGemNum_dx"));
+	}
+
+	[Theory]
+	[InlineData(0, 8)]		// the same day: the openings made stay made
+	[InlineData(-1, 0)]		// a new day: all four chests start again
+	public void DailyChestsStartAgainOnANewDay(int loggedDaysAgo, int openingsMade)
+	{
+		string dir = Save(() => {
+			PlayerPrefs.SetInt("dailytreasure_open_time", 8);
+			PlayerPrefs.SetInt("dailytreasure_logged_year", DateTime.Now.Year);
+			PlayerPrefs.SetInt("dailytreasure_logged_day", DateTime.Now.DayOfYear + 1 + loggedDaysAgo);		// the day as DailyTreasureBox counts it
+		});
+		var run = PlayerRun.Run("tap mainMenu ToNextBtnPress\ntap mainMenu mjBoxBtnPress\nshow", dir);
+		Assert.Equal(openingsMade, run.Int("dailytreasure_open_time"));
+		Assert.Contains(openingsMade == 0 ? "BOX_1 [ui_box01]" : "BOX_1 [ui_box02]", run.Output);
+	}
+
+	// ---- J18: the nine-box key game (opened by the win board, once a level) ----
+
+	[Fact]
+	public void NineBoxOpensOneBoxAKeyRefusesWithoutAKeyAndShowsOnceALevel()
+	{
+		EngineHost.Reset();
+		string dir = PlayerRun.NewDataFolder();
+		Program.Start(dir, "mainMenu");
+		int closed = 0;
+		NineBox.StartNineBox(7, () => closed++);
+		Program.Frames(3);
+		var screen = new StringWriter();
+		foreach (string line in new[] { "tap 9BoxScreen(Clone) WindowCloseBtnClicked", "wait 1",
+			"tap 9BoxScreen(Clone) BocClicked00", "tap 9BoxScreen(Clone) BocClicked00", "tap 9BoxScreen(Clone) BocClicked04",
+			"tap 9BoxScreen(Clone) BocClicked08", "tap 9BoxScreen(Clone) BocClicked05", "tap 9BoxScreen(Clone) buyThreeKey", "wait 1", "show" })
+			Program.Run(line, screen);
+		string shown = screen.ToString();
+		Assert.Equal(3, Count(shown, "      content"));			// three boxes show their prize
+		Assert.Contains("buyKeyWindow", shown);					// the fourth asks for keys
+		Assert.Equal(0, PlayerPrefs.GetInt("9box_key"));		// and paying for keys is not answered paid
+		Assert.Empty(EngineHost.Errors);
+
+		Program.Run("tap 9BoxScreen(Clone) CloseBtnClicked", screen);
+		Program.Run("wait 2", screen);
+		Assert.Equal(1, closed);
+		NineBox.StartNineBox(7, () => closed++);				// the same level again: no screen
+		Program.Frames(3);
+		Assert.Equal(2, closed);
+		Assert.Null(Program.Find("9BoxScreen(Clone)"));
+	}
+}
