@@ -20,6 +20,8 @@ public static class SceneTable
 		EngineHost.EmptyFields.Add("mainMenu.btnsArr"); // J11: hidden and unset in the scene (InitSelf builds it); the lock tip's hidden fields are set
 		EngineHost.PrefabComponents["StarGemBag"] = new Type[] { typeof(StarGemBagMenu) }; // J24: the star gem bag popup's script
 		EngineHost.PrefabComponents["buyStarBagMenuPfb"] = new Type[] { typeof(StarItemBagMenu) }; // J24: the star item bag popup's script
+		EngineHost.EmptyFields.Add("mainMenu.tiYanBagMenuObj"); // J25: unset in the scene; the bag menus are made from their prefabs on first open
+		EngineHost.EmptyFields.Add("mainMenu.pcTiYanLiBaoMenuObj");
 		EngineHost.PrefabComponents["DailyTreasureBox"] = new Type[] { typeof(AudioSource), typeof(DailyTreasureBox) }; // J18: the daily chests popup's script
 		EngineHost.PrefabComponents["9BoxScreen"] = new Type[] { typeof(AudioSource), typeof(NineBox) }; // J18: the nine-box screen's script
 		EngineHost.PrefabComponents["EffectManage"] = new Type[] { typeof(EffectManage) }; // J4: GridsManage makes it; its script is reached by Instance
@@ -97,6 +99,8 @@ public static class SceneTable
 		Root("Gesture", typeof(IT_Gesture));
 		GameObject menu = Root("mainMenu", typeof(mainMenu), typeof(redPointSignControl));
 		mainMenu m = menu.GetComponent<mainMenu>();
+		// J9: the map's add-power button shows power and credits what came back with time
+		m.addPowerBtnObj = Child(menu, "addPowerBtnObj", typeof(addPowerBtn));
 		// J3: the ready menu is found by name (IapBag) and its script is asked for by mainMenu; closed until a level is opened
 		m.gameReadySceneObj = new GameObject("gameReadyScene");
 		m.gameReadySceneObj.transform.parent = menu.transform;
@@ -115,16 +119,6 @@ public static class SceneTable
 		goals.icoObjArr_t2Menu = Row(goals.t2MenuObj, "ico", 2); goals.numsObjArr_t2Menu = Row(goals.t2MenuObj, "nums", 2);
 		goals.icoObjArr_t3Menu = Row(goals.t3MenuObj, "ico", 3); goals.numsObjArr_t3Menu = Row(goals.t3MenuObj, "nums", 3);
 		goals.icoObjArr_t4Menu = Row(goals.t4MenuObj, "ico", 4); goals.numsObjArr_t4Menu = Row(goals.t4MenuObj, "nums", 4);
-		// J1: the start screen's buttons and covers sit in mainMenuSceneObj, which HideMainMenuScene hides
-		m.mainMenuSceneObj = new GameObject("mainMenuSceneObj");
-		m.mainMenuSceneObj.transform.parent = menu.transform;
-		foreach (string part in new[] { "startBtnObjInMainMenuScene", "settingBtnObjInMainMenuScene", "moreBtnObjInMainMenuScene", "vipBtnObjInMainMenuScene",
-			"yiXinLabelObjInMainMenuScene", "mainMenuSpineAniObj", "lianXiKeFuBtnObjInMainMenuScene", "mainMenuCoverAndroid", "mainMenuCoverIos", "mainMenuCoverAndroid360" })
-		{
-			GameObject go = new GameObject(part);
-			go.transform.parent = m.mainMenuSceneObj.transform;
-			typeof(mainMenu).GetField(part).SetValue(m, go);
-		}
 		// J1, J26: the start screen's pop-ups are closed in the scene (StartBtnPress and the back key wait while one is open)
 		m.QuitApp = Closed(menu, "QuitApp");
 		m.NetError = Closed(menu, "NetError");
@@ -137,6 +131,16 @@ public static class SceneTable
 		m.vipBtnObjInMainMenuScene = new GameObject("vipBtnObjInMainMenuScene");
 		m.vipBtnObjInMainMenuScene.transform.parent = menu.transform;
 		m.vipBtnObjInMainMenuScene.AddComponent<vipInputRewardControl>();
+		// J1: the start screen's buttons and covers sit in mainMenuSceneObj, which HideMainMenuScene hides
+		m.mainMenuSceneObj = new GameObject("mainMenuSceneObj");
+		m.mainMenuSceneObj.transform.parent = menu.transform;
+		foreach (string part in new[] { "startBtnObjInMainMenuScene", "settingBtnObjInMainMenuScene", "moreBtnObjInMainMenuScene", "vipBtnObjInMainMenuScene",
+			"yiXinLabelObjInMainMenuScene", "mainMenuSpineAniObj", "lianXiKeFuBtnObjInMainMenuScene", "mainMenuCoverAndroid", "mainMenuCoverIos", "mainMenuCoverAndroid360" })
+		{
+			GameObject go = (GameObject)typeof(mainMenu).GetField(part).GetValue(m) ?? new GameObject(part);
+			go.transform.parent = m.mainMenuSceneObj.transform;
+			typeof(mainMenu).GetField(part).SetValue(m, go);
+		}
 		// J10: the shop holds one price label / reward digit set for each entry of iapControl's tables
 		m.shopSceneObj_android = new GameObject("shopSceneObj_android");
 		m.shopSceneObj_android.transform.parent = menu.transform;

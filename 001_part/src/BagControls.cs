@@ -847,8 +847,7 @@ public class BagControls : MonoBehaviour
 	/// </summary>
 	public static void setBagDataForPlayerPrefs(string PlayerPrefsName, PropBaseDataClass.PropID typeID, int updateData)
 	{
-		// Writes for radar and raderSP fall through both branches and are ignored.
-		if (typeID != PropBaseDataClass.PropID.allYf && typeID != PropBaseDataClass.PropID.radar && typeID != PropBaseDataClass.PropID.raderSP) 
+		if (typeID != PropBaseDataClass.PropID.allYf) 
 		{
 			string data = string.Empty;
 

@@ -176,7 +176,7 @@ public class DailyTreasureBox : MonoBehaviour
 		}
 
 		InitTexts();
-		//IsTodayLoggedIn();
+		IsTodayLoggedIn();
 		UpdateUI();
 	}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// GameDate, gems, props and the prop shop. Gems and radars are kept here; bombs, add-one-step,
+/// GameDate, gems, props and the prop shop. Gems are kept here; radars, bombs, add-one-step,
 /// plant exchange and torches are the bag's counts (BagControls, the counts the level's tools use),
 /// which the bag keeps within each prop's limit of the prop table. The shop sells props by number
 /// 1..5, prop id 400 + number; its packs (count and price) come from the item shop table.
@@ -13,7 +13,6 @@ public partial class GameDate
 	const int onePropPriceInShop = 10;			// gems for one pack when the shop table has no row
 
 	const string key_totalGemNum = "totalGemNum_dx";
-	const string key_totalLeiDaNums = "totalLeiDaNums_dx";
 
 	/// <summary>
 	/// Shop pictures by prop number minus one, numbers 1 and 2 swapped (bomb first).
@@ -41,21 +40,17 @@ public partial class GameDate
 	#region props
 	public static int GetTotalLeiDaNums()
 	{
-		return LoadInt(key_totalLeiDaNums, 0);
+		return GetBagPropNums(PropBaseDataClass.PropID.radar);
 	}
 
 	/// <summary>
-	/// Kept within 0 and the radar's limit in the prop table.
+	/// The bag keeps radars among the battle props; setBagData has no radar group, so the change
+	/// goes through updateBagData, which clamps to the prop's limit.
 	/// </summary>
 	public static void SetTotalLeiDaNums(int nums)
 	{
-		nums = Mathf.Max(0, nums);
-		PropClass propData = PropBaseDataClass.Instance.getPropData((int)PropBaseDataClass.PropID.radar);
-		if (propData != null)
-		{
-			nums = Mathf.Min(nums, propData._limitOwn);
-		}
-		SaveInt(key_totalLeiDaNums, nums);
+		BagControls.updateBagData(PropBaseDataClass.PropID.radar, Mathf.Max(0, nums) - GetTotalLeiDaNums());
+		PlayerPrefs.Save();
 	}
 
 	public static int GetTotalBombNums()

@@ -299,7 +299,7 @@ public class addPowerMenu : MonoBehaviour {
 		int totalPower = GameDate.GetTotalPower();
 
 		int tipState = 0;
-
+		toBuyPowerState = theBuyPowerState;
 
 		if (theBuyPowerState == BuyPowerStateEnum.powerRecover)
 		{
@@ -482,6 +482,11 @@ public class addPowerMenu : MonoBehaviour {
 	
 	void SureToBuyBtnPress()
 	{
+		if (BagControls.getBagData(PropBaseDataClass.PropID.gemStone) < needGemNumToBuyPower)
+		{
+			lessMoneyTipMenuObj.SetActive(true);
+			return;
+		}
 		int newGemNum = BagControls.getBagData(PropBaseDataClass.PropID.gemStone) - needGemNumToBuyPower;
 		// Pending stamina is added on top of current stamina with no cap at the total.
 		currPower = GameDate.GetCurrPower() + toAddPowerNum;
