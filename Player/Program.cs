@@ -30,6 +30,7 @@ public static class Program
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
 			if (!Run(line, Console.Out)) break;
+			if (EngineHost.QuitRequested) break;	// the game called Application.Quit: the app ends
 		}
 		EngineHost.Shutdown();
 		return 0;
@@ -148,6 +149,7 @@ public static class Program
 			screen.Add(ScreenPoint(go));
 			objects.Add(go);
 		}
+		foreach (GameObject go in objects) if (go != null) EngineHost.PointerPath.Add(go);
 		for (int i = 0; i < screen.Count; i++)
 		{
 			EngineHost.Pointer = objects[i];
@@ -161,6 +163,7 @@ public static class Program
 		EngineHost.Step();
 		EngineHost.ClearTouch();
 		EngineHost.Pointer = null;
+		EngineHost.PointerPath.Clear();
 		Frames(FramesPerStep);
 	}
 

@@ -22,6 +22,19 @@ public static class SceneTable
 		EngineHost.PrefabComponents["buyStarBagMenuPfb"] = new Type[] { typeof(StarItemBagMenu) }; // J24: the star item bag popup's script
 		EngineHost.EmptyFields.Add("mainMenu.tiYanBagMenuObj"); // J25: unset in the scene; the bag menus are made from their prefabs on first open
 		EngineHost.EmptyFields.Add("mainMenu.pcTiYanLiBaoMenuObj");
+		// J25: the bag prefabs hold one reward icon and count for each reward in iapControl's tables
+		buyTiYanBagMenu tiYan = ((GameObject)Resources.Load("buyTiYanBagMenuPfb")).GetComponent<buyTiYanBagMenu>();
+		tiYan.propIcoArr = Sized(tiYan.propIcoArr, iapControl.iapTiYanBagRewardIcosNameArr.Length);
+		tiYan.propNumArr = Sized(tiYan.propNumArr, iapControl.iapTiYanBagRewardIcosNameArr.Length);
+		buyPcTiYanBagMenu pcTiYan = ((GameObject)Resources.Load("buyPcTiYanBagMenuPfb")).GetComponent<buyPcTiYanBagMenu>();
+		pcTiYan.rewardIcoArrInUpPart = Sized(pcTiYan.rewardIcoArrInUpPart, iapControl.iapPcTiYanLiBao_yangCongRewardIcosNameArr.Length);
+		pcTiYan.rewardIcoArrInList = Sized(pcTiYan.rewardIcoArrInList, iapControl.iapPcTiYanLiBao_yangCongRewardIcosNameArr.Length);
+		pcTiYan.rewardNumArrInLis = Sized(pcTiYan.rewardNumArrInLis, iapControl.iapPcTiYanLiBao_yangCongRewardIcosNameArr.Length);
+		buySpecialBagMenu spBag = ((GameObject)Resources.Load("buySpecialBagMenuPfb")).GetComponent<buySpecialBagMenu>();
+		spBag.propIcoArr_sp1_android = Sized(spBag.propIcoArr_sp1_android, iapControl.iapSpBag1RewardIcosNameArr.Length);
+		spBag.propNumArr_sp1_android = Sized(spBag.propNumArr_sp1_android, iapControl.iapSpBag1RewardIcosNameArr.Length);
+		spBag.propIcoArr_sp2_android = Sized(spBag.propIcoArr_sp2_android, iapControl.iapSpBag2RewardIcosNameArr.Length);
+		spBag.propNumArr_sp2_android = Sized(spBag.propNumArr_sp2_android, iapControl.iapSpBag2RewardIcosNameArr.Length);
 		EngineHost.PrefabComponents["DailyTreasureBox"] = new Type[] { typeof(AudioSource), typeof(DailyTreasureBox) }; // J18: the daily chests popup's script
 		EngineHost.PrefabComponents["9BoxScreen"] = new Type[] { typeof(AudioSource), typeof(NineBox) }; // J18: the nine-box screen's script
 		EngineHost.PrefabComponents["EffectManage"] = new Type[] { typeof(EffectManage) }; // J4: GridsManage makes it; its script is reached by Instance
@@ -31,6 +44,8 @@ public static class SceneTable
 		EngineHost.PrefabComponents["ActiveEnd"] = new Type[] { typeof(ActiveEnd) };
 		EngineHost.PrefabComponents["PopDlgForTime"] = new Type[] { typeof(PopDlgForTime) };
 		EngineHost.PrefabComponents["PauseBoard"] = new Type[] { typeof(tk2dCameraAnchor), typeof(PauseBoard) };
+		EngineHost.PrefabComponents["MapUnlock"] = new Type[] { typeof(MapUnlock) }; // J2: the map's lock and its window
+		EngineHost.PrefabComponents["MapUnlockWindow"] = new Type[] { typeof(MapUnlockWindow) };
 		// J2: the level button prefab's digits: BtnPfb reads the digit font from the first one's sprite
 		((GameObject)Resources.Load("btnPfb")).GetComponent<btnPfb>().lvNosArr[0].GetComponent<tk2dSprite>().SetSprite("num0");
 		// J23: each OK button of the tutorial overlay sits in a holder of its own, which ShowOneTip shows or hides
@@ -40,6 +55,9 @@ public static class SceneTable
 		lesson.okBtnObjForText.transform.parent = new GameObject("okBtnHolderForText").transform;
 		lesson.okBtnObjForText.transform.parent.parent = lesson.transform;
 		EngineHost.LayerNames[9] = "VB"; // J4: the vegetables' layer (TudouSkill puts a piece back on layer 9)
+		// J4: the skills SpriteManage adds in play point at the pieces they are given, none at first
+		EngineHost.EmptyFields.Add("VSkillBase.skillSprite");
+		EngineHost.EmptyFields.Add("VSkillBase.skillStartSprite");
 		// J4: each plant's model prefab says which plant it animates
 		for (LevelMapType t = LevelMapType.Fanqie; t <= LevelMapType.Lajiao; t++)
 			((GameObject)Resources.Load("3D/Prefab/" + t.ToString().ToLower())).GetComponent<HeroAnimatorControl>()._type = t;
@@ -55,8 +73,8 @@ public static class SceneTable
 	// objects that live across scenes: made by the first scene that needs them
 	static void Shared()
 	{
-		if (GameObject.Find("cross-sceneBGM") == null)
-			Root("cross-sceneBGM", typeof(AudioSource), typeof(CrossSceneBGM));
+		if (GameObject.Find("cross-sceneBGM") == null)	// J30: the menu music's clip
+			Root("cross-sceneBGM", typeof(AudioSource), typeof(CrossSceneBGM)).GetComponent<CrossSceneBGM>().bgmMenu = new AudioClip { name = "bgmMenu" };
 		if (GameObject.Find("ActivityPointControl") == null)
 			UnityEngine.Object.DontDestroyOnLoad(Root("ActivityPointControl", typeof(ActivityPointControl)));
 		Root("PlatformMessage", typeof(PlatformMessage));
@@ -70,6 +88,14 @@ public static class SceneTable
 		go.transform.parent = parent.transform;
 		go.SetActive(false);
 		return go;
+	}
+
+	// a prefab's array field as long as the prefab holds it: its first n placeholders, the others removed
+	static GameObject[] Sized(GameObject[] arr, int n)
+	{
+		for (int i = n; i < arr.Length; i++) UnityEngine.Object.DestroyImmediate(arr[i]);
+		Array.Resize(ref arr, n);
+		return arr;
 	}
 
 	// the n elements of an array field whose length the code reads as a count
@@ -119,8 +145,15 @@ public static class SceneTable
 		goals.icoObjArr_t2Menu = Row(goals.t2MenuObj, "ico", 2); goals.numsObjArr_t2Menu = Row(goals.t2MenuObj, "nums", 2);
 		goals.icoObjArr_t3Menu = Row(goals.t3MenuObj, "ico", 3); goals.numsObjArr_t3Menu = Row(goals.t3MenuObj, "nums", 3);
 		goals.icoObjArr_t4Menu = Row(goals.t4MenuObj, "ico", 4); goals.numsObjArr_t4Menu = Row(goals.t4MenuObj, "nums", 4);
+		// J2: the map's scroll area spans the screen (960 high) from its top edge at the screen's top; the map pieces go in its Container
+		m.bigSelectSceneObj = Child(menu, "bigSelectSceneObj", typeof(MapScrollControl));
+		GameObject area = Child(m.bigSelectSceneObj, "ScrollArea");
+		area.transform.localPosition = new Vector3(0f, 480f, 0f);
+		Child(area, "Container");
+		area.AddComponent<tk2dUIScrollableArea>().VisibleAreaLength = 960f;
 		// J1, J26: the start screen's pop-ups are closed in the scene (StartBtnPress and the back key wait while one is open)
 		m.QuitApp = Closed(menu, "QuitApp");
+		m.QuitApp.AddComponent<QuitGame>();	// J26: the quit dialog's buttons (Quit, Cancel)
 		m.NetError = Closed(menu, "NetError");
 		m.NetWithNoResponseError = Closed(menu, "NetWithNoResponseError");
 		// J20: the customer-service menus are closed; the settings menu is not in the scene (made from settingPfb_byj when the field is empty)
@@ -141,6 +174,7 @@ public static class SceneTable
 			go.transform.parent = m.mainMenuSceneObj.transform;
 			typeof(mainMenu).GetField(part).SetValue(m, go);
 		}
+		m.mainMenuSpineAniObj.AddComponent<SpineAnimation>();	// J1: wakes with the scene (its spine turns on 1.2 s in, maybe after the screen is hidden)
 		// J10: the shop holds one price label / reward digit set for each entry of iapControl's tables
 		m.shopSceneObj_android = new GameObject("shopSceneObj_android");
 		m.shopSceneObj_android.transform.parent = menu.transform;
@@ -208,6 +242,13 @@ public static class SceneTable
 		Shared();
 		// J4: the tables are loaded by the run's service object, made by mainMenu unless the run starts here
 		if (GameObject.Find("Control1stMainMenu") == null) UnityEngine.Object.Instantiate(Resources.Load("Control1stMainMenu")).name = "Control1stMainMenu";
+		// J4: a run started in this scene had no map and ready menu: it plays the saved game's next level, with the table's targets and a seeded bag
+		if (GameDate.GetCurrentSceneIndex() == GameDate.SceneName.Launch)
+		{
+			GameDate.bigLevelIndex = GameDate.GetNextWaitToPassLevelIndex();
+			BagControls.InitBagPropDataForPlayerPrefas();
+			EngineHost.Post(() => GameTargetDate.GetLevelTargets(GameDate.bigLevelIndex));
+		}
 		Root("Gesture", typeof(IT_Gesture));
 		Root("SoundManage", typeof(AudioSource), typeof(SoundManage));
 		foreach (string pool in new[] { "Effects", "LinePool", "TouchPanPool", "BoxItem", "DspNum" })
@@ -220,7 +261,9 @@ public static class SceneTable
 		Root("GameManage", typeof(GameManage));
 		Root("AchievementManage", typeof(AchievementManage));
 		Root("TeachManage", typeof(TeachManage));
-		Root("LevelExcitation", typeof(LevelExcitation));
+		// J4: the nice / great / perfect praise of a long link, a sound each
+		typeof(LevelExcitation).GetField("_ac", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(Root("LevelExcitation", typeof(LevelExcitation)).GetComponent<LevelExcitation>(), new[] { new AudioClip(), new AudioClip(), new AudioClip() });
 		Root("LinkSkillFlagManage", typeof(LinkSkillFlagManage));
 		Root("HillManage", typeof(HillManage));
 		Root("CameraShake", typeof(CameraShake));
@@ -243,25 +286,41 @@ public static class SceneTable
 		sprites.GetComponent<SpriteManage>().GridPb = Child(sprites, "GridPb");
 		sprites.GetComponent<SpriteManage>().GridPb.layer = Layer("VB");
 		Root("FailureManage", typeof(FailureManage));
+		// J4: the targets board; each goal hangs in a slot of its own, which TargetManage shows or hides
 		GameObject targets = Root("TargetManage", typeof(TargetManage));
 		targets.tag = "TargetsBoard";
+		TargetManage tgm = targets.GetComponent<TargetManage>();
+		tgm.target01 = Child(Child(targets, "slot01"), "target01", typeof(Target)).GetComponent<Target>();
+		tgm.target02 = Child(Child(targets, "slot02"), "target02", typeof(Target)).GetComponent<Target>();
+		tgm.target03 = Child(Child(targets, "slot03"), "target03", typeof(Target)).GetComponent<Target>();
+		tgm.target04 = Child(Child(targets, "slot04"), "target04", typeof(Target)).GetComponent<Target>();
 		targets.GetComponent<TargetManage>().successPan = (GameObject)Resources.Load("WinBoard"); // J6: the win board prefab
 		Root("ScoreManage", typeof(ScoreManage));
 		// J5: the tool buttons with their tools, and the buy pop-up
 		GameObject tools = Root("ToolsManage", typeof(ToolsManage));
 		ToolsManage tm = tools.GetComponent<ToolsManage>();
-		tm.bombButton = Child(tools, "bombButton", typeof(tk2dButton), typeof(BombTool));
-		tm.radarButton = Child(tools, "radarButton", typeof(tk2dButton), typeof(RadarTool));
-		tm.exchangeButton = Child(tools, "exchangeButton", typeof(tk2dButton), typeof(ExchangeTool));
-		tm.addStepButton = Child(tools, "addStepButton", typeof(tk2dButton), typeof(AddStepTool));
-		tm.fireButton = Child(tools, "fireButton", typeof(tk2dButton), typeof(FireTool));
-		Root("BuyPopByTools", typeof(BuyPopByTools));
+		tm.bombButton = Button(Child(tools, "bombButton", typeof(BombTool)), null, "ButtonPress");
+		tm.radarButton = Button(Child(tools, "radarButton", typeof(RadarTool)), null, "ButtonPress");
+		tm.exchangeButton = Button(Child(tools, "exchangeButton", typeof(ExchangeTool)), null, "ButtonPress");
+		tm.addStepButton = Button(Child(tools, "addStepButton", typeof(AddStepTool)), null, "ButtonPress");
+		tm.fireButton = Button(Child(tools, "fireButton", typeof(FireTool)), null, "ButtonPress");
+		GameObject buyPop = Root("BuyPopByTools", typeof(BuyPopByTools));
+		buyPop.GetComponent<BuyPopByTools>().buyButton = Button(Child(buyPop, "buyButton"), buyPop, "BuyButtonPress");
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)
 	{
 		GameObject go = Root(name, components);
 		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	// a tk2dButton wired as in the scene: a press sends message to target (the button's own object when null)
+	static GameObject Button(GameObject go, GameObject target, string message)
+	{
+		tk2dButton b = go.AddComponent<tk2dButton>();
+		b.targetObject = target ?? go;
+		b.messageName = message;
 		return go;
 	}
 

@@ -17,7 +17,7 @@ public enum PcGetWayType
 public enum PcUnlockType
 {
 	oneKeySumUnlock = 0,
-	OnePcUnlock = oneKeySumUnlock,
+	OnePcUnlock = 1,
 	threePcsUnlock = 2,
 	pcTiYanLiBaoUnlock = 3,
 	newPlayerLiBaoUnlock = 4,

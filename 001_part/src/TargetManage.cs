@@ -180,7 +180,7 @@ public class TargetManage : MonoBehaviour
     public void SetWillAddScore(int willAddScore)
     {
         // Only Normal score goals show the pending score. Score-type goals ignore it.
-        if (target.scoreTarget == null) return;
+        if (target == null || target.scoreTarget == null) return;		// activity levels have no goals
         if (target.scoreType == ScoreType.Normal)
         {
             score.GetComponent<TargetScore>().SetWillAddScore(willAddScore);
@@ -193,7 +193,7 @@ public class TargetManage : MonoBehaviour
     public IEnumerator HideWillAddScore(float delay = 0)
     {
         yield return new WaitForSeconds(delay);
-        if (target.scoreTarget == null) yield break;
+        if (target == null || target.scoreTarget == null) yield break;
         if (target.scoreType == ScoreType.Normal)
         {
             score.GetComponent<TargetScore>().HideSmallScores();

@@ -935,13 +935,13 @@ public class mainMenu : MonoBehaviour
         if (currSceneIndex == GameDate.SceneName.BigLv || currSceneIndex == GameDate.SceneName.Shop || currSceneIndex == GameDate.SceneName.GameReady || currSceneIndex == GameDate.SceneName.Game)
         {
             // ShowBigSelectScene overwrites currSceneIndex with BigLv, so the original value is
-            // kept to restore Shop afterwards.
+            // kept to restore Shop or GameReady afterwards.
             GameDate.SceneName originLastSceneIndexInGame = currSceneIndex;
 
             ShowBigSelectScene();
             HideMainMenuScene();
 
-            if (originLastSceneIndexInGame == GameDate.SceneName.Shop)
+            if (originLastSceneIndexInGame == GameDate.SceneName.Shop || originLastSceneIndexInGame == GameDate.SceneName.GameReady)
             {
                 currSceneIndex = originLastSceneIndexInGame;
             }

@@ -91,9 +91,9 @@ namespace UnityEngine
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
 		/// <summary>The host's pointer object is what lies under the finger: the ray hits it when its layer is in the mask.</summary>
-		internal static bool PointerHit(int layerMask)
+		internal static bool PointerHit(int layerMask) { return PointerHit(EngineHost.Pointer, layerMask); }
+		static bool PointerHit(GameObject go, int layerMask)
 		{
-			GameObject go = EngineHost.Pointer;
 			if (Object.IsDead(go) || go.m_asset || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) return false;
 			Collider c = go.FindExisting(typeof(Collider)) as Collider ?? go.AddComponent<BoxCollider>();
 			return c != null && c.enabled;
@@ -101,13 +101,29 @@ namespace UnityEngine
 		static bool Cast(Vector3 origin, Vector3 dir, out RaycastHit hit, float maxDistance, int layerMask)
 		{
 			hit = new RaycastHit();
-			if (!PointerHit(layerMask)) return false;
-			GameObject go = EngineHost.Pointer;
+			GameObject go = Under(origin);
+			if (!PointerHit(go, layerMask)) return false;
 			Vector3 p = go.transform.position;
 			float d = Math.Abs(Vector3.Dot(p - origin, dir.normalized));
 			if (d > maxDistance) return false;
 			hit = new RaycastHit { point = p, normal = -dir.normalized, distance = d, collider = (Collider)go.FindExisting(typeof(Collider)) };
 			return true;
+		}
+		/// <summary>A ray from the screen point of an object the finger passed over in this press hits that object (a drag's start); otherwise the pointer.</summary>
+		static GameObject Under(Vector3 origin)
+		{
+			Camera cam = Camera.main;
+			if (cam != null)
+			{
+				Vector3 at = cam.WorldToScreenPoint(origin);
+				foreach (GameObject go in EngineHost.PointerPath)
+				{
+					if (Object.IsDead(go)) continue;
+					Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+					if (Math.Abs(p.x - at.x) < 0.5f && Math.Abs(p.y - at.y) < 0.5f) return go;
+				}
+			}
+			return EngineHost.Pointer;
 		}
 		public static bool Raycast(Ray ray) { return Cast(ray.origin, ray.direction, out _, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, float maxDistance) { return Cast(ray.origin, ray.direction, out _, maxDistance, DefaultRaycastLayers); }

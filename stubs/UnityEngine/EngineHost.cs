@@ -33,6 +33,8 @@ namespace UnityEngine
 		public static readonly HashSet<string> EmptyFields = new HashSet<string>();
 		public static Func<string, string, object[], object> JavaCall;
 		public static GameObject Pointer;
+		/// <summary>The objects under the finger's points in the current press (a drag's path), in order.</summary>
+		public static readonly List<GameObject> PointerPath = new List<GameObject>();
 		public static string GuiButtonToPress;
 		/// <summary>Texts of the GUI buttons and labels drawn by the last OnGUI pass.</summary>
 		public static readonly List<string> GuiTexts = new List<string>();
@@ -632,7 +634,7 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray()) if (!go.m_destroyed) { go.m_destroyed = true; foreach (Component c in go.m_components) c.m_destroyed = true; }
 			s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroyQueue.Clear();
 			s_posted.Clear(); s_pendingAwake.Clear(); s_loading = 0; s_pendingLevel = null; s_pendingOp = null;
-			Pointer = null; GuiButtonToPress = null; GuiTexts.Clear(); Errors.Clear(); QuitRequested = false; s_mouseDownOn = null;
+			Pointer = null; PointerPath.Clear(); GuiButtonToPress = null; GuiTexts.Clear(); Errors.Clear(); QuitRequested = false; s_mouseDownOn = null;
 			ResetLayers();
 			Time.Reset(); Input.Reset(); Resources.Reset(); Application.Reset(); Random.Reset();
 			s_dataFolder = null; PlayerPrefs.LoadFrom(null);

@@ -47,6 +47,18 @@ public class PhoneTests
 		Assert.NotEqual(run.String("lastTapShowVideoAdTime_inShopGetPower_dx"), run.String("lastTapShowVideoAdTime_inShopGetGem_dx"));
 	}
 
+	[Fact] // J25
+	public void GiftBagPurchasesEndUnpaid()
+	{
+		PlayerRun run = PlayerRun.Run("frames 30\ntap mainMenu ToNextBtnPress\nframes 10\n"
+			+ "tap mainMenu TiYanBagOpenBtnPress\ntap buySpecialBagMenuPfb SureToBuyBtnPress\nframes 10\ntap buySpecialBagMenuPfb CloseBtnPress\nframes 10\n"
+			+ "tap mainMenu PcTiYanLiBaoBtnPress\ntap buyPcTiYanBagMenu SureToBuyBtnPress\nframes 10\nquit", ReturningPlayer());
+		Assert.Contains("PhoneSdk: pay " + (int)iapControl.IapProductNo.TiYanBag_1Jiao + " not paid", run.Errors);
+		Assert.Contains("PhoneSdk: pay " + (int)iapControl.IapProductNo.pcTiYanLiBao_yangCong + " not paid", run.Errors);
+		Assert.Equal("401,0|402,0|403,0|404,0|405,0", run.String("BATTLEPROP"));
+		Assert.Equal(100, run.Int("totalGemNum_dx"));
+	}
+
 	[Fact] // J27
 	public void PayAnswer_ChangesTheGameOnlyWhenPaid()
 	{

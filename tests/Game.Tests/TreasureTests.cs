@@ -66,21 +66,15 @@ show", dir);
 
 	// ---- J17: ores and chests ----
 
-	/// <summary>The last refresh in this hour showed ore set 3: gems 8 and 10, a chest of 1 lajiao and one of 2 mogu nutrient.</summary>
-	static string OreSave(int gems)
-	{
-		return Save(() => {
-			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
-			GameDate.SetLastUpdateKuangTime();
-			OreDate.SetLastStoreOreUpdateArrIndex(3);
-			GameDate.SetTotalGemNum(gems);
-		});
-	}
-
 	[Fact]
 	public void OneGemOreAndOneChestAreCollectedAndStayTakenThisHour()
 	{
-		string dir = OreSave(0);
+		// the last refresh, this hour, showed ore set 3: gems 8 and 10, chests of 1 lajiao and 2 mogu nutrient
+		string dir = Save(() => {
+			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
+			GameDate.SetLastUpdateKuangTime();
+			OreDate.SetLastStoreOreUpdateArrIndex(3);
+		});
 		var run = PlayerRun.Run(@"
 tap mainMenu ToNextBtnPress
 tap oreOrTreasurePfb(Clone)#3 OpenOreOrTBtnPress
@@ -199,5 +193,57 @@ show", dir);
 		Program.Frames(3);
 		Assert.Equal(2, closed);
 		Assert.Null(Program.Find("9BoxScreen(Clone)"));
+	}
+
+	// ---- J18: the bonus bag of a level (boxes and cells drop into it by Add) ----
+
+	[Fact]
+	public void TheBonusBagCountsWhatDropsInAndShowsItByKind()
+	{
+		EngineHost.Reset();
+		Program.Start(PlayerRun.NewDataFolder(), "main");
+		foreach (var id in new[] { PropBaseDataClass.PropID.FanqieYF, PropBaseDataClass.PropID.TudouYF, PropBaseDataClass.PropID.bombSP, PropBaseDataClass.PropID.fakeCoin })
+			JInnangManage.Instance.Add(id);
+		Program.Run("tap jinnang JinnangButtonPress", TextWriter.Null);
+		string shown = Program.Show();
+		Assert.Contains("_num [play_num_64]", shown);						// the badge counts all four
+		Assert.Contains("piece01 [UI_Nutrient_0]", shown);					// nutrients of all kinds share a slot
+		Assert.Contains("piece01_num01 [num_n04_n2]", shown);
+		Assert.Contains("piece02 [UI_Fragment_n06]", shown);
+		Assert.Contains("piece03 [FakeCoin01]", shown);
+		Assert.Equal(2, JInnangManage.Instance.GetTotalYF());
+	}
+
+	// ---- J29: the debug aids (editor-only: the phone's level has no DebugManage) ----
+
+	/// <summary>Level 1 as the phone builds it, or with DebugManage and the debug panel put in its scene as in the editor.</summary>
+	static string Level(bool withDebug)
+	{
+		EngineHost.Reset();
+		Program.Start(PlayerRun.NewDataFolder(), "platformTest");
+		Action level = EngineHost.Scenes["main"];
+		if (withDebug)
+			EngineHost.Scenes["main"] = () => {
+				level();
+				DebugManage d = new GameObject("DebugManage").AddComponent<DebugManage>();
+				d.stepNum = 7;
+				d.toolNum = 3;
+				new GameObject("UIDebugInf").AddComponent<UIDebugInf>();
+			};
+		EngineHost.LoadScene("main");
+		Program.Frames(10);
+		Program.Run("tap UIDebugInf ButtonPress02", TextWriter.Null);
+		return FailureManage.Instance.GetStepNum() + "\n" + Program.Show();
+	}
+
+	[Fact]
+	public void DebugValuesApplyOnlyWhenDebugManageIsInTheLevel()
+	{
+		Assert.StartsWith("15\n", Level(false));					// level 1's own steps
+
+		string editor = Level(true);
+		Assert.StartsWith("7\n", editor);
+		Assert.Contains("num04 [play_num_63]", editor);				// the debug tool count
+		Assert.DoesNotContain("level = ", editor);					// the debug panel stays off on the phone
 	}
 }
