@@ -145,12 +145,22 @@ public static class SceneTable
 		goals.icoObjArr_t2Menu = Row(goals.t2MenuObj, "ico", 2); goals.numsObjArr_t2Menu = Row(goals.t2MenuObj, "nums", 2);
 		goals.icoObjArr_t3Menu = Row(goals.t3MenuObj, "ico", 3); goals.numsObjArr_t3Menu = Row(goals.t3MenuObj, "nums", 3);
 		goals.icoObjArr_t4Menu = Row(goals.t4MenuObj, "ico", 4); goals.numsObjArr_t4Menu = Row(goals.t4MenuObj, "nums", 4);
-		// J2: the map's scroll area spans the screen (960 high) from its top edge at the screen's top; the map pieces go in its Container
+		// J3: the less-power pop-up is closed; the plant list's lock tip has its script from the start (its Start
+		// closes its tips before one is shown); one voice a plant
+		ready.lessPowerTipMenuObj = Closed(m.gameReadySceneObj, "lessPowerTipMenuObj");
+		ready.pcChooseMenuObj = Child(m.gameReadySceneObj, "pcChooseMenuObj", typeof(pcChooseMenuInGameReady));
+		pcChooseMenuInGameReady choose = ready.pcChooseMenuObj.GetComponent<pcChooseMenuInGameReady>();
+		choose.pcLockTipMenuObj = Child(ready.pcChooseMenuObj, "pcLockTipMenuObj", typeof(pcLockTipMenu));
+		choose.pcVoiceArr = new AudioClip[GameDate.PcNums];
+		// J2: the map's scroll area spans the screen (960 high) from its top edge at the screen's top; the map pieces go in
+		// its Container. Made after the load, so that no other scroll-area field is filled with this one.
 		m.bigSelectSceneObj = Child(menu, "bigSelectSceneObj", typeof(MapScrollControl));
-		GameObject area = Child(m.bigSelectSceneObj, "ScrollArea");
-		area.transform.localPosition = new Vector3(0f, 480f, 0f);
-		Child(area, "Container");
-		area.AddComponent<tk2dUIScrollableArea>().VisibleAreaLength = 960f;
+		EngineHost.Post(() => {
+			Transform area = m.bigSelectSceneObj.transform.Find("ScrollArea");
+			area.localPosition = new Vector3(0f, 480f, 0f);
+			area.Find("Container");
+			area.GetComponent<tk2dUIScrollableArea>().VisibleAreaLength = 960f;
+		});
 		// J1, J26: the start screen's pop-ups are closed in the scene (StartBtnPress and the back key wait while one is open)
 		m.QuitApp = Closed(menu, "QuitApp");
 		m.QuitApp.AddComponent<QuitGame>();	// J26: the quit dialog's buttons (Quit, Cancel)
@@ -278,13 +288,19 @@ public static class SceneTable
 		hero.GetComponent<HeroManage>().HeroDock = dock;
 		// J4: the board: GridsManage's layers, each a singleton the others reach by Instance or field
 		GameObject grids = Root("GridsManage", typeof(GridsManage));
+		// J4: the top-left cell, so that the board's centre is the night mask's (304.5, 347): gas and blue monsters skip pieces at x <= 0
+		grids.GetComponent<GridsManage>().posAnchor = Child(grids, "posAnchor").transform;
+		grids.GetComponent<GridsManage>().posAnchor.position = new Vector3(304.5f - 3 * 85f, 347f + 3.5f * 85f, 0f);
 		foreach (Type t in new[] { typeof(SpriteManage), typeof(BackImageManage), typeof(GridsBGManage), typeof(BoundLightManage), typeof(MudManage),
 			typeof(BarrierManage), typeof(RopeManage), typeof(BoxManage), typeof(StoneManage), typeof(NightManage) })
 			Child(grids, t.Name, t);
-		// J4: a vegetable is touched on the layer VB
-		GameObject sprites = grids.transform.Find("SpriteManage").gameObject;
-		sprites.GetComponent<SpriteManage>().GridPb = Child(sprites, "GridPb");
-		sprites.GetComponent<SpriteManage>().GridPb.layer = Layer("VB");
+		// J4: the vegetable prefab: touched on the layer VB; its ice, blue monster, bomb and flag guide hidden until the piece has one
+		GameObject gridPb = (GameObject)Resources.Load("VTSprite");
+		gridPb.layer = Layer("VB");
+		VTSprite piece = gridPb.GetComponent<VTSprite>();
+		foreach (Component part in new Component[] { piece.iceSprite, piece.xaoLanGuaiSprite, piece.bombSprite, piece.linkSkillFlagGuiderSprite })
+			part.gameObject.SetActive(false);
+		grids.transform.Find("SpriteManage").GetComponent<SpriteManage>().GridPb = gridPb;
 		Root("FailureManage", typeof(FailureManage));
 		// J4: the targets board; each goal hangs in a slot of its own, which TargetManage shows or hides
 		GameObject targets = Root("TargetManage", typeof(TargetManage));

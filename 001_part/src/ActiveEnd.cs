@@ -16,6 +16,14 @@ public class ActiveEnd : MonoBehaviour {
 		inst = this;
 	}
 
+	// The coins of this play go to the activity's counts: the running total the exchanges spend,
+	// and the best single play, which unlocks the one-game rewards.
+	void Start () {
+		int coins = JInnangManage.Instance.GetFakeCoin01();
+		GameDate.SetTotalFakeCoins01(GameDate.GetFakeCoin01ForAddUp() + coins);
+		GameDate.SetFakeCoin01ForOnce(coins);
+	}
+
 	void AgainButtonPress () {
 		SoundManage.Instance.PlaySound("U_clickS1");
 		board.SetActive(false);

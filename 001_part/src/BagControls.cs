@@ -767,7 +767,7 @@ public class BagControls : MonoBehaviour
 			newdata = perdata + Num;
 			setBagDataForPlayerPrefs(PPname, ID, newdata);
 		}
-		else if (ID == PropBaseDataClass.PropID.bomb || ID == PropBaseDataClass.PropID.stepNum || ID == PropBaseDataClass.PropID.changePosition || ID == PropBaseDataClass.PropID.torch)
+		else if (ID == PropBaseDataClass.PropID.radar || ID == PropBaseDataClass.PropID.bomb || ID == PropBaseDataClass.PropID.stepNum || ID == PropBaseDataClass.PropID.changePosition || ID == PropBaseDataClass.PropID.torch)
 		{
 			PPname = PlayerPrefs_Name[1];
 			perdata = BagControls.getBagData(ID);

@@ -176,6 +176,12 @@ public partial class GameDate
 		return LoadInt(key_fakeCoin01Once, 0);
 	}
 
+	/// <summary>Keeps the most coins one play of the activity has brought.</summary>
+	public static void SetFakeCoin01ForOnce(int nums)
+	{
+		SaveInt(key_fakeCoin01Once, Mathf.Max(GetFakeCoin01ForOnce(), nums));
+	}
+
 	public static void ResetFakeCoin01ForOnce()
 	{
 		SaveInt(key_fakeCoin01Once, 0);

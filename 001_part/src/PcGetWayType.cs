@@ -17,7 +17,7 @@ public enum PcGetWayType
 public enum PcUnlockType
 {
 	oneKeySumUnlock = 0,
-	OnePcUnlock = 1,
+	OnePcUnlock = oneKeySumUnlock,
 	threePcsUnlock = 2,
 	pcTiYanLiBaoUnlock = 3,
 	newPlayerLiBaoUnlock = 4,

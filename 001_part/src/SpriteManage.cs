@@ -873,6 +873,8 @@ public class SpriteManage : gribMap
 
                     TouchListAdd(hitSprite.gameObject);
 					touchLine.AddLinePoint (hitSprite);
+					if (IsValidType(firstType))
+						LinkSkillFlagManage.Instance.CheckAndShowWillBirthFlag(hitSprite, touchList.Count);
 
 				} else
 				{
@@ -913,6 +915,7 @@ public class SpriteManage : gribMap
                         SetToolBombTouchPanVisible(tempSprite.Row, tempSprite.Col, false);
                     }
 
+					LinkSkillFlagManage.Instance.CheckAndHideWillBirthFlag(tempSprite);
 					TouchListRemoveLast ();
 					touchLine.RemoveLastLine ();
 				}

@@ -118,9 +118,9 @@ namespace UnityEngine
 			else if (type == typeof(TextAsset))
 				result = null;
 			else if (type.IsAssignableFrom(typeof(GameObject)))
-				result = MakePrefab(LastPart(path));
+				result = Prefab(path);
 			else if (typeof(Component).IsAssignableFrom(type))
-				result = MakePrefab(LastPart(path)).GetComponent(type);
+				result = Prefab(path).GetComponent(type);
 			else if (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
 			{
 				result = (Object)Activator.CreateInstance(type);
@@ -133,6 +133,16 @@ namespace UnityEngine
 		public static Object[] LoadAll(string path) { return new Object[0]; }
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static AsyncOperation UnloadUnusedAssets() { return AsyncOperation.Done(); }
+
+		/// <summary>One prefab a path, whatever type it is asked for as (as the engine gives one asset a path).</summary>
+		static GameObject Prefab(string path)
+		{
+			string key = "prefab:" + path;
+			if (s_loaded.TryGetValue(key, out Object cached) && !Object.IsDead(cached)) return (GameObject)cached;
+			GameObject go = MakePrefab(LastPart(path));
+			s_loaded[key] = go;
+			return go;
+		}
 
 		/// <summary>A prefab stands in as a placeholder object outside the scene, holding the components the host names for it.</summary>
 		static GameObject MakePrefab(string name)

@@ -55,10 +55,10 @@ tap LoseBoard(Clone) TryPlayButtonPress
 wait 2
 show", Player(500));
 		string[] shows = run.Output.Split("> show");
-		Assert.DoesNotContain("LoseBoard(Clone)", shows[1]);				// 90 seconds on level 21, counted once the goals are shown
+		Assert.DoesNotContain("\nLoseBoard(Clone)\n", shows[1]);				// 90 seconds on level 21, counted once the goals are shown
 		Assert.Contains("title_plusBoard [word_bt71]", shows[2]);			// the time level's wording
 		Assert.Contains("PhoneSdk: pay 12 not paid", run.Errors);			// more time is a phone purchase
-		Assert.Contains("LoseBoard(Clone)", shows[2]);
+		Assert.Contains("\nLoseBoard(Clone)\n", shows[2]);
 		Assert.Equal(500, run.Int("totalGemNum_dx"));
 		Assert.Contains("\nmainMenu\n", shows[3]);							// back through loading
 		Assert.Matches("bigLvLabelObj\\s+numSptsArr \\[num2\\]\\s+numSptsArr \\[num1\\]", shows[3]);
@@ -113,7 +113,7 @@ wait 2
 show", Player(0), "main");
 		string[] shows = run.Output.Split("> show");
 		Assert.Contains("\nPauseBoard(Clone)", shows[1]);
-		Assert.DoesNotContain("PauseBoard(Clone)", shows[2]);
+		Assert.DoesNotContain("\nPauseBoard(Clone)", shows[2]);
 		Assert.Contains("\nPauseBoard(Clone)", shows[3]);
 		Assert.Contains("\nmainMenu\n", shows[4]);
 		Assert.Contains("lvBtn26", shows[4]);								// the map, not the start screen

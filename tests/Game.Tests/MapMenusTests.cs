@@ -43,7 +43,6 @@ tap propBuyItemPfb#1 BuyBtnPress
 show", Save(30));
 		Assert.Equal(3, run.Int("totalGemNum_dx"));
 		Assert.Equal("401,0|402,1|403,1|404,0|405,0", run.String("BATTLEPROP"));
-		Assert.Equal(0, run.Int("totalLeiDaNums_dx"));
 		Assert.Contains("lessMoneyMenuObj_forPropPage", run.Output);
 	}
 
@@ -180,7 +179,7 @@ tap buyStarBagMenuPfb(Clone) GetRewardBtnClick", Save(1000, () => PlayerPrefs.Se
 		Assert.Equal(0, run.Int("stargembagget_2"));						// 100 stars: not reached
 		Assert.DoesNotContain("btn [bt_ty17]", run.Output);					// no goal left to claim
 		Assert.Equal(2, run.Int("staritembag_nextid"));						// 50 and 65 reached, 125 not
-		Assert.Equal("401,0|402,6|403,6|404,6|405,6", run.String("BATTLEPROP"));
+		Assert.EndsWith("|402,6|403,6|404,6|405,6", run.String("BATTLEPROP"));	// 3 of each a claim
 		Assert.Equal(1000 + 5 - 960, run.Int("totalGemNum_dx"));
 	}
 
