@@ -280,7 +280,7 @@ public static class SceneTable
 		Root("PauseButton", typeof(PauseButton));
 		// J18: the bonus bag the opened boxes fly into, found by name and by Instance
 		Root("jinnang", typeof(tk2dCameraAnchor), typeof(jinnang), typeof(JInnangManage));
-		// J4: the plant's dock, found by tag and touched on its own layer to fire the skill
+		// J4: the plant's dock: found by tag (the lessons switch its collider), raycast by HeroManage on its own layer
 		GameObject hero = Root("HeroManage", typeof(HeroManage));
 		GameObject dock = Child(hero, "HeroDock", typeof(BoxCollider));
 		dock.tag = "HeroDock";

@@ -94,14 +94,26 @@ show", PlayerRun.NewDataFolder());
 		// again today: no sign-in menu, straight to the map, nothing given twice
 		run = PlayerRun.Run(Start + "\ntap mainMenu RegistBtnPress\nshow", dir);
 		Assert.DoesNotContain("RewardDock", Screens(run)[0]);
-		Assert.Contains("canNotGetAward", Screens(run)[1]);						// the map's button shows it taken
+		Assert.Contains("RewardDock", Screens(run)[1]);							// the map's button shows it taken
+		Assert.DoesNotContain("getRewardBtnObj", Screens(run)[1]);
 		Assert.Equal(80, run.Int("AllYF"));
 
+		// after a gap: back to day 1; closed unclaimed the start still goes on, and the map's button claims it
 		dir = Save(() => {
 			PlayerPrefs.SetString("todayTime", Day(3));
 			PlayerPrefs.SetInt("loginKeepDay_dx", 5);
 		});
-		run = PlayerRun.Run(Start, dir);
+		run = PlayerRun.Run(@"wait 1.5
+tap mainMenu StartBtnPress
+tap registDockObj CloseRegistMenuBtnPress
+wait 1
+show
+tap mainMenu RegistBtnPress
+tap registDockObj GetRewardBtnPress
+tap registDockObj CloseRegistMenuBtnPress
+show", dir);
+		Assert.Contains("bigSelectSceneObj", Screens(run)[0]);
+		Assert.DoesNotContain("RewardDock", Screens(run)[1]);
 		Assert.Equal(1, run.Int("loginKeepDay_dx"));
 		Assert.Equal(20, run.Int("AllYF"));
 	}

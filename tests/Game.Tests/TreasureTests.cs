@@ -221,6 +221,7 @@ show", dir);
 	{
 		EngineHost.Reset();
 		Program.Start(PlayerRun.NewDataFolder(), "platformTest");
+		GameDate.SetCurrentSceneIndex(GameDate.SceneName.Launch);
 		Action level = EngineHost.Scenes["main"];
 		if (withDebug)
 			EngineHost.Scenes["main"] = () => {
