@@ -229,6 +229,7 @@ public static class SceneTable
 		limitShopActivityMenu lmtShop = acts.lmtShopPageMenuObj.GetComponent<limitShopActivityMenu>();
 		lmtShop.topLimitPosObj_showRect = At(acts.lmtShopPageMenuObj, "topLimitPosObj_showRect", 60f);
 		lmtShop.downLimitPosObj_showRect = At(acts.lmtShopPageMenuObj, "downLimitPosObj_showRect", -510f);
+		Root("randomYfBagGetMenu", typeof(randomYfBagGetMenu)); // J17: the nutrient-bag machine the shop and the ore menu find by name
 	}
 
 	// J14: an empty marker at local height y under parent

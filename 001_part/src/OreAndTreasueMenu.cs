@@ -243,6 +243,11 @@ public class OreAndTreasueMenu : MonoBehaviour
 
     private void CheckIsShowRewardForRandomYfBag()
     {
+        // A nutrient bag drew its nutrients into GameDate.RandomYfArr: the machine shows them over the map.
+        if ((productId == OreDate.productIdArr_smallBagYf || productId == OreDate.productIdArr_bigBagYf) && GameObject.Find("randomYfBagGetMenu") != null)
+        {
+            GameObject.Find("randomYfBagGetMenu").GetComponent<randomYfBagGetMenu>().InitSelf(theMainCamera, null, null);
+        }
     }
 
     private void CloseTutorial()

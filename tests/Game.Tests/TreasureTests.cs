@@ -102,6 +102,35 @@ tap oreAndTreasureMenuObj CloseOneValueBtnPress", dir);
 	}
 
 	[Fact]
+	public void AChestOfANutrientBagShowsItsDrawInTheMachineThatHoldsTheMapUntilItLeaves()
+	{
+		// ore set 4: a chest of a small nutrient bag first
+		string dir = Save(() => {
+			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
+			GameDate.SetLastUpdateKuangTime();
+			OreDate.SetLastStoreOreUpdateArrIndex(4);
+			GameDate.SetTotalGemNum(OreDate.treasureOpenPrice);
+		});
+		var run = PlayerRun.Run(@"
+tap mainMenu ToNextBtnPress
+tap oreOrTreasurePfb(Clone)#1 OpenOreOrTBtnPress
+tap oreAndTreasureMenuObj SureToOpenTreasureBtnPress
+tap oreAndTreasureMenuObj CloseOneValueBtnPress
+wait 2
+show
+tap mainMenu ShopBtnPress
+tap machineObj RightDownBtnPress
+wait 5
+tap mainMenu ShopBtnPress
+show", dir);
+		string[] shows = run.Output.Split("> show");
+		Assert.Equal(GameDate.pcYfNums_smallBagYangFen, run.Int("AllYF"));
+		Assert.Equal(GameDate.pcYfNums_smallBagYangFen, Count(shows[1], "yfSptArr [UI_Nutrient_0]"));	// the machine shows the draw
+		Assert.DoesNotContain("shopSceneObj_android", shows[1]);	// the map waits while it shows
+		Assert.Contains("shopSceneObj_android", shows[2]);			// and answers once it has left
+	}
+
+	[Fact]
 	public void ANewSetOfOresGrowsWhenTheRefreshTimeHasPassed()
 	{
 		DateTime last = DateTime.Now.AddDays(-3);
