@@ -312,6 +312,10 @@ public static class SceneTable
 		tgm.target03 = Child(Child(targets, "slot03"), "target03", typeof(Target)).GetComponent<Target>();
 		tgm.target04 = Child(Child(targets, "slot04"), "target04", typeof(Target)).GetComponent<Target>();
 		targets.GetComponent<TargetManage>().successPan = (GameObject)Resources.Load("WinBoard"); // J6: the win board prefab
+		// J6: the score goal stays hidden and counts as met unless the level has one (its Start clears the flag when shown)
+		tgm.score = Child(targets, "score", typeof(TargetScore));
+		tgm.score.GetComponent<TargetScore>().isComplete = true;
+		tgm.score.SetActive(false);
 		Root("ScoreManage", typeof(ScoreManage));
 		// J5: the tool buttons with their tools, and the buy pop-up
 		GameObject tools = Root("ToolsManage", typeof(ToolsManage));

@@ -41,7 +41,6 @@ public partial class GameDate
 	const int achiRewardBombNums = 1;
 	const int achiShareRewardGemNums = 5;
 	const int achiIdForBombReward = 15;
-	const string achiGemIcoSptName = "icon_gem01";
 	const string achiBombIcoSptName = "UI_Prop_402";
 	static readonly int[] achiIdsWithoutReward = { 1, 14, 16, 18, 19 };
 	static readonly Vector3 achiItemOrderSptLocalPos = new Vector3(-150f, 0f, -1f);
@@ -187,7 +186,7 @@ public partial class GameDate
 
 	public static string GetAchiRewardIcoNameByAchiId(int achiId)
 	{
-		return achiId == achiIdForBombReward ? achiBombIcoSptName : achiGemIcoSptName;
+		return achiId == achiIdForBombReward ? achiBombIcoSptName : gemIcoSptName;
 	}
 
 	public static int GetShareAchiRewardNumsByAchiId(int achiId)
@@ -197,7 +196,7 @@ public partial class GameDate
 
 	public static string GetShareAchiRewardIcoNameByAchiId(int achiId)
 	{
-		return achiGemIcoSptName;								// achiCheckObj credits only this icon
+		return gemIcoSptName;								// achiCheckObj credits only this icon
 	}
 
 	public static string GetAchievementIcoName(int achiId)

@@ -380,8 +380,8 @@ public partial class GameDate
 	public static string GetMailRewardIcoSptName(int rewardId, int rewardType)
 	{
 		switch ((PropBaseDataClass.PropType)rewardType) {
-		case PropBaseDataClass.PropType.gemstone: return "icon_gem01";
-		case PropBaseDataClass.PropType.nutrient: return "UI_Nutrient_0";
+		case PropBaseDataClass.PropType.gemstone: return gemIcoSptName;
+		case PropBaseDataClass.PropType.nutrient: return yfIcoSptName;
 		case PropBaseDataClass.PropType.battleProp: return "UI_Prop_" + rewardId;
 		case PropBaseDataClass.PropType.power: return "icon_tl01";
 		case PropBaseDataClass.PropType.SP:

@@ -300,7 +300,7 @@ public partial class GameDate
 	#region names, sprites and places in the menus
 	public static string GetOnePcYfSptName(LevelMapType pcEnumType)
 	{
-		return "UI_Nutrient_0";									// every nutrient kind shares the pool's icon
+		return yfIcoSptName;
 	}
 
 	public static string GetOnePcYfSptName(int pcType)

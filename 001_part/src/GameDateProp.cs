@@ -12,6 +12,9 @@ public partial class GameDate
 	const int onePropNumInShop = 1;				// props in one pack when the shop table has no row
 	const int onePropPriceInShop = 10;			// gems for one pack when the shop table has no row
 
+	const string gemIcoSptName = "icon_gem01";
+	const string yfIcoSptName = "UI_Nutrient_0";		// one icon for the one nutrient pool
+
 	const string key_totalGemNum = "totalGemNum_dx";
 
 	/// <summary>
@@ -122,13 +125,13 @@ public partial class GameDate
 	{
 		if (propId == (int)PropBaseDataClass.PropID.gemStone)
 		{
-			return "icon_gem01";
+			return gemIcoSptName;
 		}
 		if ((propId >= (int)PropBaseDataClass.PropID.FanqieYF && propId <= (int)PropBaseDataClass.PropID.LajiaoYF)
 			|| propId == (int)PropBaseDataClass.PropID.allYf
 			|| propId == (int)PropBaseDataClass.PropID.bigYF || propId == (int)PropBaseDataClass.PropID.smallYF)
 		{
-			return "UI_Nutrient_0";
+			return yfIcoSptName;
 		}
 		return "UI_Prop_" + propId;
 	}

@@ -398,6 +398,8 @@ public class HeroManage : MonoBehaviour
         ForceFullProgressBar(energyBar);
         PlayFullingEffect();
         PlayHeroFullAnimate();
+        EndTouch();
+        StartTouch();
     }
 
     public void Reset()

@@ -285,10 +285,10 @@ public class LevelMapData
 
 	private int PlantLv(LevelMapType type)
 	{
-		// Above 10000 (trial and additive levels) plants play at grade 10, as in VSkillBase.
+		// Above 10000 (trial and additive levels) plants play at the top grade, as in VSkillBase.
 		if (GameDate.bigLevelIndex > 10000)
 		{
-			return 10;
+			return GameDate.PcMaxLv;
 		}
 		return Mathf.Max(1, GameDate.GetOnePcLv((int)type));
 	}

@@ -63,20 +63,6 @@ public class PowerInfiniteData
 	/// </summary>
 	public PowerInfiniteUnit getPowerInfiniteUnit(int currPower)
 	{
-		PowerInfiniteUnit found = null;
-		PowerInfiniteUnit lowest = null;
-		for (int i = 0; i < _data.Count; i++)
-		{
-			PowerInfiniteUnit unit = _data[i];
-			if (lowest == null || unit.power < lowest.power)
-			{
-				lowest = unit;
-			}
-			if (unit.power <= currPower && (found == null || unit.power > found.power))
-			{
-				found = unit;
-			}
-		}
-		return found != null ? found : lowest;
+		return TJSONReader.RowFor(_data, unit => unit.power, currPower);
 	}
 }

@@ -61,20 +61,6 @@ public class PowerRecoverData
 	/// </summary>
 	public PowerRecoverUnit getPowerLimitUnit(int currPower)
 	{
-		PowerRecoverUnit found = null;
-		PowerRecoverUnit lowest = null;
-		for (int i = 0; i < _data.Count; i++)
-		{
-			PowerRecoverUnit unit = _data[i];
-			if (lowest == null || unit.power < lowest.power)
-			{
-				lowest = unit;
-			}
-			if (unit.power <= currPower && (found == null || unit.power > found.power))
-			{
-				found = unit;
-			}
-		}
-		return found != null ? found : lowest;
+		return TJSONReader.RowFor(_data, unit => unit.power, currPower);
 	}
 }

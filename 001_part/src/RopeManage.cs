@@ -447,7 +447,9 @@ public class RopeManage : gribMap
 
         StartCoroutine(DeleteRopesEffect(deleteEffect));
 
-        curRopes.GetComponent<tk2dSprite>().SetSprite(str);
+        // A unit on two sides has a sprite on each, both named after the cell: both take the look.
+        foreach (Transform side in transform)
+            if (side.name == curRopes.name) side.GetComponent<tk2dSprite>().SetSprite(str);
         return;
 
     }
@@ -468,12 +470,12 @@ public class RopeManage : gribMap
         // made before they are cleared. Zeroing levelData makes isTargetDir report no rope here
         // from now on.
         levelData[row, col] = 0;
-        GameObject deletedRope = RopesMap[row, col];
-        // The rope is hidden at once so the edge stops showing, then destroyed 0.2 seconds later.
-        RopesMap[row, col].SetActive(false);
+        string deletedRope = RopesMap[row, col].name;
+        // The rope, each of its sides, is hidden at once so the edge stops showing, then destroyed
+        // 0.2 seconds later.
+        foreach (Transform side in transform)
+            if (side.name == deletedRope && side.gameObject.activeSelf) { side.gameObject.SetActive(false); StartCoroutine(DeleteRopes(side.gameObject)); }
         RopesMap[row, col] = null;
-
-        StartCoroutine(DeleteRopes(deletedRope));
     }
     IEnumerator DeleteRopesEffect(GameObject ropesEffect)
     {

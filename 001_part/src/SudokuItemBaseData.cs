@@ -103,28 +103,7 @@ public class SudokuItemBaseData
 	/// </summary>
 	private TierRow GetRow(int tier, int levelIndex)
 	{
-		TierRow found = null;
-		TierRow lowest = null;
-		for (int i = 0; i < _rows.Count; i++)
-		{
-			TierRow row = _rows[i];
-			if (row.tier != tier)
-			{
-				continue;
-			}
-			if (lowest == null || row.minLv < lowest.minLv)
-			{
-				lowest = row;
-			}
-			if (row.minLv <= levelIndex && (found == null || row.minLv > found.minLv))
-			{
-				found = row;
-			}
-		}
-		if (found == null)
-		{
-			found = lowest;
-		}
+		TierRow found = TJSONReader.RowFor(_rows.FindAll(row => row.tier == tier), row => row.minLv, levelIndex);
 		if (found == null)
 		{
 			throw new KeyNotFoundException("no nine-box tier " + tier);

@@ -161,4 +161,28 @@ public class TJSONReader
 		return (T)Enum.Parse(typeof(T), (string)cell, false);
 	}
 	#endregion
+
+	/// <summary>
+	/// Of rows that each apply from a lowest value on, the one for value: the row with the highest
+	/// lowest value not above it; a value below every row gets the row with the lowest one. Null
+	/// when there are no rows.
+	/// </summary>
+	public static T RowFor<T>(IList<T> rows, Func<T, int> lowestValueOf, int value) where T : class
+	{
+		T found = null;
+		T lowest = null;
+		for (int i = 0; i < rows.Count; i++)
+		{
+			T row = rows[i];
+			if (lowest == null || lowestValueOf(row) < lowestValueOf(lowest))
+			{
+				lowest = row;
+			}
+			if (lowestValueOf(row) <= value && (found == null || lowestValueOf(row) > lowestValueOf(found)))
+			{
+				found = row;
+			}
+		}
+		return found != null ? found : lowest;
+	}
 }

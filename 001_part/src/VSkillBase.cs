@@ -61,7 +61,7 @@ public abstract class VSkillBase : MonoBehaviour
 		skillSprite = linkSkillFlag.LastAttachTarget;
 		skillSpriteRow = skillSprite.Row;
 		skillSpriteCol = skillSprite.Col;
-		skillStartSprite = SpriteManage.Instance.appearBuffer.GetObj(skillSpriteRow, skillSpriteCol).GetComponent<VTSprite>();
+		skillStartSprite = skillSprite;
         rangeList.Clear();
 		rangeList.AddRange(linkSkillFlag.SkillRange);
 		StartCoroutine(ReadyLinksSkillNew(skillSprite, delayTime));

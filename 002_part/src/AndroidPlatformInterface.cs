@@ -36,22 +36,22 @@ public class AndroidPlatformInterface : PlatformInterface
 
     public override void pay(int id, string order, int promotion)
     {
-        Debug.Log(getPlatform() + ":pay " + id);
-        JsonData data = new JsonData();
-        data["PayId"] = id;
-        data["order"] = order;
-        data["promotion"] = promotion;
-        getActivity().Call("pay", data.ToJson());
+        callPay("pay", id, order, promotion);
     }
 
     public override void payOnce(int id, string order, int promotion)
     {
-        Debug.Log(getPlatform() + ":payOnce " + id);
+        callPay("payOnce", id, order, promotion);
+    }
+
+    private void callPay(string method, int id, string order, int promotion)
+    {
+        Debug.Log(getPlatform() + ":" + method + " " + id);
         JsonData data = new JsonData();
         data["PayId"] = id;
         data["order"] = order;
         data["promotion"] = promotion;
-        getActivity().Call("payOnce", data.ToJson());
+        getActivity().Call(method, data.ToJson());
     }
 
     public override bool isRewardEnable()
@@ -69,16 +69,7 @@ public class AndroidPlatformInterface : PlatformInterface
     {
         JsonData data = new JsonData();
         data["eventName"] = eventName;
-        JsonData values = new JsonData();
-        values.SetJsonType(JsonType.Array);
-        if (params1 != null)
-        {
-            foreach (string value in params1)
-            {
-                values.Add(value);
-            }
-        }
-        data["params"] = values;
+        data["params"] = toJsonArray(params1);
         getActivity().Call("collectUserData", data.ToJson());
     }
 
@@ -137,17 +128,22 @@ public class AndroidPlatformInterface : PlatformInterface
     {
         JsonData data = new JsonData();
         data["id"] = id;
-        JsonData values = new JsonData();
-        values.SetJsonType(JsonType.Array);
-        if (param != null)
+        data["params"] = toJsonArray(param);
+        return getActivity().Call<int>("getFunctionCode", data.ToJson());
+    }
+
+    private static JsonData toJsonArray(string[] values)
+    {
+        JsonData array = new JsonData();
+        array.SetJsonType(JsonType.Array);
+        if (values != null)
         {
-            foreach (string value in param)
+            foreach (string value in values)
             {
-                values.Add(value);
+                array.Add(value);
             }
         }
-        data["params"] = values;
-        return getActivity().Call<int>("getFunctionCode", data.ToJson());
+        return array;
     }
 
     public override int isDiamondShow()

@@ -23,10 +23,6 @@ namespace SdkStub
 
 		// Activity kinds (ActivityData.aid).
 		public const int AidLoginAward = 1;
-		public const int AidDailyMission = 2;
-		public const int AidLimitPacket = 3;
-		public const int AidLimitShop = 4;
-		public const int AidSecretShop = 5;
 
 		// Login award replies (what the game's award rows understand).
 		public const int AwardTaken = 1;
@@ -121,7 +117,7 @@ namespace SdkStub
 			if (string.IsNullOrEmpty(uuid) || !players.ContainsKey(uuid))
 			{
 				uuid = Guid.NewGuid().ToString("N");
-				players[uuid] = new PlayerRecord(uuid);
+				players[uuid] = new PlayerRecord();
 			}
 
 			JsonData reply = Ok();
@@ -141,7 +137,7 @@ namespace SdkStub
 			PlayerRecord player;
 			if (!players.TryGetValue(uuid, out player))
 			{
-				player = new PlayerRecord(uuid);
+				player = new PlayerRecord();
 				players[uuid] = player;
 			}
 			return player;

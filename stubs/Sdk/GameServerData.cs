@@ -96,16 +96,10 @@ namespace SdkStub
 	// What the server remembers of one player while it runs.
 	internal class PlayerRecord
 	{
-		public string Uuid;
 		public HashSet<long> ReadMails = new HashSet<long>();
 		public HashSet<long> GivenMails = new HashSet<long>();          // rewards handed out, mail removed
 		public HashSet<DateTime> LoginDays = new HashSet<DateTime>();    // dates only
 		public Dictionary<int, Dictionary<string, DateTime>> TakenAwards = new Dictionary<int, Dictionary<string, DateTime>>();   // activity id -> award id -> day taken
 		public Dictionary<int, int> SeenRounds = new Dictionary<int, int>();   // aid -> activity id last answered
-
-		public PlayerRecord(string uuid)
-		{
-			Uuid = uuid;
-		}
 	}
 }

@@ -16,10 +16,10 @@ namespace SdkStub
 	/// </summary>
 	public static class PhoneSdk
 	{
-		public const string UnityPlayerClass = "com.unity3d.player.UnityPlayer";
-		public const string ActivityClass = "com.unity3d.player.UnityPlayerActivity";
-		public const string MessageObjectName = "PlatformMessage";
-		public const string MessageMethodName = "handleMessage";
+		private const string UnityPlayerClass = "com.unity3d.player.UnityPlayer";
+		private const string ActivityClass = "com.unity3d.player.UnityPlayerActivity";
+		private const string MessageObjectName = "PlatformMessage";
+		private const string MessageMethodName = "handleMessage";
 
 		/// <summary>Whether billing answers paid. Only a test's own call sets it.</summary>
 		public static bool PayAnswersPaid { get; set; } = false;
@@ -39,9 +39,6 @@ namespace SdkStub
 		private const int DiamondShowLayout = -1;
 		/// <summary>Billing here is not WeChat pay.</summary>
 		private const int WxPaying = 0;
-
-		/// <summary>The analytics events the game has sent, in order: event name and its values.</summary>
-		public static readonly List<KeyValuePair<string, string[]>> CollectedEvents = new List<KeyValuePair<string, string[]>>();
 
 		public static object Call(string className, string method, object[] args)
 		{
@@ -165,7 +162,6 @@ namespace SdkStub
 			{
 				valueArr[i] = values[i].ToString();
 			}
-			CollectedEvents.Add(new KeyValuePair<string, string[]>(eventName, valueArr));
 			Debug.Log("PhoneSdk: event " + eventName + " " + string.Join(",", valueArr));
 		}
 

@@ -6,8 +6,7 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		readonly string m_className;
-		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
-		public string ClassName { get { return m_className; } }
+		public AndroidJavaObject(string className) { m_className = className; }
 
 		internal static object Send(string cls, string method, object[] args)
 		{
@@ -23,12 +22,7 @@ namespace UnityEngine
 		}
 		public void Call(string methodName, params object[] args) { Send(m_className, methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Send(m_className, methodName, args)); }
-		public void CallStatic(string methodName, params object[] args) { Send(m_className, methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Send(m_className, methodName, args)); }
-		public T Get<T>(string fieldName) { return As<T>(Send(m_className, fieldName, new object[0])); }
 		public T GetStatic<T>(string fieldName) { return As<T>(Send(m_className, fieldName, new object[0])); }
-		public void Set<T>(string fieldName, T val) { Send(m_className, fieldName, new object[] { val }); }
-		public void SetStatic<T>(string fieldName, T val) { Send(m_className, fieldName, new object[] { val }); }
 		public void Dispose() { }
 	}
 

@@ -1,25 +1,15 @@
 // Stand-in for the Unity engine: Camera (orthographic projection on a 640x960 screen) and Physics (hits the host's pointer object)
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5f;
-		public bool orthographic { get; set; } = true;
-		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); } }
-		public int pixelWidth { get { return (int)pixelRect.width; } }
 		public int pixelHeight { get { return (int)pixelRect.height; } }
-		public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } }
 
 		public static Camera main
 		{
@@ -33,17 +23,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera current { get { return main; } }
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> l = new List<Camera>();
-				foreach (Object o in EngineHost.FindObjects(typeof(Camera))) if (((Camera)o).enabled) l.Add((Camera)o);
-				return l.ToArray();
-			}
-		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
 		float UnitsPerPixel { get { return 2f * orthographicSize / pixelHeight; } }
 		// screen (pixels, z = distance in front) -> world, orthographic, around the camera's position and rotation
@@ -61,34 +40,21 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (w - transform.position);
 			return new Vector3(local.x / u + r.x + r.width / 2f, local.y / u + r.y + r.height / 2f, local.z);
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 p) { Rect r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 p) { Rect r = pixelRect; return new Vector3(p.x * r.width + r.x, p.y * r.height + r.y, p.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(ViewportToScreenPoint(p)); }
-		public Vector3 WorldToViewportPoint(Vector3 w) { return ScreenToViewportPoint(WorldToScreenPoint(w)); }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.rotation * Vector3.forward);
 		}
-		public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }
-		public void Render() { }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get; set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.GetComponent<Rigidbody>(); } }
 	}
 
 	public class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int AllLayers = -1;
-		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
 		/// <summary>The host's pointer object is what lies under the finger: the ray hits it when its layer is in the mask.</summary>
 		internal static bool PointerHit(int layerMask) { return PointerHit(EngineHost.Pointer, layerMask); }
@@ -103,10 +69,8 @@ namespace UnityEngine
 			hit = new RaycastHit();
 			GameObject go = Under(origin);
 			if (!PointerHit(go, layerMask)) return false;
-			Vector3 p = go.transform.position;
-			float d = Math.Abs(Vector3.Dot(p - origin, dir.normalized));
-			if (d > maxDistance) return false;
-			hit = new RaycastHit { point = p, normal = -dir.normalized, distance = d, collider = (Collider)go.FindExisting(typeof(Collider)) };
+			if (Math.Abs(Vector3.Dot(go.transform.position - origin, dir.normalized)) > maxDistance) return false;
+			hit = new RaycastHit { collider = (Collider)go.FindExisting(typeof(Collider)) };
 			return true;
 		}
 		/// <summary>A ray from the screen point of an object the finger passed over in this press hits that object (a drag's start); otherwise the pointer.</summary>
@@ -125,23 +89,10 @@ namespace UnityEngine
 			}
 			return EngineHost.Pointer;
 		}
-		public static bool Raycast(Ray ray) { return Cast(ray.origin, ray.direction, out _, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float maxDistance) { return Cast(ray.origin, ray.direction, out _, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return Cast(ray.origin, ray.direction, out _, maxDistance, layerMask); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return Cast(origin, direction, out _, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Cast(origin, direction, out _, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Cast(origin, direction, out _, maxDistance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Cast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Cast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(origin, direction, out hitInfo, maxDistance, layerMask); }
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
-		{
-			return Cast(ray.origin, ray.direction, out RaycastHit h, maxDistance, layerMask) ? new[] { h } : new RaycastHit[0];
-		}
 	}
 }

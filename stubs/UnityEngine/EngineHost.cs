@@ -268,7 +268,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { m_owner = owner, m_routine = routine, m_methodName = methodName };
+			Coroutine c = new Coroutine { m_owner = owner, m_methodName = methodName };
 			c.m_stack.Push(routine);
 			s_coroutines.Add(c);
 			Advance(c);
@@ -340,10 +340,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
 			s_invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(e => e.owner == (object)owner && (method == null || e.method == method));
 		}
 		static void RunInvokes()
 		{
@@ -490,7 +486,6 @@ namespace UnityEngine
 			Compact();
 			Application.s_loadedLevelName = name;
 			Application.s_loadedLevel = new List<string>(Scenes.Keys).IndexOf(name);
-			Time.s_levelLoadTime = Time.time;
 			int first = s_pendingAwake.Count, firstObject = s_objectCounter;
 			s_loading++;
 			try { builder?.Invoke(); }

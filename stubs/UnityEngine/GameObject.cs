@@ -31,9 +31,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return m_transform; } }
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
-		public bool CompareTag(string t) { return m_tag == t; }
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
@@ -43,19 +41,12 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (m_activeSelf == value) return;
 			bool before = activeInHierarchy;
 			m_activeSelf = value;
 			if (before != activeInHierarchy) EngineHost.ActiveChanged(this, !before);
-		}
-		[Obsolete] public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_transform.Subtree()) if (t.m_gameObject != this) t.m_gameObject.m_activeSelf = state;
-			m_activeSelf = !state;
-			SetActive(state);
 		}
 
 		// ---- components ----
@@ -95,31 +86,9 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-			{
-				Component c = t.m_gameObject.FindExisting(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public Component[] GetComponents(Type type) { return Collect<Component>(type, false, true).ToArray(); }
 		public T[] GetComponents<T>() { return Collect<T>(typeof(T), false, true).ToArray(); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(Collect<T>(typeof(T), false, true)); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Collect<Component>(type, true, includeInactive).ToArray(); }
 		public T[] GetComponentsInChildren<T>() { return Collect<T>(typeof(T), true, false).ToArray(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(typeof(T), true, includeInactive).ToArray(); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(Collect<T>(typeof(T), true, includeInactive)); }
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> l = new List<T>();
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-				if (includeInactive || t.m_gameObject.activeInHierarchy)
-					foreach (Component c in t.m_gameObject.m_components) if (!c.m_destroyed && c is T tc) l.Add(tc);
-			return l.ToArray();
-		}
 		List<T> Collect<T>(Type type, bool children, bool includeInactive)
 		{
 			List<T> l = new List<T>();
@@ -156,9 +125,6 @@ namespace UnityEngine
 				Debug.LogError("AddComponent: cannot add " + type.Name);
 				return null;
 			}
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && FindExisting(req) == null && CanCreate(req)) AddComponent(req);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = this;
 			m_components.Add(c);
@@ -167,7 +133,6 @@ namespace UnityEngine
 		}
 
 		// ---- messages ----
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -176,22 +141,12 @@ namespace UnityEngine
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			bool found = false;
 			foreach (Transform t in m_transform.Subtree()) found |= EngineHost.Deliver(t.m_gameObject, methodName, parameter);
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool found = false;
-			for (Transform t = m_transform; t != null; t = t.m_parent) found |= EngineHost.Deliver(t.m_gameObject, methodName, value);
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver! (" + name + ")");
 		}
 
 		// ---- Unity 4 shortcuts ----
@@ -201,7 +156,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		// ---- finding ----
 		public static GameObject Find(string name)
@@ -229,19 +183,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in EngineHost.SceneObjects()) if (go.m_tag == tag && go.activeInHierarchy) return go;
 			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in EngineHost.SceneObjects()) if (go.m_tag == tag && go.activeInHierarchy) l.Add(go);
-			return l.ToArray();
-		}
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<BoxCollider>();
-			return go;
 		}
 	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +29,107 @@ public class EndsTests
 		PlayerPrefs.SetString("lastRecoverPowerTime_dx", DateTime.Now.AddSeconds(-secondsAgo).Ticks.ToString());
 	}
 
+	// ---- J6: win ----
+
+	[Fact]
+	public void ReachingTheTargetsOpensTheWinBoard_SavesTheMedalAndOpensTheNextLevel()
+	{
+		// level 1 wants 8 tomatoes; its top three and bottom three rows are laid out by the level
+		var run = PlayerRun.Run(@"
+wait 5
+drag sprite_00 sprite_01 sprite_12 sprite_13 sprite_23 sprite_24
+wait 6
+drag sprite_53 sprite_62 sprite_71
+wait 30
+show
+tap achiCheckObj_byw(Clone) OkBtnInCompleteAchiMenuPress
+wait 5
+show
+tap WinBoard(Clone) CloseButtonPress
+wait 2
+show", Save(() => { }), "main");
+		string[] shows = run.Output.Split("> show");
+		Assert.Contains("\nWinBoard(Clone)\n", shows[1]);
+		Assert.Contains("achiIco3Obj [icon_achi18]", shows[1]);				// won with fewer than 3 links
+		Assert.Contains("levelNum01 [number22_1]", shows[2]);
+		Assert.Contains("star1 [ui_star07]", shows[2]);						// one star: copper
+		Assert.Contains("star2 [ui_star03]", shows[2]);
+		Assert.Contains("awardSprite [icon_gem01]", shows[2]);
+		Assert.Equal((int)GameBigLvStateEnum.COPPER, run.Int("bigLvStateSign_dx_1"));
+		Assert.Equal(1, run.Int("allStarCount_dx"));
+		Assert.Equal(1, run.Int("hasPassedBigLvNums_dx"));
+		Assert.Equal(9, run.Int("achiCurrNum_2"));							// 9 tomatoes towards the first tomato achievement
+		Assert.Equal(4, run.Int("currPower_dx"));							// the level cost one of 5
+		Assert.Contains("\nmainMenu\n", shows[3]);
+		Assert.Matches("lvBtn2 \\[icon_xg08\\]\\s+unlockBoneAniObj\\s+lvNosArr \\[num2\\]", shows[3]);	// opening now
+		Assert.Matches("lvBtn3 \\[icon_xg08\\]\\s+lockIcoObj", shows[3]);
+		Assert.Equal(2, run.Int("nextWaitToPassLevelIndex_dx"));
+	}
+
 	// ---- J7: lose ----
+
+	/// <summary>The longest link of one kind on the board now, as cell names for a drag.</summary>
+	static List<string> Link(LevelMapType kind)
+	{
+		SpriteManage s = SpriteManage.Instance;
+		var best = new List<(int, int)>();
+		void Walk(List<(int, int)> path)
+		{
+			if (path.Count > best.Count) best = new List<(int, int)>(path);
+			var (r, c) = path[path.Count - 1];
+			for (int dr = -1; dr <= 1; dr++)
+				for (int dc = -1; dc <= 1; dc++)
+				{
+					int nr = r + dr, nc = c + dc;
+					if (best.Count >= 3 || nr < 0 || nc < 0 || nr >= s.rowNum || nc >= s.colNum || path.Contains((nr, nc))) continue;
+					GameObject o = s.appearBuffer.IsHave(nr, nc);
+					if (o != null && o.GetComponent<VTSprite>().Type == kind) { path.Add((nr, nc)); Walk(path); path.RemoveAt(path.Count - 1); }
+				}
+		}
+		for (int r = 0; r < s.rowNum; r++)
+			for (int c = 0; c < s.colNum; c++)
+			{
+				GameObject o = s.appearBuffer.IsHave(r, c);
+				if (best.Count < 3 && o != null && o.GetComponent<VTSprite>().Type == kind) Walk(new List<(int, int)> { (r, c) });
+			}
+		return best.ConvertAll(x => "sprite_" + x.Item1 + x.Item2);
+	}
+
+	[Fact]
+	public void TheLastStepLostOpensTheLoseBoard_CloseGoesBackToTheMap()
+	{
+		// in-process, so that each link is chosen on the board the level dealt (the drops are random)
+		EngineHost.Reset();
+		Program.Start(PlayerRun.NewDataFolder(), "platformTest");
+		foreach (tutorialData.TutorialType t in Enum.GetValues(typeof(tutorialData.TutorialType)))
+			tutorialData.SetHasFinishOneTutorialSign(t);
+		GameDate.SetStoreStartTimeForLastInfinitePowerInShop();
+		GameDate.SetUsefulKeepTimeForInfinitePower(600);
+		EngineHost.LoadScene("main");
+		var screen = new StringWriter();
+		Program.Run("wait 5", screen);
+		for (int step = 15; step > 0; step--)
+		{
+			Assert.Null(GameObject.Find("LoseBoard(Clone)"));
+			List<string> link = Link(LevelMapType.Tudou);				// level 1 wants tomatoes: these never win it
+			if (link.Count < 3) link = Link(LevelMapType.Luobo);
+			Program.Run("drag " + string.Join(" ", link), screen);
+			Program.Run("wait 3", screen);
+			Assert.Equal(step - 1, FailureManage.Instance.RemainNum);
+		}
+		Program.Run("wait 2", screen);
+		GameObject board = GameObject.Find("LoseBoard(Clone)");
+		Assert.NotNull(board);
+		Assert.Equal("word_bt06", board.GetComponent<LoseBoard>().title_plusBoard.CurrentSprite.name);	// steps, not time
+		Assert.Equal(5, GameDate.GetCurrPower());						// infinite power: the level was free
+
+		Program.Run("tap LoseBoard(Clone) CloseButtonPress", screen);
+		Program.Run("wait 2", screen);
+		Assert.Equal("mainMenu", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("lvBtn1"));						// the map, not the start screen
+		Assert.Empty(EngineHost.Errors);
+	}
+
 
 	/// <summary>A returning player (25 levels passed) with these gems.</summary>
 	static string Player(int gems)

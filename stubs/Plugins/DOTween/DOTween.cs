@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): tweens kept in one list and stepped each frame by Time.deltaTime from a hidden runner object
+// Stand-in for DOTween (DG.Tweening): tweens kept in one list and stepped each frame by Time.deltaTime from a runner object kept across scenes
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -93,7 +93,6 @@ namespace DG.Tweening
 			if (runner == null)
 			{
 				runner = new GameObject("[DOTween]");
-				runner.hideFlags = HideFlags.HideInHierarchy;
 				runner.AddComponent<DOTweenComponent>();
 				UnityEngine.Object.DontDestroyOnLoad(runner);
 			}

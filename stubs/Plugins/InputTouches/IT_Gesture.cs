@@ -4,12 +4,10 @@ using UnityEngine;
 public class DragInfo
 {
 	public Vector2 pos;
-	public Vector2 delta;
 
-	public DragInfo(Vector2 pos, Vector2 delta)
+	public DragInfo(Vector2 pos)
 	{
 		this.pos = pos;
-		this.delta = delta;
 	}
 }
 
@@ -85,7 +83,7 @@ public class IT_Gesture : MonoBehaviour
 	{
 		if (down || !pressing || finger != dragFinger)
 		{
-			if (pressing && dragging && onDraggingEndE != null) onDraggingEndE(new DragInfo(lastPos, Vector2.zero));
+			if (pressing && dragging && onDraggingEndE != null) onDraggingEndE(new DragInfo(lastPos));
 			pressing = !up;
 			dragging = false;
 			dragFinger = finger;
@@ -96,13 +94,13 @@ public class IT_Gesture : MonoBehaviour
 		if (!dragging && (pos - startPos).magnitude >= minDragDistance)
 		{
 			dragging = true;
-			if (onDraggingStartE != null) onDraggingStartE(new DragInfo(startPos, Vector2.zero));
+			if (onDraggingStartE != null) onDraggingStartE(new DragInfo(startPos));
 		}
-		if (dragging && delta != Vector2.zero && onDraggingE != null) onDraggingE(new DragInfo(pos, delta));
+		if (dragging && delta != Vector2.zero && onDraggingE != null) onDraggingE(new DragInfo(pos));
 		lastPos = pos;
 		if (up)
 		{
-			if (dragging && onDraggingEndE != null) onDraggingEndE(new DragInfo(pos, delta));
+			if (dragging && onDraggingEndE != null) onDraggingEndE(new DragInfo(pos));
 			pressing = dragging = false;
 		}
 	}

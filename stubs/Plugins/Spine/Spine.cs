@@ -44,7 +44,6 @@ namespace Spine
 	{
 		internal TrackEntry next;
 		internal float lastTime = -1f;
-		public Animation Animation { get; internal set; }
 		public float Time { get; internal set; }
 		public float EndTime { get; internal set; }
 		public float Delay { get; internal set; }
@@ -99,7 +98,7 @@ namespace Spine
 		TrackEntry NewEntry(string animationName, bool loop)
 		{
 			Animation animation = data.FindAnimation(animationName);
-			return new TrackEntry { Animation = animation, Loop = loop, EndTime = animation.Duration };
+			return new TrackEntry { Loop = loop, EndTime = animation.Duration };
 		}
 
 		/// Plays the animation now, dropping anything queued on the track.

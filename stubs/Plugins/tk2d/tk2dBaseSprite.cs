@@ -47,8 +47,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 		get { return _spriteId >= 0 && _spriteId < collectionNames.Count ? collectionNames[_spriteId] : null; }
 	}
 
-	public void SetSprite(int newSpriteId) { spriteId = newSpriteId; }
-
 	public bool SetSprite(string spriteName)
 	{
 		spriteId = GetSpriteIdByName(spriteName);

@@ -17,7 +17,6 @@ public class tk2dCamera : MonoBehaviour
 		// The kit requires a Camera beside it and makes it pixel perfect: one world unit per screen pixel.
 		Camera cam = GetComponent<Camera>();
 		if (cam == null) cam = gameObject.AddComponent<Camera>();
-		cam.orthographic = true;
 		cam.orthographicSize = Screen.height / 2f;
 		inst = this;
 	}

@@ -32,8 +32,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public const float DefaultClipLength = 1f;
 	float clipTime = -1f;
 
-	public bool Playing { get { return clipTime >= 0f; } }
-
 	public void Play() { clipTime = 0f; }
 
 	void Update()
