@@ -295,6 +295,10 @@ public static class SceneTable
 		foreach (Type t in new[] { typeof(SpriteManage), typeof(BackImageManage), typeof(GridsBGManage), typeof(BoundLightManage), typeof(MudManage),
 			typeof(BarrierManage), typeof(RopeManage), typeof(BoxManage), typeof(StoneManage), typeof(NightManage) })
 			Child(grids, t.Name, t);
+		// J4: the stone and rope prefabs hold their hit counters, which start at 0 before the first hit
+		GameObject stoneLayer = grids.transform.Find("StoneManage").gameObject, ropeLayer = grids.transform.Find("RopeManage").gameObject;
+		stoneLayer.GetComponent<StoneManage>().GridPb = Child(stoneLayer, "GridPb", typeof(singleStone));
+		ropeLayer.GetComponent<RopeManage>().GridPb = Child(ropeLayer, "GridPb", typeof(singleRope));
 		// J4: the vegetable prefab: touched on the layer VB; its ice, blue monster, bomb and flag guide hidden until the piece has one
 		GameObject gridPb = (GameObject)Resources.Load("VTSprite");
 		gridPb.layer = Layer("VB");
