@@ -511,7 +511,7 @@ namespace UnityEngine
 	public sealed class Random
 	{
 		static System.Random s_rng = new System.Random();
-		internal static void Reset() { s_rng = new System.Random(); }
+		internal static void Reset() { s_rng = new System.Random(0); }	// after a reset (tests) the draws repeat
 		public static int seed { set { s_rng = new System.Random(value); } }
 		public static float value { get { return (float)s_rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)s_rng.NextDouble() * (max - min); }

@@ -54,7 +54,8 @@ show", Save(() => { }), "main");
 		Assert.Contains("levelNum01 [number22_1]", shows[2]);
 		Assert.Contains("star1 [ui_star07]", shows[2]);						// one star: copper
 		Assert.Contains("star2 [ui_star03]", shows[2]);
-		Assert.Contains("awardSprite [icon_gem01]", shows[2]);
+		Assert.Contains("awardSprite [UI_Nutrient_0]", shows[2]);			// a nutrient for each step left
+		Assert.Equal(13, run.Int("AllYF"));
 		Assert.Equal((int)GameBigLvStateEnum.COPPER, run.Int("bigLvStateSign_dx_1"));
 		Assert.Equal(1, run.Int("allStarCount_dx"));
 		Assert.Equal(1, run.Int("hasPassedBigLvNums_dx"));
@@ -105,6 +106,8 @@ show", Save(() => { }), "main");
 			tutorialData.SetHasFinishOneTutorialSign(t);
 		GameDate.SetStoreStartTimeForLastInfinitePowerInShop();
 		GameDate.SetUsefulKeepTimeForInfinitePower(600);
+		GameDate.SetCurrentSceneIndex(GameDate.SceneName.Launch);		// a run started in the level: the saved next level, 1
+		UnityEngine.Random.seed = 1;
 		EngineHost.LoadScene("main");
 		var screen = new StringWriter();
 		Program.Run("wait 5", screen);
@@ -113,6 +116,7 @@ show", Save(() => { }), "main");
 			Assert.Null(GameObject.Find("LoseBoard(Clone)"));
 			List<string> link = Link(LevelMapType.Tudou);				// level 1 wants tomatoes: these never win it
 			if (link.Count < 3) link = Link(LevelMapType.Luobo);
+			if (link.Count < 3) link = Link(LevelMapType.Yangcong);
 			Program.Run("drag " + string.Join(" ", link), screen);
 			Program.Run("wait 3", screen);
 			Assert.Equal(step - 1, FailureManage.Instance.RemainNum);
@@ -129,7 +133,6 @@ show", Save(() => { }), "main");
 		Assert.NotNull(GameObject.Find("lvBtn1"));						// the map, not the start screen
 		Assert.Empty(EngineHost.Errors);
 	}
-
 
 	/// <summary>A returning player (25 levels passed) with these gems.</summary>
 	static string Player(int gems)
