@@ -9,20 +9,6 @@ using Xunit;
 /// </summary>
 public class EndsTests
 {
-	/// <summary>A saved game made the game's own way: tutorials done, then the given values.</summary>
-	static string Save(Action set)
-	{
-		EngineHost.Reset();
-		string dir = PlayerRun.NewDataFolder();
-		EngineHost.DataFolder = dir;
-		foreach (tutorialData.TutorialType t in Enum.GetValues(typeof(tutorialData.TutorialType)))
-			tutorialData.SetHasFinishOneTutorialSign(t);
-		set();
-		PlayerPrefs.Save();
-		EngineHost.Reset();
-		return dir;
-	}
-
 	/// <summary>The moment power last came back, seconds ago (the saved game keeps it as ticks).</summary>
 	static void LastRecover(int secondsAgo)
 	{
@@ -47,7 +33,7 @@ wait 5
 show
 tap WinBoard(Clone) CloseButtonPress
 wait 2
-show", Save(() => { }), "main");
+show", PlayerRun.Save(() => { }), "main");
 		string[] shows = run.Output.Split("> show");
 		Assert.Contains("\nWinBoard(Clone)\n", shows[1]);
 		Assert.Contains("achiIco3Obj [icon_achi18]", shows[1]);				// won with fewer than 3 links
@@ -137,7 +123,7 @@ show", Save(() => { }), "main");
 	/// <summary>A returning player (25 levels passed) with these gems.</summary>
 	static string Player(int gems)
 	{
-		return Save(() => {
+		return PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 25);
 			GameDate.SetNextWaitToPassLevelIndex(26);
 			GameDate.SetTotalGemNum(gems);
@@ -230,7 +216,7 @@ show", Player(0), "main");
 	[Fact]
 	public void PowerThatCameBackWhileAwayIsCreditedOnTheMap()
 	{
-		string dir = Save(() => {
+		string dir = PlayerRun.Save(() => {
 			GameDate.SetCurrPower(1);		// of 5
 			LastRecover(GameDate.eachPowerRecoverTime * 2 + 100);
 		});
@@ -253,14 +239,14 @@ show";
 	public void AddPowerMenuSellsInfinitePowerForGemsAndRefusesWhenShort()
 	{
 		// the phone's pay answers unpaid; the menu then takes gems (the table: 60 gems for 120 minutes)
-		string rich = Save(() => { GameDate.SetCurrPower(2); GameDate.SetTotalGemNum(100); });
+		string rich = PlayerRun.Save(() => { GameDate.SetCurrPower(2); GameDate.SetTotalGemNum(100); });
 		var run = PlayerRun.Run(BuyInfinitePower, rich);
 		Assert.Contains("pay 33 not paid", run.Errors);
 		Assert.Equal(40, run.Int("totalGemNum_dx"));
 		Assert.Equal(5, run.Int("currPower_dx"));
 		Assert.Equal(120 * 60, run.Int("infinitePowerKeepTime_dx"));
 
-		string poor = Save(() => { GameDate.SetCurrPower(2); GameDate.SetTotalGemNum(59); });
+		string poor = PlayerRun.Save(() => { GameDate.SetCurrPower(2); GameDate.SetTotalGemNum(59); });
 		run = PlayerRun.Run(BuyInfinitePower, poor);
 		Assert.Equal(59, run.Int("totalGemNum_dx"));
 		Assert.Equal(2, run.Int("currPower_dx"));

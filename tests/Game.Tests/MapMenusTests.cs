@@ -14,19 +14,13 @@ public class MapMenusTests
 	/// <summary>A returning player (tutorials done, 25 levels passed) with the gems and values given.</summary>
 	static string Save(int gems, Action set = null)
 	{
-		EngineHost.Reset();
-		string dir = PlayerRun.NewDataFolder();
-		EngineHost.DataFolder = dir;
-		BagControls.InitBagPropDataForPlayerPrefas();
-		foreach (tutorialData.TutorialType t in Enum.GetValues(typeof(tutorialData.TutorialType)))
-			tutorialData.SetHasFinishOneTutorialSign(t);
-		PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 25);
-		PlayerPrefs.SetInt("nextWaitToPassLevelIndex_dx", 26);
-		GameDate.SetTotalGemNum(gems);
-		set?.Invoke();
-		PlayerPrefs.Save();
-		EngineHost.Reset();
-		return dir;
+		return PlayerRun.Save(() => {
+			BagControls.InitBagPropDataForPlayerPrefas();
+			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 25);
+			PlayerPrefs.SetInt("nextWaitToPassLevelIndex_dx", 26);
+			GameDate.SetTotalGemNum(gems);
+			set?.Invoke();
+		});
 	}
 
 	[Fact] // J10: prices from the item shop table, bomb 15, add-step 12, radar 10

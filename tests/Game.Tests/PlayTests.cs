@@ -13,14 +13,7 @@ public class PlayTests
 	/// <summary>A saved game with the lessons off, then the given values.</summary>
 	static string Save(Action set = null)
 	{
-		EngineHost.Reset();
-		string dir = PlayerRun.NewDataFolder();
-		EngineHost.DataFolder = dir;
-		PlayerPrefs.SetString("OpenTeach", "true");
-		if (set != null) set();
-		PlayerPrefs.Save();
-		EngineHost.Reset();
-		return dir;
+		return PlayerRun.Save(() => { PlayerPrefs.SetString("OpenTeach", "true"); set?.Invoke(); }, false);
 	}
 
 	static PlayerRun Play(string script, string save = null)

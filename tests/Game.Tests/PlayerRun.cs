@@ -21,6 +21,22 @@ public sealed class PlayerRun
 		return dir;
 	}
 
+	/// <summary>A saved game made the game's own way (in this process, through the game's classes):
+	/// the lessons finished unless fresh, then the given values.</summary>
+	public static string Save(Action set, bool tutorialsDone = true)
+	{
+		UnityEngine.EngineHost.Reset();
+		string dir = NewDataFolder();
+		UnityEngine.EngineHost.DataFolder = dir;
+		if (tutorialsDone)
+			foreach (tutorialData.TutorialType t in Enum.GetValues(typeof(tutorialData.TutorialType)))
+				tutorialData.SetHasFinishOneTutorialSign(t);
+		set?.Invoke();
+		UnityEngine.PlayerPrefs.Save();
+		UnityEngine.EngineHost.Reset();
+		return dir;
+	}
+
 	public static PlayerRun Run(string script, string dataFolder = null, string scene = null)
 	{
 		var run = new PlayerRun { DataFolder = dataFolder ?? NewDataFolder() };

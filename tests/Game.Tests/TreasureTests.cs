@@ -10,20 +10,6 @@ using Xunit;
 /// </summary>
 public class TreasureTests
 {
-	/// <summary>A saved game made the game's own way: tutorials done, then the given values.</summary>
-	static string Save(Action set)
-	{
-		EngineHost.Reset();
-		string dir = PlayerRun.NewDataFolder();
-		EngineHost.DataFolder = dir;
-		foreach (tutorialData.TutorialType t in Enum.GetValues(typeof(tutorialData.TutorialType)))
-			tutorialData.SetHasFinishOneTutorialSign(t);
-		set();
-		PlayerPrefs.Save();
-		EngineHost.Reset();
-		return dir;
-	}
-
 	static int Count(string text, string part)
 	{
 		return Regex.Matches(text, Regex.Escape(part)).Count;
@@ -34,7 +20,7 @@ public class TreasureTests
 	[Fact]
 	public void WheelSpinsTwiceOnFreeSpinsThenAsksForAnAdThatNeverComes()
 	{
-		string dir = Save(() => {
+		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("turntable_free_played", 2);
 			GameDate.SetCurrPower(2);		// at 4 or less the wheel lands on energy
 		});
@@ -70,7 +56,7 @@ show", dir);
 	public void OneGemOreAndOneChestAreCollectedAndStayTakenThisHour()
 	{
 		// the last refresh, this hour, showed ore set 3: gems 8 and 10, chests of 1 lajiao and 2 mogu nutrient
-		string dir = Save(() => {
+		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
 			GameDate.SetLastUpdateKuangTime();
 			OreDate.SetLastStoreOreUpdateArrIndex(3);
@@ -105,7 +91,7 @@ tap oreAndTreasureMenuObj CloseOneValueBtnPress", dir);
 	public void AChestOfANutrientBagShowsItsDrawInTheMachineThatHoldsTheMapUntilItLeaves()
 	{
 		// ore set 4: a chest of a small nutrient bag first
-		string dir = Save(() => {
+		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
 			GameDate.SetLastUpdateKuangTime();
 			OreDate.SetLastStoreOreUpdateArrIndex(4);
@@ -134,7 +120,7 @@ show", dir);
 	public void ANewSetOfOresGrowsWhenTheRefreshTimeHasPassed()
 	{
 		DateTime last = DateTime.Now.AddDays(-3);
-		string dir = Save(() => {
+		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
 			PlayerPrefs.SetInt("lastUpdateKuangYear_dx", last.Year);
 			PlayerPrefs.SetInt("lastUpdateKuangMonth_dx", last.Month);
@@ -156,7 +142,7 @@ show", dir);
 	[Fact]
 	public void DailyChestOpensFreeTwiceThenForGemsThenAsksForTheShop()
 	{
-		string dir = Save(() => GameDate.SetTotalGemNum(5));
+		string dir = PlayerRun.Save(() => GameDate.SetTotalGemNum(5));
 		var run = PlayerRun.Run(@"
 tap mainMenu ToNextBtnPress
 tap mainMenu mjBoxBtnPress
@@ -183,7 +169,7 @@ show", dir);
 	[InlineData(-1, 0)]		// a new day: all four chests start again
 	public void DailyChestsStartAgainOnANewDay(int loggedDaysAgo, int openingsMade)
 	{
-		string dir = Save(() => {
+		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("dailytreasure_open_time", 8);
 			PlayerPrefs.SetInt("dailytreasure_logged_year", DateTime.Now.Year);
 			PlayerPrefs.SetInt("dailytreasure_logged_day", DateTime.Now.DayOfYear + 1 + loggedDaysAgo);		// the day as DailyTreasureBox counts it
