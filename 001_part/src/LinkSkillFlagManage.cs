@@ -472,13 +472,15 @@ public class LinkSkillFlagManage : MonoBehaviour
         List<LinkSkillFlag> tempFlagList = new List<LinkSkillFlag>();
 
         // Tutorial placement at fixed grid cells. Each flag works for one dispatch only.
-        // forTeachLink8 needs at least two floating markers.
+        // forTeachLink8 needs at least two floating markers. Markers the lesson does not place
+        // (a full hero bar adds one) take the ordinary dispatch below.
         if (forTeachLink5)
         {
             GameObject dispatchObj = SpriteManage.Instance.appearBuffer.GetObj(5,3);
             LinkSkillFlag aFlag = floattingFlagList[0];
             aFlag.MoveTo(dispatchObj);
             tempFlagList.Add(aFlag);
+            dispatchObjs.Remove(dispatchObj);
             forTeachLink5 = false;
         }
         else if (forTeachLink8)
@@ -492,9 +494,10 @@ public class LinkSkillFlagManage : MonoBehaviour
             aFlag = floattingFlagList[1];
             aFlag.MoveTo(dispatchObj);
             tempFlagList.Add(aFlag);
+            dispatchObjs.Remove(SpriteManage.Instance.appearBuffer.GetObj(4, 2));
+            dispatchObjs.Remove(dispatchObj);
             forTeachLink8 = false;
         }
-        else
         {
             // For example, a limit of 10 with 8 done and 4 floating gives a surplus of 2. The
             // tiles holding done markers then become landing spots.
@@ -533,7 +536,7 @@ public class LinkSkillFlagManage : MonoBehaviour
                     }
                     
                 }
-                else
+                else if (!tempFlagList.Contains(aFlag))
                 {
                     Debug.LogError("stateDispatchFloattingFlags: invalid flag state=" + aFlag.State);
                 }

@@ -275,6 +275,28 @@ show", Save(null));
 		EngineHost.Reset();
 	}
 
+	[Fact] // J23: in level 3's first lesson each tomato fills the hero bar (a flag each) besides the link's own flag
+	public void LevelThreeLessons_LandEveryFlagOfTheFirstLink_AndTheBoardTakesTheNextLink()
+	{
+		string dir = Save(() => { Passed(2); GameDate.SetNextWaitToPassLevelIndex(3); });
+		EngineHost.Reset();
+		EngineHost.DataFolder = dir;
+		TeachInfoMgr.Instance.InitData();												// the lessons this save has still to do
+		GameDate.SetCurrentSceneIndex(GameDate.SceneName.Launch);						// started in the level: the saved next one
+		Program.Start(dir, "main");
+		Run("wait 6");
+		Assert.Equal("5Connections", TeachManage.Instance.CurrTeach.keyword);
+		Run("drag sprite_04 sprite_13 sprite_12 sprite_21 sprite_32 sprite_41\nwait 8");	// six tomatoes
+		Assert.False(LinkSkillFlagManage.Instance.HasWillDispatchFlag());					// none left afloat
+		Assert.NotNull(LinkSkillFlagManage.Instance.GetDoneFlag(new Vector2(5, 3)));		// the lesson's one
+		Assert.Equal("lvl3_Connections2", TeachManage.Instance.CurrTeach.keyword);
+		Run("drag sprite_21 sprite_22 sprite_23\nwait 8");
+		Assert.Equal("linkGuide_lv3_03", TeachManage.Instance.CurrTeach.keyword);
+		Assert.Empty(EngineHost.Errors);
+		EngineHost.LoadScene("platformTest");											// the level's objects let go of the gesture events
+		EngineHost.Reset();
+	}
+
 	[Fact] // J3: a lost level's replay (LoseBoard) comes back on the level's ready menu, not the bare map
 	public void Replay_ComesBackThroughLoadingOnTheReadyMenu()
 	{
