@@ -108,13 +108,13 @@ public class SkillTests
 	{
 		Level(LevelMapType.Fanqie, 10, hero: true);
 		HeroManage hero = HeroManage.Instance;
-		Assert.Equal(20, hero.TotalHeroEnergy);										// table_role, level 10
-		for (int i = 0; i < 19; i++) hero.AddGrowBar(LevelMapType.Fanqie);
+		Assert.Equal(210, hero.TotalHeroEnergy);										// table_role, level 10
+		for (int i = 0; i < 209; i++) hero.AddGrowBar(LevelMapType.Fanqie);
 		hero.AddGrowBar(LevelMapType.Tudou);
 		Program.Run("drag HeroDock sprite_33", TextWriter.Null);						// not full: the hero stays put
 		int n = 0;
 		Assert.Equal("", Cleared(() => ++n > 45));
-		Assert.Equal(19, hero.NowHeroEnergy);
+		Assert.Equal(209, hero.NowHeroEnergy);
 		Assert.False(LinkSkillFlagManage.Instance.HasFloattingFalg());
 
 		hero.AddGrowBar(LevelMapType.Fanqie);
