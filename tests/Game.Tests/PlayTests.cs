@@ -79,11 +79,13 @@ public class PlayTests
 	[Fact]
 	public void Tools_AddAStepSwapTwoPiecesAndPutABombOnTheBoard()
 	{
-		var run = Play("tap addStepButton\nwait 1\ntap exchangeButton\ntap sprite_00\ntap sprite_02\nwait 3\ntap bombButton\nwait 2",
+		var run = Play("tap addStepButton\nwait 1\ntap exchangeButton\ntap sprite_00\ntap sprite_02\nwait 3\nshow\ntap bombButton\nwait 2",
 			Save(() => PlayerPrefs.SetString("BATTLEPROP", "401,1|402,1|403,1|404,1|405,1")));
 		Assert.Equal("16", StepsLeft(run));
-		Assert.Equal("tudou", Piece(run, "sprite_00"));
-		Assert.Equal("fanqie", Piece(run, "sprite_02"));
+		// the swap, read before the bomb lands on a random piece (maybe one of these two)
+		string swapped = run.Output.Substring(0, run.Output.IndexOf("> tap bombButton"));
+		Assert.Matches(@"sprite_00\n\s+spineAnimation\n\s+tudou", swapped);
+		Assert.Matches(@"sprite_02\n\s+spineAnimation\n\s+fanqie", swapped);
 		Assert.Matches(@"sprite_\d\d\n\s+spineAnimation\n\s+bomb\(Clone\)", run.Output);
 		Assert.Equal("401,1|402,0|403,0|404,0|405,1", run.String("BATTLEPROP"));
 	}
