@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Text.Json;
 using Xunit;
 
@@ -35,6 +36,13 @@ public sealed class PlayerRun
 		UnityEngine.PlayerPrefs.Save();
 		UnityEngine.EngineHost.Reset();
 		return dir;
+	}
+
+	/// <summary>Saved games that hold this hour or day: no such test starts in an hour's last 30 s.</summary>
+	public static void ClearOfTheHourTurn()
+	{
+		DateTime now = DateTime.Now, next = now.Date.AddHours(now.Hour + 1);
+		if (next - now < TimeSpan.FromSeconds(30)) Thread.Sleep(next - now + TimeSpan.FromSeconds(1));
 	}
 
 	public static PlayerRun Run(string script, string dataFolder = null, string scene = null)

@@ -82,6 +82,7 @@ show", PlayerRun.NewDataFolder());
 	public void SignIn_StreakMovesOnNextDay_ResetsAfterAGap_AndIsTakenOncePerDay()
 	{
 		const string Start = "wait 1.5\ntap mainMenu StartBtnPress\ntap registDockObj GetRewardBtnPress\nwait 1\nshow";
+		PlayerRun.ClearOfTheHourTurn();
 		string dir = Save(() => {
 			PlayerPrefs.SetString("todayTime", Day(1));
 			PlayerPrefs.SetInt("loginKeepDay_dx", 3);

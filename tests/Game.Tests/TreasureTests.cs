@@ -55,6 +55,7 @@ show", dir);
 	[Fact]
 	public void OneGemOreAndOneChestAreCollectedAndStayTakenThisHour()
 	{
+		PlayerRun.ClearOfTheHourTurn();
 		// the last refresh, this hour, showed ore set 3: gems 8 and 10, chests of 1 lajiao and 2 mogu nutrient
 		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
@@ -90,6 +91,7 @@ tap oreAndTreasureMenuObj CloseOneValueBtnPress", dir);
 	[Fact]
 	public void AChestOfANutrientBagShowsItsDrawInTheMachineThatHoldsTheMapUntilItLeaves()
 	{
+		PlayerRun.ClearOfTheHourTurn();
 		// ore set 4: a chest of a small nutrient bag first
 		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
@@ -119,6 +121,7 @@ show", dir);
 	[Fact]
 	public void ANewSetOfOresGrowsWhenTheRefreshTimeHasPassed()
 	{
+		PlayerRun.ClearOfTheHourTurn();
 		DateTime last = DateTime.Now.AddDays(-3);
 		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
@@ -169,6 +172,7 @@ show", dir);
 	[InlineData(-1, 0)]		// a new day: all four chests start again
 	public void DailyChestsStartAgainOnANewDay(int loggedDaysAgo, int openingsMade)
 	{
+		PlayerRun.ClearOfTheHourTurn();
 		string dir = PlayerRun.Save(() => {
 			PlayerPrefs.SetInt("dailytreasure_open_time", 8);
 			PlayerPrefs.SetInt("dailytreasure_logged_year", DateTime.Now.Year);
