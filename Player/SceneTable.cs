@@ -58,7 +58,7 @@ public static class SceneTable
 		// J4: the skills SpriteManage adds in play point at the pieces they are given, none at first
 		EngineHost.EmptyFields.Add("VSkillBase.skillSprite");
 		EngineHost.EmptyFields.Add("VSkillBase.skillStartSprite");
-		// J4: each plant's model prefab says which plant it animates
+		// J4, J11: each plant's model prefab says which plant it animates (its animator reads the plant's effects by it)
 		for (LevelMapType t = LevelMapType.Fanqie; t <= LevelMapType.Lajiao; t++)
 			((GameObject)Resources.Load("3D/Prefab/" + t.ToString().ToLower())).GetComponent<HeroAnimatorControl>()._type = t;
 	}
@@ -200,9 +200,6 @@ public static class SceneTable
 		shop.downLimitPosObj_showRect = new GameObject("downLimitPosObj_showRect");
 		shop.downLimitPosObj_showRect.transform.parent = m.shopSceneObj_android.transform;
 		shop.downLimitPosObj_showRect.transform.localPosition = new Vector3(0f, -500f, 0f);
-		// J11: each plant's prefab knows its plant (its animator reads the plant's effects by it)
-		for (int t = 1; t <= GameDate.PcNums; t++)
-			((GameObject)GameDate.GetPcSpineFromLoadSpinePfb(t - 1)).GetComponent<HeroAnimatorControl>()._type = GameDate.GetOnePcEnumType(t);
 		// J11: the plant menu's buy-plant pop-up is closed in the scene (every press waits while it is open); three voices a plant
 		m.pcUpMenuObj = new GameObject("pcUpMenuObj");
 		m.pcUpMenuObj.transform.parent = menu.transform;

@@ -449,7 +449,12 @@ public class RopeManage : gribMap
 
         // A unit on two sides has a sprite on each, both named after the cell: both take the look.
         foreach (Transform side in transform)
-            if (side.name == curRopes.name) side.GetComponent<tk2dSprite>().SetSprite(str);
+        {
+            if (side.name == curRopes.name)
+            {
+                side.GetComponent<tk2dSprite>().SetSprite(str);
+            }
+        }
         return;
 
     }
@@ -474,7 +479,13 @@ public class RopeManage : gribMap
         // The rope, each of its sides, is hidden at once so the edge stops showing, then destroyed
         // 0.2 seconds later.
         foreach (Transform side in transform)
-            if (side.name == deletedRope && side.gameObject.activeSelf) { side.gameObject.SetActive(false); StartCoroutine(DeleteRopes(side.gameObject)); }
+        {
+            if (side.name == deletedRope && side.gameObject.activeSelf)
+            {
+                side.gameObject.SetActive(false);
+                StartCoroutine(DeleteRopes(side.gameObject));
+            }
+        }
         RopesMap[row, col] = null;
     }
     IEnumerator DeleteRopesEffect(GameObject ropesEffect)

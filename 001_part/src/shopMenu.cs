@@ -173,7 +173,7 @@ public class shopMenu : MonoBehaviour
 			
 						//2.3)
 						InitAddPowerPage ();
-						InitFreeGetPage ();	// J22: the free-get (video ad) page was never set up, so its buttons reached nothing
+						InitFreeGetPage ();
 						
 						// 0 hides all six gem packs and moves the bundles up. 1 keeps only the
 						// first two packs and re-centres them. Any other value keeps the scene
