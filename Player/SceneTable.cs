@@ -44,6 +44,8 @@ public static class SceneTable
 		EngineHost.PrefabComponents["ActiveEnd"] = new Type[] { typeof(ActiveEnd) };
 		EngineHost.PrefabComponents["PopDlgForTime"] = new Type[] { typeof(PopDlgForTime) };
 		EngineHost.PrefabComponents["PauseBoard"] = new Type[] { typeof(tk2dCameraAnchor), typeof(PauseBoard) };
+		for (int i = 1; i <= 3; i++) EngineHost.PrefabComponents["BG0" + i] = new Type[] { typeof(PlayBG) }; // J8: the level backgrounds' script
+		EngineHost.PrefabComponents["tryToPlayScreen"] = new Type[] { typeof(tryToPlayContro) }; // J3: the try-a-plant screen's script
 		EngineHost.PrefabComponents["MapUnlock"] = new Type[] { typeof(MapUnlock) }; // J2: the map's lock and its window
 		EngineHost.PrefabComponents["MapUnlockWindow"] = new Type[] { typeof(MapUnlockWindow) };
 		// J2: the level button prefab's digits: BtnPfb reads the digit font from the first one's sprite
@@ -108,6 +110,14 @@ public static class SceneTable
 			row[i].transform.parent = parent.transform;
 		}
 		return row;
+	}
+
+	// a menu's own 2D camera, pixel perfect as the scene's
+	static Camera MenuCamera(GameObject go)
+	{
+		Camera cam = go.AddComponent<Camera>();
+		cam.orthographicSize = Screen.height / 2f;
+		return cam;
 	}
 
 	static GameObject Camera2d()
@@ -200,16 +210,31 @@ public static class SceneTable
 		shop.downLimitPosObj_showRect = new GameObject("downLimitPosObj_showRect");
 		shop.downLimitPosObj_showRect.transform.parent = m.shopSceneObj_android.transform;
 		shop.downLimitPosObj_showRect.transform.localPosition = new Vector3(0f, -500f, 0f);
+		shop.childMenuInPropPageAnchorCamera = MenuCamera(Closed(m.shopSceneObj_android, "childMenuInPropPageAnchorCamera"));	// J10: the prop pop-up's own camera
 		// J11: the plant menu's buy-plant pop-up is closed in the scene (every press waits while it is open); three voices a plant
 		m.pcUpMenuObj = new GameObject("pcUpMenuObj");
 		m.pcUpMenuObj.transform.parent = menu.transform;
 		pcUpgradeMenu_new pcUp = m.pcUpMenuObj.AddComponent<pcUpgradeMenu_new>();
 		pcUp.lessMoneyMenuForBuyPcObj = Closed(m.pcUpMenuObj, "lessMoneyMenuForBuyPcObj");
+		pcUp.lessYfTipMenuObj = Closed(m.pcUpMenuObj, "lessYfTipMenuObj");
+		pcUp.lessGemMenuObj = Closed(m.pcUpMenuObj, "lessGemMenuObj");
+		pcUp.theDragAnchorCamera = MenuCamera(Child(m.pcUpMenuObj, "theDragAnchorCamera"));	// its main list's own camera
 		pcUp.pcVoiceArr = new AudioClip[GameDate.PcNums * 3];
 		// J11: the lock tip's script is in the scene from the start (its Start closes its three tips before any is shown)
 		pcUp.pcLockTipMenuObj = new GameObject("pcLockTipMenuObj");
 		pcUp.pcLockTipMenuObj.transform.parent = m.pcUpMenuObj.transform;
 		pcUp.pcLockTipMenuObj.AddComponent<pcLockTipMenu>();
+		m.pcUpMenuObj.SetActive(false);
+		// J12, J15: the achievement list's rows sit in the list; the achievement-complete pop-up's camera and menus are closed
+		m.achiMenuObj = Child(menu, "achiMenuObj", typeof(achiListMenu));
+		achiListMenu achiList = m.achiMenuObj.GetComponent<achiListMenu>();
+		achiList.achiListMenuObj = Closed(m.achiMenuObj, "achiListMenuObj");
+		achiList.achiItemsParentObj = Child(achiList.achiListMenuObj, "achiItemsParentObj");
+		m.achiCompleteCheckObj = Child(menu, "achiCompleteCheckObj", typeof(achiCheckObj));
+		achiCheckObj achi = m.achiCompleteCheckObj.GetComponent<achiCheckObj>();
+		achi.theAnchorCameraObj = Closed(m.achiCompleteCheckObj, "theAnchorCameraObj");
+		foreach (string part in new[] { "achiCompleteMenuObj", "achiRewardMenuObj", "shareRewardMenuObj" })
+			typeof(achiCheckObj).GetField(part).SetValue(achi, Closed(achi.theAnchorCameraObj, part));
 		// J14: each activity page's visible band (a press on a row outside it is refused): four login rows
 		// of 114 and four packets of 140, five shop rows of 113, the first row at y 0
 		m.activitysMenuObj = Child(menu, "activitysMenuObj", typeof(activitysListMenuManager));
@@ -226,6 +251,12 @@ public static class SceneTable
 		limitShopActivityMenu lmtShop = acts.lmtShopPageMenuObj.GetComponent<limitShopActivityMenu>();
 		lmtShop.topLimitPosObj_showRect = At(acts.lmtShopPageMenuObj, "topLimitPosObj_showRect", 60f);
 		lmtShop.downLimitPosObj_showRect = At(acts.lmtShopPageMenuObj, "downLimitPosObj_showRect", -510f);
+		// J14: the coin exchange holds four rows of each kind, one for each of its buttons (ExchangeBtn1..4Press, OnceGameFakeCoinBtn1..4Press)
+		acts.dailyMissionPageMenuObj = Child(m.activitysMenuObj, "dailyMissionPageMenuObj", typeof(dailyMissionActivityMenu));
+		GameObject exchange = Child(acts.dailyMissionPageMenuObj, "exchangeMenuObj", typeof(exchangeFakeCoinsMenu));
+		acts.dailyMissionPageMenuObj.GetComponent<dailyMissionActivityMenu>().exchangeMenuObj = exchange;
+		foreach (System.Reflection.FieldInfo f in typeof(exchangeFakeCoinsMenu).GetFields())
+			if (f.FieldType == typeof(GameObject[])) f.SetValue(exchange.GetComponent<exchangeFakeCoinsMenu>(), new GameObject[4]);
 		Root("randomYfBagGetMenu", typeof(randomYfBagGetMenu)); // J17: the nutrient-bag machine the shop and the ore menu find by name
 	}
 
@@ -289,8 +320,8 @@ public static class SceneTable
 		// J4: the top-left cell, so that the board's centre is the night mask's (304.5, 347): gas and blue monsters skip pieces at x <= 0
 		grids.GetComponent<GridsManage>().posAnchor = Child(grids, "posAnchor").transform;
 		grids.GetComponent<GridsManage>().posAnchor.position = new Vector3(304.5f - 3 * 85f, 347f + 3.5f * 85f, 0f);
-		foreach (Type t in new[] { typeof(SpriteManage), typeof(BackImageManage), typeof(GridsBGManage), typeof(BoundLightManage), typeof(MudManage),
-			typeof(BarrierManage), typeof(RopeManage), typeof(BoxManage), typeof(StoneManage), typeof(NightManage) })
+		foreach (Type t in new[] { typeof(BackImageManage), typeof(GridsBGManage), typeof(BoundLightManage), typeof(MudManage),
+			typeof(BarrierManage), typeof(RopeManage), typeof(BoxManage), typeof(StoneManage), typeof(NightManage), typeof(SpriteManage) })
 			Child(grids, t.Name, t);
 		// J4: the stone and rope prefabs hold their hit counters, which start at 0 before the first hit
 		GameObject stoneLayer = grids.transform.Find("StoneManage").gameObject, ropeLayer = grids.transform.Find("RopeManage").gameObject;
@@ -304,6 +335,12 @@ public static class SceneTable
 			part.gameObject.SetActive(false);
 		grids.transform.Find("SpriteManage").GetComponent<SpriteManage>().GridPb = gridPb;
 		Root("FailureManage", typeof(FailureManage));
+		// J8, J30: the level's background (made from a BG0N prefab) and its music
+		BGManage bg = Root("BGManage", typeof(AudioSource), typeof(BGManage)).GetComponent<BGManage>();
+		bg.bgMusic01 = new AudioClip { name = "bgMusic01" };
+		bg.bgMusic02 = new AudioClip { name = "bgMusic02" };
+		bg.bgMusic03 = new AudioClip { name = "bgMusic03" };
+		bg.bgMusicDark = new AudioClip { name = "bgMusicDark" };
 		// J4: the targets board; each goal hangs in a slot of its own, which TargetManage shows or hides
 		GameObject targets = Root("TargetManage", typeof(TargetManage));
 		targets.tag = "TargetsBoard";
@@ -322,6 +359,7 @@ public static class SceneTable
 		GameObject tools = Root("ToolsManage", typeof(ToolsManage));
 		ToolsManage tm = tools.GetComponent<ToolsManage>();
 		tm.bombButton = Button(Child(tools, "bombButton", typeof(BombTool)), null, "ButtonPress");
+		tm.bombButton.layer = Layer("BombTool");	// the bomb is dragged from its own layer
 		tm.radarButton = Button(Child(tools, "radarButton", typeof(RadarTool)), null, "ButtonPress");
 		tm.exchangeButton = Button(Child(tools, "exchangeButton", typeof(ExchangeTool)), null, "ButtonPress");
 		tm.addStepButton = Button(Child(tools, "addStepButton", typeof(AddStepTool)), null, "ButtonPress");

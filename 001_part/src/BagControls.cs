@@ -38,7 +38,7 @@ public class BagControls : MonoBehaviour
 
 	private GameObject[] objprop = new GameObject[4];
 
-	private GameObject[] objother = new GameObject[4];
+	private GameObject[] objother = new GameObject[5];
 
 	private Vector3 singleObjFirstPosition = new Vector3(-16f, -316f, -4f);
 
@@ -68,6 +68,7 @@ public class BagControls : MonoBehaviour
 
 	private PropBaseDataClass.PropID[] other = new PropBaseDataClass.PropID[]
 	{
+		PropBaseDataClass.PropID.raderSP,
 		PropBaseDataClass.PropID.bombSP,
 		PropBaseDataClass.PropID.stepNumSP,
 		PropBaseDataClass.PropID.changePositionSP,
@@ -330,7 +331,7 @@ public class BagControls : MonoBehaviour
 			this.mutexGameObject(this.obj_parent, 2);
 			if (UnityEngine.PlayerPrefs.GetInt("isLoadOther") == 0)
 			{
-				for (int n = 0; n < 4; n++)
+				for (int n = 0; n < 5; n++)
 				{
 					int bagData5 = BagControls.getBagData(this.other[n]);
 					if (bagData5 != 0)
@@ -353,7 +354,7 @@ public class BagControls : MonoBehaviour
 				}
 				UnityEngine.PlayerPrefs.SetInt("isLoadOther", 1);
 			}
-			for (int num2 = 0; num2 < 4; num2++)
+			for (int num2 = 0; num2 < 5; num2++)
 			{
 				int bagData6 = BagControls.getBagData(this.other[num2]);
 				if (bagData6 != 0)
@@ -378,7 +379,7 @@ public class BagControls : MonoBehaviour
 	/// </summary>
 	private void destroySingleBagSP(PropBaseDataClass.PropID propId)
 	{
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < 5; i++)
 		{
 			if (propId == this.other[i])
 			{
@@ -701,7 +702,7 @@ public class BagControls : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ids outside the listed groups, such as radar and raderSP, change nothing.
+	/// Ids outside the listed groups change nothing.
 	/// </summary>
 	public static void setBagData(PropBaseDataClass.PropID ID, int Num)
 	{
@@ -720,12 +721,12 @@ public class BagControls : MonoBehaviour
 			PPname = PlayerPrefs_Name[0];
 			setBagDataForPlayerPrefs(PPname, ID, Num);
 		}
-		else if (ID == PropBaseDataClass.PropID.bomb || ID == PropBaseDataClass.PropID.stepNum || ID == PropBaseDataClass.PropID.changePosition || ID == PropBaseDataClass.PropID.torch)
+		else if (ID == PropBaseDataClass.PropID.radar || ID == PropBaseDataClass.PropID.bomb || ID == PropBaseDataClass.PropID.stepNum || ID == PropBaseDataClass.PropID.changePosition || ID == PropBaseDataClass.PropID.torch)
 		{
 			PPname = PlayerPrefs_Name[1];
 			setBagDataForPlayerPrefs(PPname, ID, Num);
 		}
-		else if (ID == PropBaseDataClass.PropID.bombSP || ID == PropBaseDataClass.PropID.stepNumSP || ID == PropBaseDataClass.PropID.changePositionSP || ID == PropBaseDataClass.PropID.torchSP)
+		else if (ID == PropBaseDataClass.PropID.raderSP || ID == PropBaseDataClass.PropID.bombSP || ID == PropBaseDataClass.PropID.stepNumSP || ID == PropBaseDataClass.PropID.changePositionSP || ID == PropBaseDataClass.PropID.torchSP)
 		{
 			PPname = PlayerPrefs_Name[2];
 			setBagDataForPlayerPrefs(PPname, ID, Num);
@@ -774,7 +775,7 @@ public class BagControls : MonoBehaviour
 			newdata = perdata + Num;
 			setBagDataForPlayerPrefs(PPname, ID, newdata);
 		}
-		else if (ID == PropBaseDataClass.PropID.bombSP || ID == PropBaseDataClass.PropID.stepNumSP || ID == PropBaseDataClass.PropID.changePositionSP || ID == PropBaseDataClass.PropID.torchSP)
+		else if (ID == PropBaseDataClass.PropID.raderSP || ID == PropBaseDataClass.PropID.bombSP || ID == PropBaseDataClass.PropID.stepNumSP || ID == PropBaseDataClass.PropID.changePositionSP || ID == PropBaseDataClass.PropID.torchSP)
 		{
 			PPname = PlayerPrefs_Name[2];
 			perdata = BagControls.getBagData(ID);

@@ -381,7 +381,7 @@ public class BombTool : AllTools
     {
         if (!TouchStarted)
         {
-
+            StartTouch();
         }
     }
 

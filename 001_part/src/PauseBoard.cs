@@ -22,6 +22,7 @@ public class PauseBoard : MonoBehaviour {
 	private GameObject buySpecialBagMenuObj;
 	void Start () {
 		levelNum=GameDate.bigLevelIndex;
+		DspLeveNum();
 		gameObject.GetComponent<tk2dCameraAnchor>().AnchorCamera=tk2dCamera.Instance.ScreenCamera;
 		yangfenMachine=Instantiate(Resources.Load("randomYfBagGetMenu")) as GameObject;
 		yangfenMachine.name="randomYfBagGetMenu";

@@ -362,7 +362,7 @@ public class TargetManage : MonoBehaviour
 
     public GameObject CheckScoreTarget()
     {
-        if (target.scoreTarget != null)
+        if (target != null && target.scoreTarget != null)		// activity levels have no goals
         {
             return score.GetComponent<TargetScore>().gameObject;
         }

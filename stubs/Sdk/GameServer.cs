@@ -1,4 +1,4 @@
-// Stand-in for the game's server: mail, login awards, activities, uuid and version, kept in memory from server.json; replies arrive on a later frame.
+// Stand-in for the game's server: mail, login awards, activities, uuid and version from server.json, the players' records in a file of its own in the data folder; replies arrive on a later frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,16 +34,44 @@ namespace SdkStub
 		/// <summary>The machine's clock; a test may set another.</summary>
 		public static Func<DateTime> Clock = () => DateTime.Now;
 
-		private static ServerData data;
-		private static Dictionary<string, PlayerRecord> players = new Dictionary<string, PlayerRecord>();
+		// The players' records: a file of the server's own beside the saved game (EngineHost.DataFolder).
+		private const string PlayersFile = "GameServerPlayers.json";
+		private static readonly System.Text.Json.JsonSerializerOptions playersJsonOptions = new System.Text.Json.JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
-		/// <summary>Loads the server's data from a file and forgets every player.</summary>
+		private static ServerData data;
+		private static Dictionary<string, PlayerRecord> players;
+		private static string playersPath;   // where the records were read from and are written to
+		private static string playersJson;   // as last read or written
+
+		/// <summary>Loads the server's data from a file; the players' records are read again at the next request.</summary>
 		public static void Load(string path)
 		{
 			data = JsonMapper.ToObject<ServerData>(File.ReadAllText(path));
 			if (data.mails == null) data.mails = new List<MailData>();
 			if (data.activities == null) data.activities = new List<ActivityData>();
-			players = new Dictionary<string, PlayerRecord>();
+			players = null;
+		}
+
+		// Reads the records of the data folder in use, unless they are the ones held.
+		private static void LoadPlayers()
+		{
+			string folder = UnityEngine.EngineHost.DataFolder;
+			string path = string.IsNullOrEmpty(folder) ? null : Path.Combine(folder, PlayersFile);
+			if (players != null && path == playersPath) return;
+			playersPath = path;
+			playersJson = path != null && File.Exists(path) ? File.ReadAllText(path) : null;
+			players = playersJson != null ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, PlayerRecord>>(playersJson, playersJsonOptions)
+				: new Dictionary<string, PlayerRecord>();
+		}
+
+		// Writes the records when a request changed them.
+		private static void SavePlayers()
+		{
+			if (playersPath == null) return;
+			string json = System.Text.Json.JsonSerializer.Serialize(players, playersJsonOptions);
+			if (json == playersJson) return;
+			File.WriteAllText(playersPath, json);
+			playersJson = json;
 		}
 
 		public static void Request(string api, string jsonBody, Action<string> onReply)
@@ -52,8 +80,10 @@ namespace SdkStub
 			{
 				Load(Path.Combine(AppContext.BaseDirectory, "server.json"));
 			}
+			LoadPlayers();
 
 			string reply = Serve(api, jsonBody);
+			SavePlayers();
 			if (onReply != null)
 			{
 				UnityEngine.EngineHost.Post(() => onReply(reply));
@@ -125,8 +155,7 @@ namespace SdkStub
 			return reply.ToJson();
 		}
 
-		// A uuid this server has not handed out in this run (one kept by the game from an earlier
-		// run) is taken as a player whose record starts afresh.
+		// A uuid this server has no record of is taken as a player whose record starts afresh.
 		private static PlayerRecord FindPlayer(JsonData body)
 		{
 			string uuid = Text(body, "uuid");

@@ -93,7 +93,7 @@ namespace SdkStub
 		public List<ItemData> items;
 	}
 
-	// What the server remembers of one player while it runs.
+	// What the server remembers of one player (kept in the data folder, GameServer.PlayersFile).
 	internal class PlayerRecord
 	{
 		public HashSet<long> ReadMails = new HashSet<long>();

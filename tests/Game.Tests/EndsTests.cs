@@ -195,6 +195,10 @@ show";
 		var run = PlayerRun.Run(@"
 tap PauseButton PauseButtonPress
 show
+tap PauseBoard(Clone) MusicButtonPress
+wait 1
+tap PauseBoard(Clone) MusicButtonPress
+wait 1
 tap PauseBoard(Clone) GoBackGameButtonPress
 show
 key Escape
@@ -204,6 +208,8 @@ wait 2
 show", Player(0), "main");
 		string[] shows = run.Output.Split("> show");
 		Assert.Contains("\nPauseBoard(Clone)", shows[1]);
+		Assert.Matches(@"levelNum01 \[play_num_92\]\n\s+levelNum02 \[play_num_96\]", shows[1]);	// level 26
+		Assert.DoesNotContain("Exception", run.Errors);						// music switched off and on again
 		Assert.DoesNotContain("\nPauseBoard(Clone)", shows[2]);
 		Assert.Contains("\nPauseBoard(Clone)", shows[3]);
 		Assert.Contains("\nmainMenu\n", shows[4]);

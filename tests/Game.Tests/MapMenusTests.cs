@@ -38,6 +38,7 @@ show", Save(30));
 		Assert.Equal(3, run.Int("totalGemNum_dx"));
 		Assert.Equal("401,0|402,1|403,1|404,0|405,0", run.String("BATTLEPROP"));
 		Assert.Contains("lessMoneyMenuObj_forPropPage", run.Output);
+		Assert.StartsWith("tk2dCamera\n", run.Output.Split("> show\n")[1]);	// the pop-ups' camera is the shop's own
 	}
 
 	[Fact] // J11
@@ -69,6 +70,14 @@ show", Save(120, () => PlayerPrefs.SetInt("AllYF", 150)));
 		Assert.Equal(1, run.Int("pcUnlock_4"));								// Yangcong for 100 gems
 		Assert.Equal(20, run.Int("totalGemNum_dx"));
 		Assert.Matches(@"pcUnlockSuccessMenuPfb\(Clone\)\n( {8,}.*\n)*? {8}yangcong\(Clone\)", shows[2]);	// shown in the unlock menu
+		Assert.All(shows[1..], s => Assert.StartsWith("\ntk2dCamera\n", s));			// the list's camera is the menu's own
+	}
+
+	[Fact] // J3, J11: a plant's try button opens its trial screen, which starts the plant's trial level
+	public void TryAPlant_StartsItsTrialLevel()
+	{
+		var run = PlayerRun.Run(ToMap + "tap mainMenu PcUpgradeBtnPress\nframes 10\ntap pcArr#5 TryPlayPcBtnPress\nwait 1\ntap tryToPlayScreen certainTryPaly\nwait 8", Save(0));
+		Assert.Contains("PhoneSdk: event StartStage level,10005", run.Errors);
 	}
 
 	[Fact] // J11: once the map's messages are in, the tip pops up by itself
@@ -146,6 +155,23 @@ tap Bag(Clone) btnBackPressed", Save(0, () => {
 		Assert.Equal("401,0|402,4|403,2|404,0|405,0", run.String("BATTLEPROP"));
 		Assert.Equal("501,0|502,2|503,5|504,0|505,0", run.String("SUIPIAN"));	// two left stay two
 		Assert.Contains("_icon [UI_Prop_403]", run.Output);
+	}
+
+	[Fact] // J24: the lesson after level 22 banks ten radar fragments for the fragment tab
+	public void BagLessonAfterLevel22ShowsTenRadarFragments()
+	{
+		var run = PlayerRun.Run(ToMap + @"
+tap mainMenu BagPressed
+frames 5
+tap Bag(Clone) other_LablePressed
+show", PlayerRun.Save(() => {
+			BagControls.InitBagPropDataForPlayerPrefas();
+			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 22);
+			PlayerPrefs.SetInt("nextWaitToPassLevelIndex_dx", 23);
+			PlayerPrefs.DeleteKey("hasFinishTutorial_ToTapBeiBaoBtnForExchangePiecePropWhenPassBigLv22_dx");
+		}));
+		Assert.Equal("501,10|502,0|503,0|504,0|505,0", run.String("SUIPIAN"));
+		Assert.Contains("_icon [UI_Prop_501]", run.Output);						// the radar fragment tile
 	}
 
 	[Fact] // J24: the star gem bag pays per star goal, the star item bag once bought for gems

@@ -54,6 +54,26 @@ public class NetTests
 		Assert.Equal(110, run.Int("totalGemNum_dx"));
 	}
 
+	[Fact] // J13, J14: the server keeps its players' records beside the saved game
+	public void SecondStart_ListsOnlyMailsNotTaken_OffersTheNextLoginDayNextDay()
+	{
+		PlayerRun.ClearOfTheHourTurn();
+		string dir = Player(), file = Path.Combine(dir, "GameServerPlayers.json");
+		PlayerRun.Run(ToMap + "tap mainMenu MailBtnPress\nwait 1\ntap mailItemPfb(Clone) OpenMailBtnPress\nwait 1\n"
+			+ "tap oneMailMenuObj GetOneMailRewardBtnPress\nwait 1\ntap getRewardsMenuPfb(Clone) OkBtnPress\nwait 1\n"
+			+ "tap mailMenuObj CloseBtnPress\nwait 1\ntap mainMenu ActivityBtnPress\nwait 1\n"
+			+ "tap loginActivityRewardItemPfb(Clone) GetAwardBtnPress\nwait 1\nquit", dir);
+		File.WriteAllText(file, File.ReadAllText(file).Replace(DateTime.Now.ToString("yyyy-MM-dd"), DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd")));	// that was yesterday
+		PlayerRun run = PlayerRun.Run(ToMap + "tap mainMenu MailBtnPress\nwait 1\nshow\ntap mailMenuObj CloseBtnPress\nwait 1\n"
+			+ "tap mainMenu ActivityBtnPress\nwait 1\ntap loginActivityRewardItemPfb(Clone)#2 GetAwardBtnPress\nwait 1\n"
+			+ "tap getRewardsMenuPfb(Clone) OkBtnPress\nwait 1\nshow\nquit", dir);
+		string[] shows = run.Output.Split("> show");
+		Assert.DoesNotContain("欢迎来到菜园", shows[1]);							// mail 1001 taken at the first start
+		Assert.Contains("theMailTitleObj \"维护补偿\"", shows[1]);
+		Assert.Matches("dayNoObj \\[number_2\\]\\s+hasGetSptObj", shows[2]);		// day 2 taken on the second login day
+		Assert.Equal("401,3|402,0|403,0|404,0|405,0", run.String("BATTLEPROP"));	// 2 from mail 1001, 1 from day 2
+	}
+
 	[Fact] // J14
 	public void DailyMission_CoinsExchangeForProps_OneGamesCoinsUnlockAReward()
 	{
@@ -65,6 +85,46 @@ public class NetTests
 		Assert.Equal(110, run.Int("totalGemNum_dx"));								// 10 gems for a 60-coin game, coins kept
 		Assert.Equal(1, run.Int("active01RewardExchangeTaken_1"));
 		Assert.Contains("totalFakeCoinNumTextObj \"" + mulLanguageTextData.fakeCoinTotalNumStr_front + "50\"", run.Output);
+	}
+
+	[Fact] // J14: the board starts at once (its layers ready), links score, a box's coin is banked and shown, four exchange rows of each kind
+	public void DailyMission_ActivityLevelPlaysToItsEnd_ABoxsCoinIsBankedAndShown()
+	{
+		const string daily = "tap mainMenu ActivityBtnPress\nwait 1\ntap notChooseLable#2 ShowAcPageBtnPress\nwait 1\n";
+		EngineHost.Reset();
+		Program.Start(Player(), "mainMenu");
+		Run(ToMap + daily + "tap dailyMissionPageMenuObj JoinActive01BtnPress\nwait 1\ntap gameReadyMenuObjForActive01 StartGameBtnPress\nwait 2");
+		int rc = 0;		// a box on the mud's upper row: a link on it takes the mud, a link beside opens it
+		foreach (Transform t in BoxManage.Instance.transform)
+			if (t.name.StartsWith("Box_") && GridsManage.Instance.GetRowAnColByPos(t.position).row == 6) rc = 60 + GridsManage.Instance.GetRowAnColByPos(t.position).col;
+		Link(rc, rc - 10, rc - 20);
+		Link(rc - 10, rc - 20, rc - 30);
+		Run("wait 70\ntap ActiveEnd(Clone) CloseButtonPress\nwait 3\n" + daily + "tap dailyMissionPageMenuObj ExchangeBtnPress");
+		Assert.Empty(EngineHost.Errors);
+		Assert.Equal(1, GameDate.GetFakeCoin01ForAddUp());
+		string shown = Program.Show();
+		Assert.Contains("totalFakeCoinNumTextObj \"" + mulLanguageTextData.fakeCoinTotalNumStr_front + "1\"", shown);
+		Assert.Equal(new[] { 4, 4 }, new[] { shown.Split("propExchangeBtnArr").Length - 1, shown.Split("onceGameFakeCoinExchangeBtnArr").Length - 1 });	// the exchange's rows
+	}
+
+	static void Run(string script)
+	{
+		foreach (string line in script.Trim().Split('\n')) Program.Run(line, TextWriter.Null);
+	}
+
+	// a link of three cells (row*10+col), made carrots first so the board's draw does not matter
+	static void Link(params int[] cells)
+	{
+		string drag = "drag";
+		foreach (int rc in cells)
+		{
+			VTSprite piece = SpriteManage.Instance.appearBuffer.IsHave(rc / 10, rc % 10).GetComponent<VTSprite>();
+			piece.ChangeType(LevelMapType.Luobo);
+			SpriteManage.Instance.levelData[rc / 10, rc % 10] = (int)LevelMapType.Luobo;
+			piece.name = "link" + rc;
+			drag += " link" + rc;
+		}
+		Run(drag + "\nwait 5");
 	}
 
 	[Fact] // J14

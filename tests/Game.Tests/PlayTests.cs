@@ -90,6 +90,15 @@ public class PlayTests
 		Assert.Equal("401,1|402,0|403,0|404,0|405,1", run.String("BATTLEPROP"));
 	}
 
+	[Fact] // J5, J23: level 6's lesson gives the first bomb free, and it is dragged onto the board
+	public void BombLesson_TheFreeBombIsDraggedOntoTheBoard()
+	{
+		var run = PlayerRun.Run("wait 6\ntap TeachBoardBig ButtonPress\nwait 2\ntap bombButton\nwait 2\ntap bombButton\nwait 2\ntap buyButton\nwait 2\n"
+			+ "drag bombButton sprite_33\nwait 3\nshow", PlayerRun.Save(() => GameDate.SetNextWaitToPassLevelIndex(6), false), "main");
+		Assert.Contains("好啦，石块被消除了", run.Output);					// the lesson after the bomb
+		Assert.Contains("PhoneSdk: event YouXiGongNeng function,12", run.Errors);	// a bomb used in a lesson
+	}
+
 	[Fact]
 	public void RunStartedInTheLevel_PlaysTheSavedGamesNextLevel()
 	{

@@ -312,4 +312,13 @@ show", Save(null));
 		Assert.NotNull(GameObject.Find("gameReadyScene"));
 		EngineHost.Reset();
 	}
+
+	[Fact] // J2: a level button stands on its map part: level 16 one part above level 1
+	public void Map_LevelButtonsStandOnTheirMapParts()
+	{
+		StartInProcess(Save(() => Passed(25)));
+		Run("tap mainMenu ToNextBtnPress\nwait 1");
+		Assert.Equal(1228.8f, Program.Find("lvBtn16").transform.position.y - Program.Find("lvBtn1").transform.position.y, 1);
+		EngineHost.Reset();
+	}
 }

@@ -50,6 +50,13 @@ show", dir);
 		Assert.Equal(1, Count(run.Output, "\nturntable\n"));			// closed at the end
 	}
 
+	[Fact] // the achievement pop-up over the wheel is closed, so the wheel closes unspun
+	public void WheelClosesWithoutASpin()
+	{
+		var run = PlayerRun.Run("tap mainMenu ToNextBtnPress\ntap mainMenu TurnTableBtnPress\nshow\ntap turntable CloseBtnClicked\nwait 1\nshow", PlayerRun.Save(null));
+		Assert.Equal(1, Count(run.Output, "\nturntable\n"));
+	}
+
 	// ---- J17: ores and chests ----
 
 	[Fact]

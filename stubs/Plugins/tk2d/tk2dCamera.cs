@@ -38,7 +38,7 @@ public class tk2dCameraAnchor : MonoBehaviour
 	public Camera AnchorCamera
 	{
 		get { return anchorCamera; }
-		set { anchorCamera = value; UpdateTransform(); }
+		set { anchorCamera = value; }
 	}
 
 	public tk2dBaseSprite.Anchor AnchorPoint
