@@ -266,9 +266,10 @@ public class AppearBuffer
                 objA.GetComponent<VTSprite>().Col = objB.GetComponent<VTSprite>().Col;
                 objB.GetComponent<VTSprite>().Row = Arow;
                 objB.GetComponent<VTSprite>().Col = Acol;
-                //图片交换
-                objA.GetComponent<VTSprite>().ChangeType(btype);
-                objB.GetComponent<VTSprite>().ChangeType(atype);
+                SpriteManage.Instance.SwapData(Arow, Acol, Brow, Bcol);
+                //图片刷新
+                objA.GetComponent<VTSprite>().ChangeType(atype);
+                objB.GetComponent<VTSprite>().ChangeType(btype);
                 objA.transform.localPosition = objB.transform.localPosition;
                 objB.transform.localPosition = asd;
                 //交行列后地图上交换
