@@ -17,6 +17,7 @@ public class BackImageManage : gribMap {
     public static GameObject leftUpGrib;
     Color color;
     float gribWidth = 85;
+    float leftGridX;
     // Use this for initialization
     public virtual void Start () { 
         CreateGrids();
@@ -32,6 +33,7 @@ public class BackImageManage : gribMap {
         // over rows 1..6 and columns 0..7 give a 6 x 8 frame.
         List<int> listRow = new List<int>();
         List<int> listCol = new List<int>();
+        leftGridX = float.MaxValue;
         
         for (int i = 0; i < rowNum; i++) {
             for (int j = 0; j < colNum; j++) {
@@ -51,6 +53,7 @@ public class BackImageManage : gribMap {
                     {
                         listCol.Add(j);
                     }
+                    leftGridX = Mathf.Min(leftGridX, grid.transform.localPosition.x);
                     // The first cell found in row-major order becomes the corner. Because the
                     // field is static, a corner that is already set is kept.
                     if (leftUpGrib == null)
@@ -77,9 +80,10 @@ public class BackImageManage : gribMap {
         float realColWidth = realCol * gribWidth + 10;
         float realRowLength = realRow * gribWidth + 10;
 
-        // The frame's origin goes half a cell (42.5) up and left of the corner tile's centre, plus
-        // 3 and 4 units of margin.
+        // The frame's origin goes half a cell (42.5) up from the corner tile's centre and left of
+        // the leftmost tile's centre, plus 3 and 4 units of margin.
         Vector3 leftUpPos = (leftUpGrib.transform.localPosition);
+        leftUpPos.x = leftGridX;
         leftUpPos.y += gribWidth/2;
         leftUpPos.y += 3;
         leftUpPos.x -= gribWidth/2;
@@ -115,6 +119,7 @@ public class BackImageManage : gribMap {
         {
             // A 0.001 s repeat fires at most once per frame. At 0.025 per call, fading from 0.65
             // to 0 takes about 26 frames.
+            CancelInvoke("MaskFadeIn");
             InvokeRepeating("MaskFadeOut", 0, 0.001f);
         }
     }
@@ -125,6 +130,7 @@ public class BackImageManage : gribMap {
     {
         if (blackMask != null)
         {
+            CancelInvoke("MaskFadeOut");
             InvokeRepeating("MaskFadeIn", 0, 0.001f);
         }
     }
