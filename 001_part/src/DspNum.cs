@@ -105,13 +105,13 @@ public class DspNum : MonoBehaviour {
 			if(num01Var==1 && num02Var ==1){
 				num01.transform.localPosition = new Vector3(-num_1_Wide*0.5f, 0f, 0f);
 				num02.transform.localPosition = new Vector3(num_1_Wide*0.5f, 0f, 0f);
-			}else if(num01Var==1 && num02Var >1){
-				num01.transform.localPosition = new Vector3(-((num_1_Wide+num_0_Wide)*0.5f - num_1_Wide + num_1_Wide*5 ), 0f, 0f);
-				num02.transform.localPosition = new Vector3(num_0_Wide-(num_1_Wide+num_0_Wide)*0.5f, 0f, 0f);
-			}else if(num01Var > 1 && num02Var ==1){
+			}else if(num01Var==1 && num02Var !=1){
+				num01.transform.localPosition = new Vector3(-((num_1_Wide+num_0_Wide)*0.5f - num_1_Wide + num_1_Wide*0.5f ), 0f, 0f);
+				num02.transform.localPosition = new Vector3(num_1_Wide-(num_1_Wide+num_0_Wide)*0.5f + num_0_Wide*0.5f, 0f, 0f);
+			}else if(num01Var != 1 && num02Var ==1){
 				num01.transform.localPosition = new Vector3(-((num_1_Wide+num_0_Wide)*0.5f - num_0_Wide*0.5f ), 0f, 0f);
 				num02.transform.localPosition = new Vector3(num_0_Wide-(num_1_Wide+num_0_Wide)*0.5f + num_1_Wide*0.5f, 0f, 0f);
-			}else if(num01Var > 1 && num02Var >1){
+			}else if(num01Var != 1 && num02Var !=1){
 				num01.transform.localPosition = new Vector3(-num_0_Wide*0.5f, 0f, 0f);
 				num02.transform.localPosition = new Vector3(num_0_Wide*0.5f, 0f, 0f);
 			}
