@@ -361,7 +361,7 @@ public class EffectManage : MonoBehaviour
 				{					
 					if(prefab.GetComponent<tudouLineSkill>() == null)
 					{
-						prefab.AddComponent<tudouHeroSkill>();
+						prefab.AddComponent<tudouLineSkill>();
 					}
 				}				
 			break;
