@@ -175,7 +175,8 @@ public class ExchangeTool : AllTools
 		
 		if (CheckIsGridMapNull(pos))
 		{
-			this.CancelTask();
+			if (this.curState != FSMState.Playing)
+				this.CancelTask();
 			return;
 		}
 		
