@@ -328,7 +328,7 @@ public static class GameTargetDate
             BPTArr = seltLevelMapTarget.BPTArr,
             MTArr = seltLevelMapTarget.MTArr,
             scoreTarget = seltLevelMapTarget.scoreTarget,
-
+            scoreType = seltLevelMapTarget.scoreType,
         };
 
     }
