@@ -110,7 +110,8 @@ public class OreAndTreasueControl : MonoBehaviour {
 		
 		// Length of the month of the last update. It is only used when now falls in the following
 		// month, to turn the day gap into a day count.
-		int daysInMouth  = Thread.CurrentThread.CurrentUICulture.Calendar.GetDaysInMonth(lastYear, lastMonth);
+		int daysInMouth  = System.DateTime.DaysInMonth(lastYear, lastMonth);
+		int monthGap = (nowYear - lastYear) * 12 + nowMonth - lastMonth;
 
 		if (nowYear == lastYear && nowMonth == lastMonth && nowDay  == lastDay  && nowHour - lastHour >= (int)disCheckHourTime) {
 			isNeedUpdate = true;
@@ -118,9 +119,9 @@ public class OreAndTreasueControl : MonoBehaviour {
 			isNeedUpdate = true;
 		} else if (nowYear == lastYear && nowMonth == lastMonth && nowDay  - lastDay  == 1 && nowHour +24 - lastHour >= (int)disCheckHourTime) {
 			isNeedUpdate = true;
-		} else if (nowYear == lastYear && nowMonth - lastMonth > 1){
+		} else if (monthGap > 1){
 			isNeedUpdate = true;
-		} else if (nowYear == lastYear && nowMonth - lastMonth==1){
+		} else if (monthGap == 1){
 			// Example: last update on day 30 of a 30-day month, now day 1. That gives 1+30-30 = 1
 			// day apart, so the hour rule in the next branch decides. Now day 2 gives 2 and
 			// refreshes outright.
@@ -161,15 +162,18 @@ public class OreAndTreasueControl : MonoBehaviour {
 		
 		// Still within the saved hour: rebuild what was shown, passing true for
 		// isNeedCheckAllOreTakenState. Otherwise spawn fresh only if the interval has passed; if
-		// not, nothing is spawned.
+		// not, the ores of the saved hour are rebuilt.
 		if(nowYear == lastYear && nowMonth == lastMonth && nowDay == lastDay && nowHour == lastHour){
 			//小时相同直接生成上次退出时显示的矿和宝箱
 			ShowCurrHourOres(nowHour, true);
+			GameDate.SetLastUpdateKuangTime();
 		} else if (IsNowTimeCanUpdateOreAndTreasure()) {
 			ShowCurrHourOres(nowHour, false);
+			// Saved only when spawned, so the next interval is measured from this refresh.
+			GameDate.SetLastUpdateKuangTime();
+		} else {
+			ShowCurrHourOres(lastHour, true);
 		}
-		// Saved even when neither branch spawned, so the next interval is measured from this call.
-		GameDate.SetLastUpdateKuangTime();
 		Invoke ("CheckIsShowOreTipArrows", 0.5f);
 
 		allowCheckHourSign 	= true;
