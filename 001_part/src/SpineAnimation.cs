@@ -50,18 +50,18 @@ public class SpineAnimation : MonoBehaviour
 
         }
 
-        // Attached before anim starts. anim always plays without looping, so Complete fires at its
-        // end.
-        _animation.state.Complete += delegate
-        {
-            if (CallBackisReset) { _animation.Reset(); }
-            _animation.state.SetAnimation(0, callBackAnim, callBackAnimLoop);
-        };       
         if (isReset)
         {
             _animation.Reset();
         }
-        _animation.state.SetAnimation(0, anim, false);
+        // Attached to anim's own entry before it starts. anim always plays without looping, so
+        // Complete fires once at its end.
+        TrackEntry entry = _animation.state.SetAnimation(0, anim, false);
+        entry.Complete += delegate
+        {
+            if (CallBackisReset) { _animation.Reset(); }
+            _animation.state.SetAnimation(0, callBackAnim, callBackAnimLoop);
+        };
     }
 
     public void PlayCallBackAction(string anim, System.Action callbackAction, bool callBackAnimLoop = false, bool isReset = true, bool CallBackisReset = false)
@@ -73,17 +73,16 @@ public class SpineAnimation : MonoBehaviour
 
         }
 
-        _animation.state.Complete += delegate
-        {
-            if (CallBackisReset) { _animation.Reset(); }
-            callbackAction();
-        };
-
         if (isReset)
         {
             _animation.Reset();
         }
-        _animation.state.SetAnimation(0, anim, false);
+        TrackEntry entry = _animation.state.SetAnimation(0, anim, false);
+        entry.Complete += delegate
+        {
+            if (CallBackisReset) { _animation.Reset(); }
+            callbackAction();
+        };
     }
 
     public void setLoop(bool loop)

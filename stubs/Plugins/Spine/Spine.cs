@@ -48,6 +48,12 @@ namespace Spine
 		public float EndTime { get; internal set; }
 		public float Delay { get; internal set; }
 		public bool Loop { get; internal set; }
+		public event AnimationState.CompleteDelegate Complete;
+
+		internal void OnComplete(AnimationState state, int trackIndex, int loopCount)
+		{
+			if (Complete != null) Complete(state, trackIndex, loopCount);
+		}
 	}
 
 	public class AnimationState
@@ -136,6 +142,7 @@ namespace Spine
 				float time = current.Time + delta, end = current.EndTime;
 				current.Time = time;
 				bool complete = end > 0f && (current.Loop ? (current.lastTime % end > time % end) : (current.lastTime < end && time >= end));
+				if (complete) current.OnComplete(this, i, (int)(time / end));
 				if (complete && Complete != null) Complete(this, i, (int)(time / end));
 				TrackEntry next = current.next;
 				if (next != null)
