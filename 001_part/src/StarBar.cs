@@ -97,6 +97,7 @@ public class StarBar : MonoBehaviour
             nowLong = totalLong;
 
         barpos.x = nowLong;
+        bar.ClipRect = new Rect(0, 0, nowLong / totalLong, 1);
         // Both sides are scaled by 1000 and truncated, so values that agree to three decimals
         // count as reached. With 278 × 0.1, both sides become 27800. The checks run in order, so
         // one call can light several stars.
