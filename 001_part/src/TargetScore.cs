@@ -181,12 +181,14 @@ public class TargetScore : MonoBehaviour
 		else
 		{
 			willReduceScore +=scoreNum;
+			bool completedHere = false;
 			// Completion is decided when score is committed, before the flight lands. Example:
 			// target 10 with 6 pending plus 5 more gives 11, so it completes now. Later calls for
 			// a Score goal then take the first branch and add nothing.
 			if(targetScore <= willReduceScore)
 			{
 				isComplete = true;
+				completedHere = true;
 				TargetManage.Instance.CheckIsAllTargetComplete();
 			}
 		
@@ -200,7 +202,7 @@ public class TargetScore : MonoBehaviour
 			
 			// Pass the flag so the landing that finished the goal shows the completion mark
 			// instead of rolling the digits.
-			StartCoroutine(DspNum(scoreNum, 0.4f, isComplete)); 
+			StartCoroutine(DspNum(scoreNum, 0.4f, completedHere)); 
 		}
 	}
 	
