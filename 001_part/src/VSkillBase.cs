@@ -289,7 +289,7 @@ public abstract class VSkillBase : MonoBehaviour
     }
 
 	/// <summary>
-	/// Caps the link count by grade. Grade 1 caps at 5, grades 2 to 4 cap at 8, and grade 5 has no
+	/// Caps the link count by grade. Grade 1 caps at 5, grades 2 to 4 cap at 8, and grades 5 to 10 have no
 	/// cap. Example: grade 3 with 11 links gives 8. Any other grade returns 5 and logs a warning.
 	/// </summary>
 	public int ReSetLinkedNumByGrade(int linkers)
@@ -306,6 +306,11 @@ public abstract class VSkillBase : MonoBehaviour
 				linkedNum = linkers >= 8 ? 8 : linkers;
 				break;
 			case 5:
+			case 6:
+			case 7:
+			case 8:
+			case 9:
+			case 10:
 				linkedNum = linkers;
 				break;
 			default:
