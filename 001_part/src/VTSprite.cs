@@ -666,7 +666,7 @@ public class VTSprite : MonoBehaviour
             }
         else
 			{
-				if(currentState == VTState.Normal)
+				if(currentState == VTState.FullBomb || currentState == VTState.ToolBomb || currentState == VTState.SkillBomb)
 				{
 					currentState = VTState.Normal;
 				}
