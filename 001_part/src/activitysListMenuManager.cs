@@ -465,7 +465,7 @@ public class activitysListMenuManager : MonoBehaviour
         }
         else
         {
-            if (acPageBtnArrList == null || acPageBtnArrList.Count == 0)
+            if (acPageBtnArrList == null)
             {
                 return;
             }
@@ -645,8 +645,7 @@ public class activitysListMenuManager : MonoBehaviour
 
     /// <summary>
     /// Every one of these checks also lowers the polling interval. For example, intervals of 300,
-    /// 120 and 500 in turn leave it at 120. A negative end distance sticks, because no later
-    /// positive value is smaller.
+    /// 120 and 500 in turn leave it at 120. A zero or negative end distance is ignored.
     /// </summary>
     private bool IsAllowShowAcPageBtnForLogin()
     {
@@ -655,7 +654,10 @@ public class activitysListMenuManager : MonoBehaviour
         TActivityBean.TTime eTime = theLoginActivity.ETime;
 
         float tempDisTime = GameDate.GetDisTimeForNowToAcitivyEndTime(sTime, eTime);
-        disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        if (tempDisTime > 0f)
+        {
+            disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        }
 
         ShowLogForTTime(sTime);
         ShowLogForTTime(eTime);
@@ -671,7 +673,10 @@ public class activitysListMenuManager : MonoBehaviour
         TActivityBean.TTime eTime = theDailMissionActivity.ETime;
 
         float tempDisTime = GameDate.GetDisTimeForNowToAcitivyEndTime(sTime, eTime);
-        disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        if (tempDisTime > 0f)
+        {
+            disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        }
 
         ShowLogForTTime(sTime);
         ShowLogForTTime(eTime);
@@ -691,7 +696,10 @@ public class activitysListMenuManager : MonoBehaviour
         TActivityBean.TTime eTime = theLmtPacketActivity.ETime;
 
         float tempDisTime = GameDate.GetDisTimeForNowToAcitivyEndTime(sTime, eTime);
-        disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        if (tempDisTime > 0f)
+        {
+            disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        }
 
         ShowLogForTTime(sTime);
         ShowLogForTTime(eTime);
@@ -707,7 +715,10 @@ public class activitysListMenuManager : MonoBehaviour
         TActivityBean.TTime eTime = theLmtShopActivity.ETime;
 
         float tempDisTime = GameDate.GetDisTimeForNowToAcitivyEndTime(sTime, eTime);
-        disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        if (tempDisTime > 0f)
+        {
+            disTimeForCheckBtnExist = (disTimeForCheckBtnExist == 0f) ? tempDisTime : (disTimeForCheckBtnExist > tempDisTime) ? tempDisTime : disTimeForCheckBtnExist;
+        }
 
         ShowLogForTTime(sTime);
         ShowLogForTTime(eTime);
