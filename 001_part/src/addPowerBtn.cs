@@ -270,8 +270,8 @@ public class addPowerBtn : MonoBehaviour {
 			
 			int theWholeSeconds = 0;
 			
-			// Elapsed time is a field-by-field difference. An adjacent month is counted as 30
-			// days, and a gap of two or more months or years takes the fallback.
+			// Elapsed time is a field-by-field difference. An adjacent month is counted by the
+			// stored month's length, and a gap of two or more months or years takes the fallback.
 			if (theCurrYear == theStoreYear)
 			{
 				if (theCurrMonth == theStoreMonth)
@@ -309,7 +309,7 @@ public class addPowerBtn : MonoBehaviour {
 				else if (Mathf.Abs(theCurrMonth - theStoreMonth) == 1)
 				{
 					theWholeSeconds =
-						(30 + theCurrDay - theStoreDay) * 24 * 60 * 60
+						(System.DateTime.DaysInMonth(theStoreYear, theStoreMonth) + theCurrDay - theStoreDay) * 24 * 60 * 60
 							+ (theCurrHour - theStoreHour) * 60 * 60 
 								+ (theCurrMinute - theStoreMinute) * 60
 									+ (theCurrSecond - theStoreSecond);
@@ -321,12 +321,12 @@ public class addPowerBtn : MonoBehaviour {
 			}
 			else if (Mathf.Abs(theCurrYear - theStoreYear) == 1)
 			{
-				// Across a year boundary, only December to January counts, again as a 30-day
-				// month.
+				// Across a year boundary, only December to January counts, using December's
+				// length.
 				if ((theCurrMonth == 1) && (theStoreMonth == 12))
 				{
 					theWholeSeconds =
-						(30 + theCurrDay - theStoreDay) * 24 * 60 * 60
+						(System.DateTime.DaysInMonth(theStoreYear, theStoreMonth) + theCurrDay - theStoreDay) * 24 * 60 * 60
 							+ (theCurrHour - theStoreHour) * 60 * 60 
 								+ (theCurrMinute - theStoreMinute) * 60
 									+ (theCurrSecond - theStoreSecond);
