@@ -72,6 +72,8 @@ public class buyTiYanBagMenu : MonoBehaviour {
 			CheckIsShowClientTelLabel();
 			
 			InitIapControlPart();
+			
+			hasInitSign = true;
 		}
 		
 		// Reset on every opening so a previous shortfall tip does not reappear.
