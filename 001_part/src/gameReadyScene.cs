@@ -234,7 +234,7 @@ public class gameReadyScene : MonoBehaviour
 		hasShownTutorialForTapIapBtnWhenBigLvX6 = false;
 		
 		
-		hasShownFourRectSpineSign =true;
+		hasShownFourRectSpineSign =false;
 		fourRectSpinePlayIndex = -1;
 		fourRectSpineClipTimesArr = new float[]{1.0f, 1.84f, 1.95f, 1.91f};
 		
