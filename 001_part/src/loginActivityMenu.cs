@@ -87,8 +87,8 @@ public class loginActivityMenu : MonoBehaviour
 		for ( int i = 0; i < lRewardItemsObjArr.Length; i++ ) {
 			LoginAward currLRewardOneData = activitysListMenuManager.Instance.theLoginActivity.GetAward ( i + 1 );
 			if ( currLRewardOneData != null ) {
-				// int.Parse throws on a non-numeric ID. The parsed ID becomes the row's day
-				// number. The row hands it back on tap, where it is used as the day for GetAward
+				// int.Parse throws on a non-numeric ID. The row's day number is i + 1. The row
+				// hands it back on tap, where it is used as the day for GetAward
 				// and, minus one, as the slot index.
 				int oneDayAwardId = int.Parse ( currLRewardOneData.AwardID );
 				LoginAward.Award[] awardsArr = currLRewardOneData.Awards;
@@ -103,7 +103,7 @@ public class loginActivityMenu : MonoBehaviour
 				currPosY -= 114;
 
 				itemClone.gameObject.GetComponent<loginActivityRewardItemPfb> ().tapGetOndDayLoginAwardBtnEvent += GetOneDayLoginAward;
-				itemClone.gameObject.GetComponent<loginActivityRewardItemPfb> ().InitOneItemForLoginAward ( gotDaysCount, oneDayAwardId, awardsArr, hasGetSign, theCamera );
+				itemClone.gameObject.GetComponent<loginActivityRewardItemPfb> ().InitOneItemForLoginAward ( gotDaysCount, i + 1, awardsArr, hasGetSign, theCamera );
 
 				lRewardItemsObjArr [i] = itemClone.gameObject;
 			}
