@@ -250,6 +250,7 @@ public partial class mailListMenu : MonoBehaviour {
 				
 				mailItemObj.GetComponent<mailItemPfbInListMenu>().CheckIsShowWaitReadOrGetRewardSign();
 			} else {
+				unShowingObjCount++;
 				mailItemObj.SetActive(false);
 			}
 		}
