@@ -16,17 +16,17 @@ public class randomYfBagDockInMachine : MonoBehaviour
 		int realYfNum = 0;
 		for (int i = 0; i < GameDate.RandomYfArr.Length; i++) {
 			VTYangFenType tempRandomYfType = GameDate.RandomYfArr [i];
-			// NULL entries are skipped but keep their index, so slot i follows array position i.
+			// NULL entries are skipped, so real items fill the slots in order from slot 0.
 			if (tempRandomYfType != VTYangFenType.NULL) {					//有可能会有null（随机的过程中有神装），会初始化为null
-				realYfNum++;
+				int slot = realYfNum++;
 				LevelMapType tempPcEnumType = GameDate.GetOnePcEnumTypeByYfType (tempRandomYfType);
 				string tempSptName = GameDate.GetOnePcYfSptName (tempPcEnumType);
-				if (i < yfSptArr.Length) {
-					yfSptArr [i].SetActive (true);
-					yfSptArr [i].GetComponent <tk2dSprite> ().spriteId = yfSptArr [i].GetComponent <tk2dSprite> ().GetSpriteIdByName (tempSptName);
+				if (slot < yfSptArr.Length) {
+					yfSptArr [slot].SetActive (true);
+					yfSptArr [slot].GetComponent <tk2dSprite> ().spriteId = yfSptArr [slot].GetComponent <tk2dSprite> ().GetSpriteIdByName (tempSptName);
 					// Each shown count is 1, or 2 when double reward is on.
 					int tempYfNum = iapBuySuccessMenu.isNeedShowDoubleRewardNums ? 2 : 1;
-					yfNumsArr [i].GetComponent <numsDsp> ().SetNumsArrFromHighToLow (tempYfNum);
+					yfNumsArr [slot].GetComponent <numsDsp> ().SetNumsArrFromHighToLow (tempYfNum);
 				}
 			}
 		}
