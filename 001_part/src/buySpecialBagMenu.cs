@@ -95,6 +95,8 @@ public class buySpecialBagMenu : MonoBehaviour {
 			CheckIsShowClientTelLabel();
 			
 			InitIapControlPart();
+			
+			hasInitSign = true;
 		}
 		
 		// Hidden only in GameReady, but CloseBtnPress re-activates it in any scene whenever it is
