@@ -748,6 +748,10 @@ public class gameReadyScene : MonoBehaviour
 	private void InitBuySpecialBagBtn()
 	{
 		buySpecialBagBtnObj.GetComponent<IapBag>().InitBuySpecialBagBtn(1);
+		buySpecialBagBtnObj.GetComponent<IapBag>().closeBuySpecialBagMenuDoneEvent -= CloseBuySpecialBagMenuDone;
+		buySpecialBagBtnObj.GetComponent<IapBag>().closeMenuPlaySoundEvent -= PlaySoundOfCloseMenu;
+		buySpecialBagBtnObj.GetComponent<IapBag>().playWindowSoundEvent -= PlaySoundOfPopupMenu;
+		buySpecialBagBtnObj.GetComponent<IapBag>().updateTotalGemEvent -= this.UpdateTotalGemLabel;
 		buySpecialBagBtnObj.GetComponent<IapBag>().closeBuySpecialBagMenuDoneEvent += CloseBuySpecialBagMenuDone;
 		buySpecialBagBtnObj.GetComponent<IapBag>().closeMenuPlaySoundEvent += PlaySoundOfCloseMenu;
 		buySpecialBagBtnObj.GetComponent<IapBag>().playWindowSoundEvent += PlaySoundOfPopupMenu;
