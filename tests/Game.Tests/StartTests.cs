@@ -187,6 +187,13 @@ show", Save(() => {
 		Assert.Contains("gameReadyScene", s[1]);
 	}
 
+	[Fact] // J3, J23: level 13's ready menu shows the four-rect reward once, then its close button
+	public void ReadyMenuOfLevel13_ShowsTheFourRectReward()
+	{
+		PlayerRun run = PlayerRun.Run("tap mainMenu ToNextBtnPress\nwait 1\ntap lvBtn13 btnPress\nwait 3\nshow", Save(() => { Passed(12); GameDate.SetNextWaitToPassLevelIndex(13); }));
+		Assert.Matches(new Regex(@"IL_Start03\(Clone\)\n(\s+.*\n)*?\s+closeFourRectSpineBtnObj"), Screens(run)[0]);
+	}
+
 	[Fact] // J20
 	public void Settings_SaveMusicAndSoundOff_AndCustomerServiceOpensOnBothScreens()
 	{

@@ -141,10 +141,29 @@ show", dir);
 		});
 		var run = PlayerRun.Run("show", dir);
 		Assert.Equal(DateTime.Now.Day, run.Int("lastUpdateKuangDay_dx"));
-		if (last.Year != DateTime.Now.Year) return;		// the code never counts across a new year
 		Assert.Equal(4, Count(run.Output, "oreOrTreasurePfb(Clone)"));
 		Assert.Equal(0, run.Int("hasTakenUpdateOre1Sign_dx"));
 		Assert.Contains(run.Int("lastStoreOreUpdateArrIndex_dx"), new[] { 0, 2, 3 });		// the sets for 2 levels passed
+	}
+
+	[Fact] // a fresh save grows its first set; an hour later, before the next refresh, the same set shows again
+	public void OresShowOnAFreshSave_AndTheLastSetShowsUntilTheNextRefresh()
+	{
+		PlayerRun.ClearOfTheHourTurn();
+		var fresh = PlayerRun.Run("show", PlayerRun.Save(() => PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2)));
+		Assert.Equal(4, Count(fresh.Output, "oreOrTreasurePfb(Clone)"));
+
+		DateTime last = DateTime.Now.AddHours(-1);		// the refresh time is 2 to 4 hours
+		var later = PlayerRun.Run("show", PlayerRun.Save(() => {
+			PlayerPrefs.SetInt("hasPassedBigLvNums_dx", 2);
+			PlayerPrefs.SetInt("lastUpdateKuangYear_dx", last.Year);
+			PlayerPrefs.SetInt("lastUpdateKuangMonth_dx", last.Month);
+			PlayerPrefs.SetInt("lastUpdateKuangDay_dx", last.Day);
+			PlayerPrefs.SetInt("lastUpdateKuangHour_dx", last.Hour);
+			OreDate.SetLastStoreOreUpdateArrIndex(3);
+		}));
+		Assert.Equal(4, Count(later.Output, "oreOrTreasurePfb(Clone)"));
+		Assert.Equal(last.Hour, later.Int("lastUpdateKuangHour_dx"));		// the refresh is still measured from then
 	}
 
 	// ---- J18: the daily chests ----
