@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The ends of a level (issue 10, ENDS): win (J6), lose (J7), pause (J8) and power (J9).
+/// The ends of a level: win, lose, pause and power.
 /// </summary>
 public class EndsTests
 {
@@ -15,7 +15,7 @@ public class EndsTests
 		PlayerPrefs.SetString("lastRecoverPowerTime_dx", DateTime.Now.AddSeconds(-secondsAgo).Ticks.ToString());
 	}
 
-	// ---- J6: win ----
+	// ---- win ----
 
 	[Fact]
 	public void ReachingTheTargetsOpensTheWinBoard_SavesTheMedalAndOpensTheNextLevel()
@@ -53,7 +53,7 @@ show", PlayerRun.Save(() => { }), "main");
 		Assert.Equal(2, run.Int("nextWaitToPassLevelIndex_dx"));
 	}
 
-	// ---- J7: lose ----
+	// ---- lose ----
 
 	/// <summary>The longest link of one kind on the board now, as cell names for a drag.</summary>
 	static List<string> Link(LevelMapType kind)
@@ -187,7 +187,7 @@ show";
 		Assert.DoesNotContain("\nmainMenu\n", run.Output);
 	}
 
-	// ---- J8: pause ----
+	// ---- pause ----
 
 	[Fact]
 	public void Pause_ResumeByButtonOrBackKey_ThenBackToTheMap()
@@ -217,7 +217,7 @@ show", Player(0), "main");
 		Assert.DoesNotContain("GridsManage", shows[4]);
 	}
 
-	// ---- J9: power ----
+	// ---- power ----
 
 	[Fact]
 	public void PowerThatCameBackWhileAwayIsCreditedOnTheMap()

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The map's buying and reward menus (issue 11, MENUS-A): the shop (J10), plants (J11),
-/// achievements (J12), the bag and star bags (J24), the gift bags and re-delivery (J25). Each opens
+/// The map's buying and reward menus: the shop, plants,
+/// achievements, the bag and star bags, the gift bags and re-delivery. Each opens
 /// from the map's own handler; the phone's pay answers unpaid.
 /// </summary>
 public class MapMenusTests
@@ -23,7 +23,7 @@ public class MapMenusTests
 		});
 	}
 
-	[Fact] // J10: prices from the item shop table, bomb 15, add-step 12, radar 10
+	[Fact] // prices from the item shop table, bomb 15, add-step 12, radar 10
 	public void ShopSellsTwoPropsForGemsThenRefusesOneTheGemsDoNotCover()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -41,7 +41,7 @@ show", Save(30));
 		Assert.StartsWith("tk2dCamera\n", run.Output.Split("> show\n")[1]);	// the pop-ups' camera is the shop's own
 	}
 
-	[Fact] // J11
+	[Fact]
 	public void PlantIsUpgradedTwiceWithNutrientsAndAnotherBoughtWithGems()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -73,14 +73,14 @@ show", Save(120, () => PlayerPrefs.SetInt("AllYF", 150)));
 		Assert.All(shows[1..], s => Assert.StartsWith("\ntk2dCamera\n", s));			// the list's camera is the menu's own
 	}
 
-	[Fact] // J3, J11: a plant's try button opens its trial screen, which starts the plant's trial level
+	[Fact] // a plant's try button opens its trial screen, which starts the plant's trial level
 	public void TryAPlant_StartsItsTrialLevel()
 	{
 		var run = PlayerRun.Run(ToMap + "tap mainMenu PcUpgradeBtnPress\nframes 10\ntap pcArr#5 TryPlayPcBtnPress\nwait 1\ntap tryToPlayScreen certainTryPaly\nwait 8", Save(0));
 		Assert.Contains("PhoneSdk: event StartStage level,10005", run.Errors);
 	}
 
-	[Fact] // J11: once the map's messages are in, the tip pops up by itself
+	[Fact] // once the map's messages are in, the tip pops up by itself
 	public void NutrientsEnoughForAnUpgradeBringATipThatOpensThePlants()
 	{
 		var run = PlayerRun.Run("wait 5\ntap mainMenu ToNextBtnPress\nwait 5\nshow\ntap pcCanUpgradeTipMenu OkBtnPress\nframes 10\nshow",
@@ -90,7 +90,7 @@ show", Save(120, () => PlayerPrefs.SetInt("AllYF", 150)));
 		Assert.Contains("pcNameObj [RoleName_1]", shows[2]);
 	}
 
-	[Fact] // J11
+	[Fact]
 	public void PlantAtItsTopLevelIsNotUpgradedFurther()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -104,7 +104,7 @@ show", Save(0, () => { GameDate.SetOnePcLv(1, GameDate.PcMaxLv); PlayerPrefs.Set
 		Assert.Equal(5000, run.Int("AllYF"));
 	}
 
-	[Fact] // J12: buying radars and bombs counts towards two achievements of 100
+	[Fact] // buying radars and bombs counts towards two achievements of 100
 	public void TwoAchievementsAreClaimedOnceEach()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -136,7 +136,7 @@ show", Save(100, () => { PlayerPrefs.SetInt("achiCurrNum_20", 99); PlayerPrefs.S
 		Assert.Contains("achiIcoObj3 [icon_achi21]", shows[3]);					// the list shows both done
 	}
 
-	[Fact] // J24
+	[Fact]
 	public void BagTurnsTenFragmentsIntoOneProp()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -157,7 +157,7 @@ tap Bag(Clone) btnBackPressed", Save(0, () => {
 		Assert.Contains("_icon [UI_Prop_403]", run.Output);
 	}
 
-	[Fact] // J24: the lesson after level 22 banks ten radar fragments for the fragment tab
+	[Fact] // the lesson after level 22 banks ten radar fragments for the fragment tab
 	public void BagLessonAfterLevel22ShowsTenRadarFragments()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -174,7 +174,7 @@ show", PlayerRun.Save(() => {
 		Assert.Contains("_icon [UI_Prop_501]", run.Output);						// the radar fragment tile
 	}
 
-	[Fact] // J24: the star gem bag pays per star goal, the star item bag once bought for gems
+	[Fact] // the star gem bag pays per star goal, the star item bag once bought for gems
 	public void StarBagsPayEachReachedGoalOnce()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -203,7 +203,7 @@ tap buyStarBagMenuPfb(Clone) GetRewardBtnClick", Save(1000, () => PlayerPrefs.Se
 		Assert.Equal(1000 + 5 - 960, run.Int("totalGemNum_dx"));
 	}
 
-	[Fact] // J25
+	[Fact]
 	public void GiftBagsAskThePhoneToPayAndGiveNothingUnpaid()
 	{
 		var run = PlayerRun.Run(ToMap + @"
@@ -230,7 +230,7 @@ frames 5", Save(100));
 		Assert.Equal(100, run.Int("totalGemNum_dx"));
 	}
 
-	[Fact] // J25: orders the phone reports paid are handed out on the map, each once
+	[Fact] // orders the phone reports paid are handed out on the map, each once
 	public void PaidOrdersThePhoneReportsAreDeliveredOnce()
 	{
 		string dir = Save(100, () => {

@@ -4,7 +4,7 @@ using SdkStub;
 using UnityEngine;
 using Xunit;
 
-// Mail, activities and the mystery shop (J13, J14, J16), played from the map against the server
+// Mail, activities and the mystery shop, played from the map against the server
 // stand-in (stubs/Sdk/server.json): rewards reach the saved game once, and only open rounds are offered.
 public class NetTests
 {
@@ -21,7 +21,7 @@ public class NetTests
 		return dir;
 	}
 
-	[Fact] // J13
+	[Fact]
 	public void Mail_RewardsAreTakenOnce_ReadAllEmptiesTheBox()
 	{
 		const string open = "tap mailItemPfb(Clone) OpenMailBtnPress\nwait 1\n", take = "tap oneMailMenuObj GetOneMailRewardBtnPress\nwait 1\n";
@@ -39,7 +39,7 @@ public class NetTests
 		Assert.DoesNotContain("theMailTitleObj", shows[2]);							// nothing left to list
 	}
 
-	[Fact] // J14
+	[Fact]
 	public void LoginAward_DayOneTakenOnce_DayTwoWaitsForItsLoginDay()
 	{
 		const string day1 = "tap loginActivityRewardItemPfb(Clone) GetAwardBtnPress\nwait 1\n";
@@ -54,7 +54,7 @@ public class NetTests
 		Assert.Equal(110, run.Int("totalGemNum_dx"));
 	}
 
-	[Fact] // J13, J14: the server keeps its players' records beside the saved game
+	[Fact] // the server keeps its players' records beside the saved game
 	public void SecondStart_ListsOnlyMailsNotTaken_OffersTheNextLoginDayNextDay()
 	{
 		PlayerRun.ClearOfTheHourTurn();
@@ -74,7 +74,7 @@ public class NetTests
 		Assert.Equal("401,3|402,0|403,0|404,0|405,0", run.String("BATTLEPROP"));	// 2 from mail 1001, 1 from day 2
 	}
 
-	[Fact] // J14
+	[Fact]
 	public void DailyMission_CoinsExchangeForProps_OneGamesCoinsUnlockAReward()
 	{
 		PlayerRun run = PlayerRun.Run(ToActivities + "tap notChooseLable#2 ShowAcPageBtnPress\nwait 1\n"
@@ -87,7 +87,7 @@ public class NetTests
 		Assert.Contains("totalFakeCoinNumTextObj \"" + mulLanguageTextData.fakeCoinTotalNumStr_front + "50\"", run.Output);
 	}
 
-	[Fact] // J14: the board starts at once (its layers ready), links score, a box's coin is banked and shown, four exchange rows of each kind
+	[Fact] // the board starts at once (its layers ready), links score, a box's coin is banked and shown, four exchange rows of each kind
 	public void DailyMission_ActivityLevelPlaysToItsEnd_ABoxsCoinIsBankedAndShown()
 	{
 		const string daily = "tap mainMenu ActivityBtnPress\nwait 1\ntap notChooseLable#2 ShowAcPageBtnPress\nwait 1\n";
@@ -127,7 +127,7 @@ public class NetTests
 		Run(drag + "\nwait 5");
 	}
 
-	[Fact] // J14
+	[Fact]
 	public void LimitPacketUnpaidGivesNothing_LimitShopSellsForGems()
 	{
 		PlayerRun run = PlayerRun.Run(ToActivities + "tap notChooseLable#3 ShowAcPageBtnPress\nwait 1\n"
@@ -138,7 +138,7 @@ public class NetTests
 		Assert.Equal(100 - 36, run.Int("totalGemNum_dx"));							// 80% of 45
 	}
 
-	[Fact] // J16
+	[Fact]
 	public void MysteryShop_SellsPiecesForGems_RefusesWhenShort()
 	{
 		PlayerRun run = PlayerRun.Run(ToMap + "tap mainMenu mysteryShopPressed\nwait 1\ntap mysteryShop(Clone) buyMysteryShop_3\n"
@@ -147,7 +147,7 @@ public class NetTests
 		Assert.Equal("501,0|502,0|503,0|504,3|505,0", run.String("SUIPIAN"));
 	}
 
-	[Fact] // J14, J16: a round the server still lists, over by the phone's clock, is not offered
+	[Fact] // a round the server still lists, over by the phone's clock, is not offered
 	public void ActivityOutsideItsTime_IsNotOffered()
 	{
 		string file = Path.Combine(PlayerRun.NewDataFolder(), "server.json");

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The obstacles of a level (issue 10, OBSTACLES), each where it first appears, played in-process
+/// The obstacles of a level, each where it first appears, played in-process
 /// from a fresh save on a seeded board. Cells are written row*10+col; a link turns its cells into
 /// carrots first, so the board's draw does not matter.
 /// </summary>

@@ -18,7 +18,7 @@ public class PhoneTests
 		return dir;
 	}
 
-	[Fact] // J28
+	[Fact]
 	public void PlatformTestScreen_ButtonsCallThePhone()
 	{
 		PlayerRun run = PlayerRun.Run("tap \"print\"\ntap \"pay( int id, string order,  int promotion)\"\nquit", null, "platformTest");
@@ -26,7 +26,7 @@ public class PhoneTests
 		Assert.Contains("PlatformMessageHandle:{\"action\":\"pay\",\"className\":\"PaymentListener\",\"methodName\":\"payNotify\",\"b\":\"false\",\"PayId\":\"1\"}", run.Errors);
 	}
 
-	[Fact] // J21
+	[Fact]
 	public void VipKey_IsRefusedAndGivesNothing()
 	{
 		PlayerRun run = PlayerRun.Run("wait 2\ntap vipBtnObjInMainMenuScene VipBtnPressInMainMenu\nframes 5\nshow\nquit", ReturningPlayer());
@@ -35,7 +35,7 @@ public class PhoneTests
 		Assert.Equal(100, run.Int("totalGemNum_dx"));
 	}
 
-	[Fact] // J10, J22
+	[Fact]
 	public void ShopGemPurchaseEndsUnpaid_AndFreeVideoAdGivesNothing()
 	{
 		PlayerRun run = PlayerRun.Run(ToShop + "tap shopSceneObj_android BuyIapGem1BtnPress\nframes 10\n"
@@ -47,7 +47,7 @@ public class PhoneTests
 		Assert.NotEqual(run.String("lastTapShowVideoAdTime_inShopGetPower_dx"), run.String("lastTapShowVideoAdTime_inShopGetGem_dx"));
 	}
 
-	[Fact] // J25
+	[Fact]
 	public void GiftBagPurchasesEndUnpaid()
 	{
 		PlayerRun run = PlayerRun.Run("frames 30\ntap mainMenu ToNextBtnPress\nframes 10\n"
@@ -59,7 +59,7 @@ public class PhoneTests
 		Assert.Equal(100, run.Int("totalGemNum_dx"));
 	}
 
-	[Fact] // J27
+	[Fact]
 	public void PayAnswer_ChangesTheGameOnlyWhenPaid()
 	{
 		EngineHost.Reset();
@@ -77,7 +77,7 @@ public class PhoneTests
 		finally { PhoneSdk.PayAnswersPaid = false; }
 	}
 
-	[Fact] // J27: what each answer leaves for the game to poll
+	[Fact] // what each answer leaves for the game to poll
 	public void PlatformMessages_SetTheResultsTheGamePolls()
 	{
 		EngineHost.Reset();

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Playing a level (issue 10, PLAY): links on the board (J4) and the tools (J5), in a run started in
+/// Playing a level: links on the board and the tools, in a run started in
 /// the level. Level 1's top rows are fixed: fan fan tud tud luo luo fan / tud luo fan fan tud tud luo;
 /// it has 15 steps and a goal of 8 tomatoes.
 /// </summary>
@@ -90,7 +90,7 @@ public class PlayTests
 		Assert.Equal("401,1|402,0|403,0|404,0|405,1", run.String("BATTLEPROP"));
 	}
 
-	[Fact] // J5, J23: level 6's lesson gives the first bomb free, and it is dragged onto the board
+	[Fact] // level 6's lesson gives the first bomb free, and it is dragged onto the board
 	public void BombLesson_TheFreeBombIsDraggedOntoTheBoard()
 	{
 		var run = PlayerRun.Run("wait 6\ntap TeachBoardBig ButtonPress\nwait 2\ntap bombButton\nwait 2\ntap bombButton\nwait 2\ntap buyButton\nwait 2\n"

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on (GameDate, issue 5) and building a level from its tables (issue 6),
+/// The rules the jobs rest on (GameDate) and building a level from its tables,
 /// called in-process the way the menus and the level call them.
 /// </summary>
 public class RulesTests
@@ -25,7 +25,7 @@ public class RulesTests
 		PlayerPrefs.SetString("lastRecoverPowerTime_dx", DateTime.Now.AddSeconds(-seconds).Ticks.ToString());
 	}
 
-	// ---- issue 5: GameDate ----
+	// ---- GameDate ----
 
 	[Fact]
 	public void PowerComesBackOnePointAPeriodUpToTheTotal()
@@ -133,7 +133,7 @@ public class RulesTests
 		Assert.True(GameDate.CheckOnePropWillMoreThanMaxNumOrNot(2));
 	}
 
-	// ---- issue 6: tables ----
+	// ---- tables ----
 
 	[Fact]
 	public void ALevelIsBuiltFromItsTables()

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Plant skills (issue 10, SKILLS), played in-process in a level. A skill flag lands where the
+/// Plant skills, played in-process in a level. A skill flag lands where the
 /// lessons land one ((5,3), or (4,2) and (4,4)) and fires when its piece is linked or blasted; the
 /// hero's bar fills to its level's total. Level 1's rows 5 to 7 are fixed:
 /// fan tud luo fan tud luo fan / tud luo fan tud luo fan tud / luo fan tud luo fan tud luo.

@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start (issue 9, START): start screen and sign-in (J1, J19), map (J2), ready menu (J3),
-/// settings (J20), tutorials (J23), quit (J26), the loading scene and the music across scenes (J30).
+/// The start: start screen and sign-in, map, ready menu,
+/// settings, tutorials, quit, the loading scene and the music across scenes.
 /// </summary>
 public class StartTests
 {
@@ -52,7 +52,7 @@ public class StartTests
 
 	static string Day(int daysAgo) { return DateTime.Today.AddDays(-daysAgo).ToShortDateString(); }
 
-	[Fact] // J1, J19, J23, J3
+	[Fact]
 	public void FreshGame_SignsInAtStart_ThenTutorialsLeadThroughLevelOne()
 	{
 		PlayerRun run = PlayerRun.Run(@"wait 1.5
@@ -78,7 +78,7 @@ show", PlayerRun.NewDataFolder());
 		Assert.Equal(1, run.Int("hasFinishTutorial_ToTapStartBtnInGameReadyForBigLv1Start_dx"));
 	}
 
-	[Fact] // J19
+	[Fact]
 	public void SignIn_StreakMovesOnNextDay_ResetsAfterAGap_AndIsTakenOncePerDay()
 	{
 		const string Start = "wait 1.5\ntap mainMenu StartBtnPress\ntap registDockObj GetRewardBtnPress\nwait 1\nshow";
@@ -119,7 +119,7 @@ show", dir);
 		Assert.Equal(20, run.Int("AllYF"));
 	}
 
-	[Fact] // J2
+	[Fact]
 	public void Map_ShowsMedalsAndLocks_Scrolls_AndOpensOnlyOpenLevels()
 	{
 		PlayerRun run = PlayerRun.Run(@"tap mainMenu ToNextBtnPress
@@ -144,7 +144,7 @@ show", Save(() => Passed(30)));
 		Assert.Equal(31, run.Int("nextWaitToPassLevelIndex_dx"));
 	}
 
-	[Fact] // J2
+	[Fact]
 	public void MapLock_SellsTheNextRegionForTheMissingStars_OrSendsToTheShop()
 	{
 		const string Unlock = "tap mainMenu ToNextBtnPress\nwait 1\ntap MapUnlock(Clone) UnlockBtnClicked\nshow\ntap MapUnlockWindow(Clone) ConfirmBtnClicked\nwait 2\nshow";
@@ -160,7 +160,7 @@ show", Save(() => Passed(30)));
 		Assert.Equal(10, run.Int("totalGemNum_dx"));
 	}
 
-	[Fact] // J3
+	[Fact]
 	public void ReadyMenu_ChoosesAPlant_ShowsWhyALockedOneIsLocked_AndWantsPowerToStart()
 	{
 		PlayerRun run = PlayerRun.Run(@"tap mainMenu ToNextBtnPress
@@ -187,14 +187,14 @@ show", Save(() => {
 		Assert.Contains("gameReadyScene", s[1]);
 	}
 
-	[Fact] // J3, J23: level 13's ready menu shows the four-rect reward once, then its close button
+	[Fact] // level 13's ready menu shows the four-rect reward once, then its close button
 	public void ReadyMenuOfLevel13_ShowsTheFourRectReward()
 	{
 		PlayerRun run = PlayerRun.Run("tap mainMenu ToNextBtnPress\nwait 1\ntap lvBtn13 btnPress\nwait 3\nshow", Save(() => { Passed(12); GameDate.SetNextWaitToPassLevelIndex(13); }));
 		Assert.Matches(new Regex(@"IL_Start03\(Clone\)\n(\s+.*\n)*?\s+closeFourRectSpineBtnObj"), Screens(run)[0]);
 	}
 
-	[Fact] // J20
+	[Fact]
 	public void Settings_SaveMusicAndSoundOff_AndCustomerServiceOpensOnBothScreens()
 	{
 		PlayerRun run = PlayerRun.Run(@"wait 1.5
@@ -221,7 +221,7 @@ show", Save(null));
 		Assert.Equal(0, run.Int("isSoundOpen_dx"));
 	}
 
-	[Fact] // J26
+	[Fact]
 	public void BackKey_OnTheStartScreenAsksFirst_OnTheMapGoesBack_AndQuitEndsTheApp()
 	{
 		PlayerRun run = PlayerRun.Run(@"wait 1.5
@@ -268,7 +268,7 @@ show", Save(null));
 		foreach (string line in script.Split('\n')) Program.Run(line, TextWriter.Null);
 	}
 
-	[Fact] // J3, J30
+	[Fact]
 	public void ALevel_StartsThroughLoading_AndEndsBackOnTheMap_WithTheMusicFollowing()
 	{
 		SceneWatch watch = StartInProcess(Save(null));
@@ -278,12 +278,12 @@ show", Save(null));
 		Assert.Equal(new[] { "mainMenu music", "loading music", "main", "loading music", "mainMenu music" }, watch.Seen);
 		Assert.NotNull(GameObject.Find("bigSelectSceneObj"));
 		Assert.Null(GameObject.Find("mainMenuSceneObj"));
-		Run("tap mainMenu SettingBtnPress\ntap musicBtn SetMusicOrSound");				// J20: music off mutes it at once
+		Run("tap mainMenu SettingBtnPress\ntap musicBtn SetMusicOrSound");				// music off mutes it at once
 		Assert.True(GameObject.Find("cross-sceneBGM").GetComponent<AudioSource>().mute);
 		EngineHost.Reset();
 	}
 
-	[Fact] // J23: in level 3's first lesson each tomato fills the hero bar (a flag each) besides the link's own flag
+	[Fact] // in level 3's first lesson each tomato fills the hero bar (a flag each) besides the link's own flag
 	public void LevelThreeLessons_LandEveryFlagOfTheFirstLink_AndTheBoardTakesTheNextLink()
 	{
 		string dir = Save(() => { Passed(2); GameDate.SetNextWaitToPassLevelIndex(3); });
@@ -305,7 +305,7 @@ show", Save(null));
 		EngineHost.Reset();
 	}
 
-	[Fact] // J3: a lost level's replay (LoseBoard) comes back on the level's ready menu, not the bare map
+	[Fact] // a lost level's replay (LoseBoard) comes back on the level's ready menu, not the bare map
 	public void Replay_ComesBackThroughLoadingOnTheReadyMenu()
 	{
 		StartInProcess(Save(() => Passed(5)));
@@ -320,7 +320,7 @@ show", Save(null));
 		EngineHost.Reset();
 	}
 
-	[Fact] // J2: a level button stands on its map part: level 16 one part above level 1
+	[Fact] // a level button stands on its map part: level 16 one part above level 1
 	public void Map_LevelButtonsStandOnTheirMapParts()
 	{
 		StartInProcess(Save(() => Passed(25)));

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The map's reward menus (issue 11, MENUS-B): the lucky wheel (J15), ores and chests on the map
-/// (J17), the daily chests and the nine-box key game (J18), the debug aids (J29).
+/// The map's reward menus: the lucky wheel, ores and chests on the map, the daily chests and the
+/// nine-box key game, the debug aids.
 /// </summary>
 public class TreasureTests
 {
@@ -15,7 +15,7 @@ public class TreasureTests
 		return Regex.Matches(text, Regex.Escape(part)).Count;
 	}
 
-	// ---- J15: the lucky wheel ----
+	// ---- the lucky wheel ----
 
 	[Fact]
 	public void WheelSpinsTwiceOnFreeSpinsThenAsksForAnAdThatNeverComes()
@@ -57,7 +57,7 @@ show", dir);
 		Assert.Equal(1, Count(run.Output, "\nturntable\n"));
 	}
 
-	// ---- J17: ores and chests ----
+	// ---- ores and chests ----
 
 	[Fact]
 	public void OneGemOreAndOneChestAreCollectedAndStayTakenThisHour()
@@ -166,7 +166,7 @@ show", dir);
 		Assert.Equal(last.Hour, later.Int("lastUpdateKuangHour_dx"));		// the refresh is still measured from then
 	}
 
-	// ---- J18: the daily chests ----
+	// ---- the daily chests ----
 
 	[Fact]
 	public void DailyChestOpensFreeTwiceThenForGemsThenAsksForTheShop()
@@ -209,7 +209,7 @@ show", dir);
 		Assert.Contains(openingsMade == 0 ? "BOX_1 [ui_box01]" : "BOX_1 [ui_box02]", run.Output);
 	}
 
-	// ---- J18: the nine-box key game (opened by the win board, once a level) ----
+	// ---- the nine-box key game (opened by the win board, once a level) ----
 
 	[Fact]
 	public void NineBoxOpensOneBoxAKeyRefusesWithoutAKeyAndShowsOnceALevel()
@@ -240,7 +240,7 @@ show", dir);
 		Assert.Null(Program.Find("9BoxScreen(Clone)"));
 	}
 
-	// ---- J18: the bonus bag of a level (boxes and cells drop into it by Add) ----
+	// ---- the bonus bag of a level (boxes and cells drop into it by Add) ----
 
 	[Fact]
 	public void TheBonusBagCountsWhatDropsInAndShowsItByKind()
@@ -259,7 +259,7 @@ show", dir);
 		Assert.Equal(2, JInnangManage.Instance.GetTotalYF());
 	}
 
-	// ---- J29: the debug aids (editor-only: the phone's level has no DebugManage) ----
+	// ---- the debug aids (editor-only: the phone's level has no DebugManage) ----
 
 	/// <summary>Level 1 as the phone builds it, or with DebugManage and the debug panel put in its scene as in the editor.</summary>
 	static string Level(bool withDebug)
