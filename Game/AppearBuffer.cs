@@ -260,7 +260,7 @@ public class AppearBuffer
                 //BBImge
                 LevelMapType btype = objB.GetComponent<VTSprite>().Type;
                 //位置交换
-                Vector3 asd = objA.transform.localPosition;
+                Vector3 posA = objA.transform.localPosition;
                 //行列交换
                 objA.GetComponent<VTSprite>().Row = objB.GetComponent<VTSprite>().Row;
                 objA.GetComponent<VTSprite>().Col = objB.GetComponent<VTSprite>().Col;
@@ -271,7 +271,7 @@ public class AppearBuffer
                 objA.GetComponent<VTSprite>().ChangeType(atype);
                 objB.GetComponent<VTSprite>().ChangeType(btype);
                 objA.transform.localPosition = objB.transform.localPosition;
-                objB.transform.localPosition = asd;
+                objB.transform.localPosition = posA;
                 //交行列后地图上交换
                 spritesMap[Arow, Acol] = objB;
                 spritesMap[Brow, Bcol] = objA;

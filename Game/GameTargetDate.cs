@@ -379,25 +379,24 @@ public static class GameTargetDate
     {
         // Moves box pieces into the 200 range, e.g. typeId 5 becomes 205. A typeId of 100 or more
         // would land outside that range.
-        int returnId = 200 + typeId_BoxPieceTarget;
-        return returnId;
+        return 200 + typeId_BoxPieceTarget;
     }
 
 
 
     private static void SetOneSelectLevelTargetIdsAndNumsArr()
     {
-        // iii is the next free slot. It continues across all four loops.
-        int iii = 0;
+        // nextSlot is the next free slot. It continues across all four loops.
+        int nextSlot = 0;
 
         if (SeltLevelTargetToPlay.VTArr != null && SeltLevelTargetToPlay.VTArr.Length > 0)
         {
             int numsV = SeltLevelTargetToPlay.VTArr.Length;
             for (int i = 0; i < numsV; i++)
             {
-                oneSelectLevelTargetIdsArr[iii] = GameDate.GetOnePcType(((LevelMapType)SeltLevelTargetToPlay.VTArr[i].type));
-                oneSelectLevelTargetNumsArr[iii] = SeltLevelTargetToPlay.VTArr[i].deletNum;
-                iii++;
+                oneSelectLevelTargetIdsArr[nextSlot] = GameDate.GetOnePcType(((LevelMapType)SeltLevelTargetToPlay.VTArr[i].type));
+                oneSelectLevelTargetNumsArr[nextSlot] = SeltLevelTargetToPlay.VTArr[i].deletNum;
+                nextSlot++;
             }
         }
         if (SeltLevelTargetToPlay.MTArr != null && SeltLevelTargetToPlay.MTArr.Length > 0)
@@ -405,9 +404,9 @@ public static class GameTargetDate
             int numsM = SeltLevelTargetToPlay.MTArr.Length;
             for (int i = 0; i < numsM; i++)
             {
-                oneSelectLevelTargetIdsArr[iii] = GetOneMudType(SeltLevelTargetToPlay.MTArr[i].type);
-                oneSelectLevelTargetNumsArr[iii] = SeltLevelTargetToPlay.MTArr[i].deletNum;
-                iii++;
+                oneSelectLevelTargetIdsArr[nextSlot] = GetOneMudType(SeltLevelTargetToPlay.MTArr[i].type);
+                oneSelectLevelTargetNumsArr[nextSlot] = SeltLevelTargetToPlay.MTArr[i].deletNum;
+                nextSlot++;
             }
         }
 
@@ -416,9 +415,9 @@ public static class GameTargetDate
             int numsB = SeltLevelTargetToPlay.BTArr.Length;
             for (int i = 0; i < numsB; i++)
             {
-                oneSelectLevelTargetIdsArr[iii] = GetOneZhangAiWuType(SeltLevelTargetToPlay.BTArr[i].type);
-                oneSelectLevelTargetNumsArr[iii] = SeltLevelTargetToPlay.BTArr[i].deletNum;
-                iii++;
+                oneSelectLevelTargetIdsArr[nextSlot] = GetOneZhangAiWuType(SeltLevelTargetToPlay.BTArr[i].type);
+                oneSelectLevelTargetNumsArr[nextSlot] = SeltLevelTargetToPlay.BTArr[i].deletNum;
+                nextSlot++;
             }
         }
 
@@ -427,10 +426,10 @@ public static class GameTargetDate
             int numsBP = SeltLevelTargetToPlay.BPTArr.Length;
             for (int i = 0; i < numsBP; i++)
             {
-                oneSelectLevelTargetIdsArr[iii] = GetOneBangZangType(SeltLevelTargetToPlay.BPTArr[i].typeId);
+                oneSelectLevelTargetIdsArr[nextSlot] = GetOneBangZangType(SeltLevelTargetToPlay.BPTArr[i].typeId);
                 // Each box piece counts as a single goal.
-                oneSelectLevelTargetNumsArr[iii] = 1;
-                iii++;
+                oneSelectLevelTargetNumsArr[nextSlot] = 1;
+                nextSlot++;
             }
         }
     }

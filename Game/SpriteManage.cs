@@ -3418,8 +3418,8 @@ public class SpriteManage : gribMap
                 GameObject go = appearBuffer.IsHave(newRow, newCol);
                 if (go != null && go.GetComponent<VTSprite>().CurrentState == VTSprite.VTState.XiaoLanGuai)
                 {
-                    bool rbd = go.GetComponent<VTSprite>().StopXiaoLanGuai();
-                    if (rbd)
+                    bool isRemove = go.GetComponent<VTSprite>().StopXiaoLanGuai();
+                    if (isRemove)
                     {
                         // Setting this skips the next spread in CheckXiaoLanGuai.
                         XiaoLanGuaiRemoved = true;

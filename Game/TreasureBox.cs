@@ -641,10 +641,10 @@ public class TreasureBox : MonoBehaviour
 		// Total reveal time the sprite logic must wait. E.g. with 3 items: 1 + 1*3 + 0.75*2 = 5.5
 		// s. With no items it is 1 - 0.75 = 0.25 s. The stored time is only ever raised, never
 		// lowered.
-		float asd = (boxOpenTime + outBoxTime*numMove + displayTime*(numMove-1));
-		if(SpriteManage.Instance.BoxOpenTime < asd)
+		float revealTime = (boxOpenTime + outBoxTime*numMove + displayTime*(numMove-1));
+		if(SpriteManage.Instance.BoxOpenTime < revealTime)
 		{
-			SpriteManage.Instance.BoxOpenTime = asd;
+			SpriteManage.Instance.BoxOpenTime = revealTime;
 			SpriteManage.Instance.lastOpenBoxTime = Time.time;
 		}
 	}

@@ -865,8 +865,8 @@ public class WinBoard : MonoBehaviour
         }
         // The score dock shifts left 20 px per digit. For example, 4 digits give an x offset of
         // 120 - 80 = 40, and 6 digits give 0.
-        float Ax = 120 - str.Length * 20;
-        scoreDock.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(Ax, scoreDock.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels.y);
+        float offsetX = 120 - str.Length * 20;
+        scoreDock.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(offsetX, scoreDock.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels.y);
         // The last shown digit is indexed by digit count, so scoreNumArr must hold at least as
         // many sprites as the longest score.
         ExMethods.SetPositionX(newWord.transform, scoreNumArr[str.Length - 1].transform.position.x + 55);

@@ -139,8 +139,8 @@ public class exchangeFakeCoinsMenu : MonoBehaviour
         for (int i = 0; i < onceGameRewardCount; i++)
         {
             int CurrentForNum = onceGameRewardNumForExchangeArr[i];
-            int CurrentNeedLpArr = onceGameRewardNeedFakeCoinNumArr[i];
-            onceGameFakeCoinCanExchangeNumObjsArr[i].GetComponent<TextMesh>().text = CurrentNeedLpArr.ToString();
+            int currNeedFakeCoin = onceGameRewardNeedFakeCoinNumArr[i];
+            onceGameFakeCoinCanExchangeNumObjsArr[i].GetComponent<TextMesh>().text = currNeedFakeCoin.ToString();
             canGetGemsNumArr[i].GetComponent<numsDsp>().SetNumsArr(CurrentForNum);
             string itemNameStr = GameDate.GetOneWebRewardIcoSptName(onceGameRewardIdArr[i]);
             

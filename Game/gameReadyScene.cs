@@ -1010,16 +1010,16 @@ public class gameReadyScene : MonoBehaviour
 			
 			int usedPcType = GameDate.GetUsePcTypeInGame();
 			LevelMapType selTypePc = GameDate.GetOnePcEnumType(usedPcType);
-			int mc = GameDate.PcMaxLv;
-			GameDate.SetOnePcLv(usedPcType, mc);
+			int maxLv = GameDate.PcMaxLv;
+			GameDate.SetOnePcLv(usedPcType, maxLv);
 			
 			//统计蔬菜升级埋点数据
-			GameDate.StoreBuriedPointForCollectVegetablesLevelUpPoint(selTypePc, mc);
+			GameDate.StoreBuriedPointForCollectVegetablesLevelUpPoint(selTypePc, maxLv);
 			
 			GameObject yjmj = Instantiate(Resources.Load("PC_Yijianmanji_n01")) as GameObject;
 			// The effect is attached to the chosen character's spine (type minus 1), turned to
 			// face the camera side, and removed after 4 seconds.
-			yjmj.transform.parent = selectPcBoneAniObjArr[((int)GameDate.GetOnePcType(selTypePc))-1].transform;
+			yjmj.transform.parent = selectPcBoneAniObjArr[GameDate.GetOnePcType(selTypePc)-1].transform;
 			yjmj.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
 			yjmj.transform.localPosition = new Vector3(0f, 0f, 70f);
 			Destroy(yjmj.gameObject, 4f);

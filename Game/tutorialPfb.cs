@@ -126,8 +126,8 @@ public class tutorialPfb : MonoBehaviour
     void ShowTipMenu()
     {
         // A null text means this step has no panel; the panels are then left exactly as they were.
-        string thekoiText = tutorialData.GetTutorialTipSptName(currTutorialType);
-        if (thekoiText == null)
+        string tipText = tutorialData.GetTutorialTipSptName(currTutorialType);
+        if (tipText == null)
         {
             return;
         }
@@ -148,7 +148,7 @@ public class tutorialPfb : MonoBehaviour
                 // against it wherever the background sits.
                 tipMenuObjForImg.transform.position = new Vector3(tipMenuPos.x, tipMenuPos.y, greyBgObj.transform.position.z - 0.2f);
                 
-                GameDate.SetOneTextMesh(tipSptObjForImg.GetComponent<TextMesh>(), thekoiText, 17);
+                GameDate.SetOneTextMesh(tipSptObjForImg.GetComponent<TextMesh>(), tipText, 17);
             }
             // ShowTipForHowToUpgradePc shows an image instead (set in its case), so the character
             // speech is hidden only for that step.
@@ -166,7 +166,7 @@ public class tutorialPfb : MonoBehaviour
             tipMenuObjForImg.SetActive(false);
             tipMenuObjForText.SetActive(true);
             tipMenuObjForUnlockLuoBo.SetActive(false);
-            GameDate.SetOneTextMesh(tipSptObjForText.GetComponent<TextMesh>(), thekoiText, 14);
+            GameDate.SetOneTextMesh(tipSptObjForText.GetComponent<TextMesh>(), tipText, 14);
             if (currTutorialType == tutorialData.TutorialType.YfEnoughTipInPcUpgradeMenu)
             {
                 // This step sits 2.2 from the background instead of 0.2, a deeper offset than
