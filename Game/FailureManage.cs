@@ -244,7 +244,7 @@ public class FailureManage : MonoBehaviour
 		case LevelEndType.Times:
 			// Time levels ignore num and always add GameDate._addTimeNum, then restart the
 			// countdown.
-			timeDock.GetComponent<timeDock>().AddTimes((int)GameDate._addTimeNum);
+			timeDock.GetComponent<timeDock>().AddTimes(GameDate._addTimeNum);
 			timeDock.GetComponent<timeDock>().StartPlayTime();
 			break;
 			

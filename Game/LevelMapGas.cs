@@ -53,9 +53,9 @@ public class LevelMapGas {
             Dictionary<string, object> item = (Dictionary<string, object>)temDic[i.ToString()];
             int temId = int.Parse( (string)item["id"] );
             _data.Add(temId, new GasUnit(temId, 
-					(int)int.Parse( (string)item["stoneNumForStopGas"] ), 
-					(int)int.Parse( (string)item["maxNumToStone"] ), 
-					(int)int.Parse( (string)item["lineNumForPlayGas"] ), 
+					int.Parse( (string)item["stoneNumForStopGas"] ), 
+					int.Parse( (string)item["maxNumToStone"] ), 
+					int.Parse( (string)item["lineNumForPlayGas"] ), 
 				StringToVector2Array( temId, (string)item["data"] )));
         }
     }

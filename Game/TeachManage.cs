@@ -238,7 +238,7 @@ public class TeachManage : MonoBehaviour
 		// In a group, completion is saved only when the last listed member ends, and then for all
 		// members. For members [5,6,7], ending 7 marks 5, 6 and 7; ending 5 or 6 saves nothing.
 		if(currentTeach.groupMembers.Count > 0){
-			if(currentTeach.id == (int)currentTeach.groupMembers[currentTeach.groupMembers.Count-1]){
+			if(currentTeach.id == currentTeach.groupMembers[currentTeach.groupMembers.Count-1]){
 				foreach(int idx in currentTeach.groupMembers){
 					TeachInfo info = TeachInfoMgr.Instance.GetTeachInfo(idx);
 					if(info != null)

@@ -157,7 +157,7 @@ public class limitShopActivityMenu : MonoBehaviour
 				string thePropSptName = GameDate.GetMailRewardIcoSptName(TItemArr[0].Id, TItemArr[0].Type);
 				string finalPropInfoSptName = GameDate.GetOneLmtShopItemPropInfoSptName(TItemArr[0].Type,TItemArr[0].Id);
 				
-				tk2dUILayout thePropLayout  = Instantiate(propBuyItemPfb as tk2dUILayout) as tk2dUILayout;
+				tk2dUILayout thePropLayout  = Instantiate(propBuyItemPfb) as tk2dUILayout;
 				thePropLayout.gameObject.SetActive(true);
 				thePropLayout.transform.parent = limitShopActivityMenuScrollArea.ContentLayoutContainer.transform;
 				thePropLayout.transform.localPosition = new Vector3(firstItemLocalPos.x + 32.0f, startY, firstItemLocalPos.z);

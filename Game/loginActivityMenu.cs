@@ -94,7 +94,7 @@ public class loginActivityMenu : MonoBehaviour
 				LoginAward.Award[] awardsArr = currLRewardOneData.Awards;
 				bool hasGetSign = currLRewardOneData.State;
 
-				tk2dUILayout itemClone = (tk2dUILayout)Instantiate ( this.loginActivityRewardItemPfb ) as tk2dUILayout;
+				tk2dUILayout itemClone = (tk2dUILayout)Instantiate ( this.loginActivityRewardItemPfb );
 				itemClone.gameObject.SetActive ( true );
 				itemClone.transform.parent = loginActivityMenuScrollbal.ContentLayoutContainer.transform;
 				// Rows share x -33 and step down 114 units from the template's y. Example: a

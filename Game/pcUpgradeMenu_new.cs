@@ -252,7 +252,7 @@ public class pcUpgradeMenu_new : MonoBehaviour
 					lastScaleUpgradePcBtnTime = Time.time;
 					Vector3 targetScale = upgradePcBtnObj.transform.localScale.x>1? new Vector3(1f,1f,1f) : new Vector3(1.2f,1.2f,1);
 					iTween.ScaleTo(upgradePcBtnObj, iTween.Hash("scale", targetScale,
-		                                        "time", (float)0.19f,
+		                                        "time", 0.19f,
 		                                       "easetype", "linear"));
 				}
 				else if(seltPcCurrYfNums < seltPcToNextLvNeedYfNums){

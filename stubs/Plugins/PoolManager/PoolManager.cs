@@ -86,7 +86,7 @@ namespace PathologicalGames
 
 		Transform SpawnNew()
 		{
-			GameObject go = (GameObject)Object.Instantiate(prefab.gameObject);
+			GameObject go = Object.Instantiate(prefab.gameObject);
 			go.name = prefab.name + (totalCount + 1).ToString("000");
 			go.transform.parent = Group;
 			return go.transform;
