@@ -475,7 +475,7 @@ public class BagControls : MonoBehaviour
 	{
 		if (ID == PropBaseDataClass.PropID.none)
 		{
-			return (int)GameDate.GetTotalGemNum();
+			return GameDate.GetTotalGemNum();
 		}
 		if (ID == PropBaseDataClass.PropID.FanqieYF)
 		{
@@ -570,7 +570,7 @@ public class BagControls : MonoBehaviour
 		{
 			if (ID == PropBaseDataClass.PropID.none)
 			{
-				return (int)GameDate.GetTotalGemNum();
+				return GameDate.GetTotalGemNum();
 			}
 		}
 		else if (type == PropBaseDataClass.PropType.nutrient)
@@ -752,7 +752,7 @@ public class BagControls : MonoBehaviour
 
 		if (ID == PropBaseDataClass.PropID.none)
 		{
-			perdata = (int)GameDate.GetTotalGemNum();
+			perdata = GameDate.GetTotalGemNum();
 			newdata = perdata + Num;
 
 			GameDate.SetTotalGemNum (newdata);
@@ -832,8 +832,7 @@ public class BagControls : MonoBehaviour
 		} 
 		else if (typeID == PropBaseDataClass.PropID.allYf) 
 		{
-			int allnum = UnityEngine.PlayerPrefs.GetInt(BagControls.PlayerPrefs_Name[3], 0);
-			return allnum;
+			return UnityEngine.PlayerPrefs.GetInt(BagControls.PlayerPrefs_Name[3], 0);
 		}
 
 		return -1;

@@ -50,10 +50,9 @@ public class GameManage : MonoBehaviour {
 
 	private void ApplyAddStep()
 	{
-		FailureManage.Instance.AddStep((int)GameDate._addStepNum,true);
+		FailureManage.Instance.AddStep(GameDate._addStepNum,true);
 		SoundManage.Instance.PlaySound("V_plusS1");
-		Vector3 postion=FailureManage.Instance.GetCenterPos();
-		EffectManage.Instance.PlayAddStep(postion);
+		EffectManage.Instance.PlayAddStep(FailureManage.Instance.GetCenterPos());
 	}
 
 	private int addStepNumForLose;

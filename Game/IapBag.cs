@@ -111,8 +111,7 @@ public class IapBag : MonoBehaviour {
 			if (GameObject.Find ("tutorialPfb") != null) { //important
 				
 				if (tutorialPfb.IsShowingCanCloseTutorial) {
-                    GameObject temp = GameObject.Find ("tutorialPfb");
-                    temp.GetComponent<tutorialPfb>().CloseTutorial();
+                    GameObject.Find ("tutorialPfb").GetComponent<tutorialPfb>().CloseTutorial();
 				}
 			}
 		}

@@ -108,12 +108,10 @@ public class LevelMapScore
 
     private int[] StringToArray(String context)
     {
-        int[] result;
         string[] strArr = context.Split('|');
         // For example, "10|20|30" gives {10,20,30}. An empty or non-numeric piece throws
         // FormatException.
-        result = Array.ConvertAll<string, int>(strArr, delegate(string s) { return int.Parse(s); });
-        return result;
+        return Array.ConvertAll<string, int>(strArr, delegate(string s) { return int.Parse(s); });
     }
 
     public HeroScore getHeroScore(int index)

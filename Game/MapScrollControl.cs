@@ -360,8 +360,7 @@ public class MapScrollControl : MonoBehaviour
 
     private int isCurrLvInScreen()
     {
-        int value = 0;
-        return value;
+        return 0;
     }
 
     private void UpdateMapState()
