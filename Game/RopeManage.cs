@@ -36,7 +36,7 @@ public class RopeManage : gribMap
                     // the unhit look at styles index 0.
                     for (int k = 0; k < Len; k++)
                     {
-                        temDir[k] = (int)RopeData.Instance.getRopeUnit((int)levelData[i, j]).dir[k];
+                        temDir[k] = (int)RopeData.Instance.getRopeUnit(levelData[i, j]).dir[k];
 
                         GameObject tempRopes = Instantiate(GridPb) as GameObject;
                         tempRopes.transform.parent = transform;
@@ -301,14 +301,13 @@ public class RopeManage : gribMap
             if (isTargetDir(row, col, (int)RopeDir.Left))
             {
                 PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                row = row; col = col;
             }
             else if (col > 0 && col < 7)
             {
                 if (isTargetDir(row, col - 1, (int)RopeDir.Right))
                 {
                     PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                    row = row; col = col - 1;
+                    col = col - 1;
                 }
                 else
                 {
@@ -328,14 +327,13 @@ public class RopeManage : gribMap
             if (isTargetDir(row, col, (int)RopeDir.Top))
             {
                 PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                row = row; col = col;
             }
             else if (row > 0 )
             {
                 if (isTargetDir(row - 1, col, (int)RopeDir.Down))
                 {
                     PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                    row = row - 1; col = col;
+                    row = row - 1;
                 }
                 else
                 {
@@ -348,14 +346,13 @@ public class RopeManage : gribMap
             if (isTargetDir(row, col, (int)RopeDir.Right))
             {
                 PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                row = row; col = col;
             }
             else if (col < 6)
             {
                 if (isTargetDir(row, col + 1, (int)RopeDir.Left))
                 {
                     PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                    row = row; col = col + 1;
+                    col = col + 1;
                 }
                 else
                 {
@@ -368,14 +365,13 @@ public class RopeManage : gribMap
             if (isTargetDir(row, col, (int)RopeDir.Down))
             {
                 PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                row = row; col = col;
             }
             else if (row >= 0 && row < 7 )
             {
                 if (isTargetDir(row + 1, col, (int)RopeDir.Top))
                 {
                     PlayerPrefs.SetInt("thisDirHaveRope", 1);
-                    row = row + 1; col = col;
+                    row = row + 1;
                 }
                 else
                 {
