@@ -191,16 +191,16 @@ public class ObstacleTests
 		Level(1);
 		LevelMapType[] kinds = { LevelMapType.Fanqie, LevelMapType.Tudou, LevelMapType.Luobo, LevelMapType.Yangcong, LevelMapType.Mogu };
 		int[,] data = SpriteManage.Instance.levelData;
-		for (int r = 0; r < 8; r++)
-			for (int c = 0; c < 7; c++)
+		for (int r = 0; r < GridsManage.rowNum; r++)
+			for (int c = 0; c < GridsManage.colNum; c++)
 			{
 				LevelMapType kind = kinds[(r + 2 * c) % 5];		// no two neighbours alike
 				At(r * 10 + c).ChangeType(kind);
 				data[r, c] = (int)kind;
 			}
 		Assert.True(SpriteManage.Instance.appearBuffer.ResetMapForNoThree(data));	// else the level is lost
-		for (int r = 0; r < 8; r++)
-			for (int c = 0; c < 7; c++)
+		for (int r = 0; r < GridsManage.rowNum; r++)
+			for (int c = 0; c < GridsManage.colNum; c++)
 				Assert.Equal((int)At(r * 10 + c).Type, data[r, c]);
 	}
 }
