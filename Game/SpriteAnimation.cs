@@ -175,7 +175,7 @@ public class SpriteAnimation : MonoBehaviour
 			typeName += "_";
 			// The clip name is the lowercase type, an underscore, then the clip: Fanqie with
 			// "std1" plays "fanqie_std1", and ToolBomb plays "bomb_std1". Clips always loop.
-			spineAnimation.Play (typeName + animName, true);
+			spineAnimation.Play (typeName + animName, true, true);
 		} else {
 			Debug.LogWarning("obj is null!  type="+type.ToString());
 		}

@@ -574,7 +574,7 @@ public class TeachInfo {
 		}
 		else if(f.FieldType == typeof(float))
 		{
-			f.SetValue(this, float.Parse(txt));
+			f.SetValue(this, float.Parse(txt, System.Globalization.CultureInfo.InvariantCulture));
 		}
 		else if(f.FieldType == typeof(bool))
 		{
@@ -623,9 +623,9 @@ public class TeachInfo {
 				else if(items.Length == 3)
 				{
 					fgPosType = FingerPosType.Pos;
-					float x1 = float.Parse(items[0]);
-					float y1 = float.Parse(items[1]);
-					float z1 = float.Parse(items[2]);
+					float x1 = float.Parse(items[0], System.Globalization.CultureInfo.InvariantCulture);
+					float y1 = float.Parse(items[1], System.Globalization.CultureInfo.InvariantCulture);
+					float z1 = float.Parse(items[2], System.Globalization.CultureInfo.InvariantCulture);
 					
 					v3List.Add(new Vector3(x1, y1, z1));
 				}

@@ -51,9 +51,9 @@ public class iapBuySuccessMenu : MonoBehaviour
         InitGemNumLabels();
         // Only the slot returned by GetIapIndexBy is shown; if that slot lies past the array end,
         // every icon stays hidden.
+        int temp = GetIapIndexBy(successIapNo_);
         for (int i = 0; i < iapIcoObjArr.Length; i++)
         {
-            int temp = GetIapIndexBy(successIapNo_);
             if (temp == i)
             {
                 iapIcoObjArr[i].SetActive(true);

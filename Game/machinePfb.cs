@@ -204,10 +204,11 @@ public class machinePfb : MonoBehaviour {
 
 	public void CloseBtnPress()
 	{
-		// Each button acts once per InitSelf. A close tap goes straight to state 4 and skips the
-		// sign animation.
+		// The first tap on either button takes both, once per InitSelf. A close tap goes straight
+		// to state 4 and skips the sign animation.
 		if (canTapCloseBtnSign) {
 			canTapCloseBtnSign=false ;
+			canTapGetRewardBtnSign=false ;
 		
 			//close door first time
 			ShowMachineAniByState(4);
@@ -223,6 +224,7 @@ public class machinePfb : MonoBehaviour {
 	{
 		if (canTapGetRewardBtnSign) {
 			canTapGetRewardBtnSign=false ;
+			canTapCloseBtnSign=false ;
 			
 			ShowMachineAniByState(3);
 		}else{

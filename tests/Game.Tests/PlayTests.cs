@@ -108,6 +108,15 @@ public class PlayTests
 		Assert.Equal("20", StepsLeft(run));
 	}
 
+	[Fact] // a piece's clip keeps looping while the piece waits on the board
+	public void APiecesClipLoopsOnTheBoard()
+	{
+		EngineHost.Reset();
+		Program.Start(Save(), "main");
+		Program.Run("wait 5", System.IO.TextWriter.Null);
+		Assert.True(Program.Find("sprite_00").GetComponentInChildren<SkeletonAnimation>().state.GetCurrent(0).Loop);
+	}
+
 	static string[] EngineErrors(PlayerRun run)
 	{
 		return Array.FindAll(run.Errors.Split('\n'), l => l.StartsWith("Error:"));

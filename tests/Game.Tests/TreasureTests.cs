@@ -115,14 +115,19 @@ wait 2
 show
 tap mainMenu ShopBtnPress
 tap machineObj RightDownBtnPress
-wait 5
+tap machineObj CloseBtnPress
+wait 3
+tap mainMenu ShopBtnPress
+show
+wait 2
 tap mainMenu ShopBtnPress
 show", dir);
 		string[] shows = run.Output.Split("> show");
 		Assert.Equal(GameDate.pcYfNums_smallBagYangFen, run.Int("AllYF"));
 		Assert.Equal(GameDate.pcYfNums_smallBagYangFen, Count(shows[1], "yfSptArr [UI_Nutrient_0]"));	// the machine shows the draw
 		Assert.DoesNotContain("shopSceneObj_android", shows[1]);	// the map waits while it shows
-		Assert.Contains("shopSceneObj_android", shows[2]);			// and answers once it has left
+		Assert.DoesNotContain("shopSceneObj_android", shows[2]);	// a close tap after the reward tap changes nothing
+		Assert.Contains("shopSceneObj_android", shows[3]);			// and answers once it has left
 	}
 
 	[Fact]
