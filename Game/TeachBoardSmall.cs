@@ -3,6 +3,7 @@ using DG.Tweening;
 using System.Text;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Globalization;
 
 //teachBoardSmall
 public class TeachBoardSmall : MonoBehaviour {
@@ -574,7 +575,7 @@ public class TeachInfo {
 		}
 		else if(f.FieldType == typeof(float))
 		{
-			f.SetValue(this, float.Parse(txt, System.Globalization.CultureInfo.InvariantCulture));
+			f.SetValue(this, float.Parse(txt, CultureInfo.InvariantCulture));
 		}
 		else if(f.FieldType == typeof(bool))
 		{
@@ -623,9 +624,9 @@ public class TeachInfo {
 				else if(items.Length == 3)
 				{
 					fgPosType = FingerPosType.Pos;
-					float x1 = float.Parse(items[0], System.Globalization.CultureInfo.InvariantCulture);
-					float y1 = float.Parse(items[1], System.Globalization.CultureInfo.InvariantCulture);
-					float z1 = float.Parse(items[2], System.Globalization.CultureInfo.InvariantCulture);
+					float x1 = float.Parse(items[0], CultureInfo.InvariantCulture);
+					float y1 = float.Parse(items[1], CultureInfo.InvariantCulture);
+					float z1 = float.Parse(items[2], CultureInfo.InvariantCulture);
 					
 					v3List.Add(new Vector3(x1, y1, z1));
 				}
